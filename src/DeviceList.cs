@@ -1,0 +1,246 @@
+#nullable disable
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace RemoteplayUI
+{
+    // ─────────────────────────────────────────────────────────────────────────
+    // DeviceList.cs
+    // WinForms Form wrapping DeviceListWPF.xaml.
+    //
+    // Lists the devices returned by the native layer and reports the
+    // selected device to the caller.
+    // ─────────────────────────────────────────────────────────────────────────
+    public class DeviceList : System.Windows.Forms.Form
+    {
+        private bool register_flag;  // true: registered device, false: not registered
+        private int device_num;
+
+        private int selected_index = -1;
+
+        public struct DeviceInfo
+        {
+            public int deviceType;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 130)]
+            public string deviceNameStr;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
+            public string latestLoginStr;
+            public uint index;
+            public bool isRegisteredDeviceData;
+        }
+
+        // ── Device list entries ─────────────────────────────────────────
+        private System.Collections.Generic.List<o.ag> device_list = new System.Collections.Generic.List<o.ag>();
+        // ─────────────────────────────────────────────────────────────
+
+        private static float scale_factor;
+
+        // ── Resizing constants ──────────────────────────────────────────────────
+        private const int RESIZE_MULTIPLIER = 5;
+        private const int RANGE = 1000;
+        private System.Windows.Forms.Timer refresh_timer;
+
+        // ── Designer-generated controls ─────────────────────────────────────────
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.Integration.ElementHost elementHost;
+        private DeviceListWPF userControl;
+
+        public DeviceList(int deviceNum, string titleString, string buttonString)
+        {
+            InitializeComponent();
+            System.Drawing.Graphics graphics = this.CreateGraphics();
+            scale_factor = graphics.DpiX / GlobalDef.DEVICE_LIST_BASE_DPI;
+            graphics.Dispose();
+            // A snapshot of the device count and update status, taken at construction; the refresh
+            // timer compares against it.
+            device_update_num = d.ik().ckd();
+            device_update_status = d.ik().ckc();
+
+            // The count is capped at the maximum number of entries. That cap limits both the
+            // native buffer and the number of list rows.
+            device_num = deviceNum > GlobalDef.DEVICE_LIST_MAX_ENTRIES ? GlobalDef.DEVICE_LIST_MAX_ENTRIES : deviceNum;
+
+            this.Text = "";
+            this.userControl.Init(scale_factor, titleString, buttonString);
+            this.userControl.DeviceListWpfEvent += new DeviceListWpfEventHandler(OnDeviceListWpfEvent);
+
+            // ── Marshal from native struct array into device_array[] ───────
+            o.ag[] device_array = new o.ag[device_num];
+            int size_of = System.Runtime.InteropServices.Marshal.SizeOf<o.ag>(default);
+            // An unmanaged buffer with one element-sized slot per entry, which the native call
+            // fills. It is freed in the finally block even if parsing throws.
+            IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(device_num * size_of);
+                try
+                {
+                    o.p home_data = new o.p()
+                    {
+                        aod = IntPtr.Zero,
+                        aoe = device_num,
+                        aof = hGlobal,
+                    };
+                    o.aoc(el.ann, (uint)o.eh.ar, home_data);
+                    string s = "";
+                    for (int i = 0; i < device_num; i++)
+                    {
+                        // Each entry is read at its base address plus the element size times its
+                        // index.
+                        device_array[i] = (o.ag)Marshal.PtrToStructure(new IntPtr(hGlobal.ToInt64() + (size_of * i)), typeof(o.ag));
+                        device_list.Add((device_array[i]));
+                        s = device_array[i].aqj;
+                        // Convert.ToDateTime throws on text it cannot parse. That exception leaves
+                        // the constructor after the buffer is freed.
+                        DateTime login_time = Convert.ToDateTime(s); DateTimeOffset login_offset = new DateTimeOffset(login_time, TimeZoneInfo.Local.GetUtcOffset(login_time)); s = login_offset.LocalDateTime.ToString("yyyy/MM/dd HH:mm:ss");
+                        this.userControl.AddListItem(device_array[i].aqi, s);
+                    }
+                    // The list height is measured using the last formatted timestamp string.
+                    this.userControl.UpdateListHeight(s);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(hGlobal);
+                }
+
+            // ── Device refresh timer ───────────────────────────────────────
+            this.refresh_timer = new System.Windows.Forms.Timer();
+            this.refresh_timer.Interval = GlobalDef.DEVICE_REFRESH_TIMER_INTERVAL;
+            this.refresh_timer.Tick += new System.EventHandler(this.OnDeviceRefreshTimerTick);
+            this.refresh_timer.Start();
+        }
+
+        public int SelectedIndex { get { return this.selected_index; } }
+        public bool IsRegisteredDeviceData { get { return this.register_flag; } }
+
+        private void OnDeviceListWpfEvent(float scaleFactor, int deviceNum)
+        {
+            if(this.userControl != null)
+            {
+                this.userControl.UpdateLayout();
+                int clientHeight = (int)(this.userControl.GetDeviceListHeight() * scaleFactor);
+                this.elementHost.Height = clientHeight;
+                // The whole form takes the content height, which is possible because it has no
+                // border or caption.
+                this.Height = clientHeight;
+            }
+        }
+
+        private void OnAnimationCompleted(object send, System.EventArgs e)
+        {
+            Close();
+        }
+
+        private void OnDeviceListWpfEvent(object send, DeviceListWpfEventArgs e)
+        {
+            switch (e.result)
+            {
+                case DEVICE_LIST_WPF_EVENT.SELECTED:
+                    // The WPF row index is mapped to the device's own stored index, so
+                    // SelectedIndex is not the row position. It stays -1 unless a row is selected.
+                    this.selected_index = (int)(this.device_list[e.selectedIndex]).aqk;
+                    this.register_flag = (this.device_list[e.selectedIndex]).aql;
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
+                    Close();
+                    break;
+                case DEVICE_LIST_WPF_EVENT.END_PAIRING_REQUESTED:
+                    Close();
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        // ── Device refresh timer ──────────────────────────────────
+        private double device_update_num;
+        private bool device_update_status = false;
+
+        /// <summary>
+        /// OnDeviceRefreshTimerTick
+        /// Queries the current device count and update status.
+        /// If either changed from the values at dialog construction, closes the
+        /// dialog with DialogResult.Retry, so no device ID is selected.
+        /// </summary>
+        private void OnDeviceRefreshTimerTick(object? sender, System.EventArgs e)
+        {
+            bool need_refresh = false;
+
+            double curr_num = d.ik().ckd();
+            if (this.device_update_num != curr_num)
+            {
+                // Device count changed
+                need_refresh = true;
+            }
+
+            bool curr_status = d.ik().ckc();
+            if (this.device_update_status != curr_status)
+            {
+                // Update status changed
+                need_refresh = true;
+            }
+
+            // Closing with Retry tells the caller the device list changed, so it can rebuild the
+            // dialog; no selection is reported.
+            if (need_refresh)
+            {
+                this.DialogResult = System.Windows.Forms.DialogResult.Retry;
+                Close();
+            }
+        }
+        // ─────────────────────────────────────────────────────────────────────────
+
+        private void OnShown(object send, EventArgs e)
+        {
+            int oldFormHeight = this.Height;
+            OnDeviceListWpfEvent(scale_factor, device_num);
+            // Half the height change plus half the caption height moves the form down, which keeps
+            // the shrunken form roughly centered where it was placed at first.
+            int movingAmount = (oldFormHeight - this.Height + System.Windows.Forms.SystemInformation.CaptionHeight) / 2;
+            this.Location = new System.Drawing.Point(Location.X, Location.Y + movingAmount);
+            this.Update();
+        }
+
+        private void OnFormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            // The timer is stopped on closing so a later tick cannot call Close or overwrite
+            // DialogResult on a closing form.
+            this.refresh_timer.Stop();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.elementHost = new System.Windows.Forms.Integration.ElementHost();
+            this.userControl = new DeviceListWPF();
+            this.SuspendLayout();
+            // elementHost
+            this.elementHost.Location = new System.Drawing.Point(0, 0);
+            this.elementHost.Name = "elementHost";
+            this.elementHost.Size = new System.Drawing.Size(532, 163);
+            this.elementHost.TabIndex = 1;
+            this.elementHost.Text = "elementHost";
+            this.elementHost.Child = this.userControl;
+            // DeviceList (Form)
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.ClientSize = new System.Drawing.Size(532, 163);
+            this.Controls.Add(this.elementHost);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "DeviceList";
+            this.ShowIcon = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "DeviceList";
+            this.ResumeLayout(false);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
+            this.Shown += new System.EventHandler(this.OnShown);
+        }
+    }
+}

@@ -1,0 +1,390 @@
+namespace RemoteplayUI
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Collections.ObjectModel;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Globalization;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Input;
+    using System.Windows.Media;
+    using System.Windows.Markup;
+
+    public class DeviceListWPF : UserControl, IComponentConnector, IStyleConnector
+    {
+        private const int ItemHeight = 40;
+        private const int LineSpacing = 2;
+        private const int DateTextWidth = 360;
+        private const double MaxDialogHeight = 123.8;
+        internal TextBlock TextBlockTitle;
+        internal ListBox listBoxDeviceList;
+        internal Button CancelButton;
+        private bool contentLoaded;
+
+        public event DeviceListWpfEventHandler DeviceListWpfEvent;
+
+        public class DeviceListItem
+        {
+            private string deviceName;
+
+            private string loginDate;
+
+            private SolidColorBrush primaryTextColor;
+
+            private SolidColorBrush secondaryTextColor;
+
+            private SolidColorBrush listItemHilightColor;
+
+            private double smallFontSize;
+
+            private double normalFontSize;
+
+            public DeviceListItem(string name, string date)
+            {
+                this.DeviceName = name;
+                this.LoginDate = date;
+                this.PrimaryTextColor = d.ik().cka().PrimaryTextColor;
+                this.SecondaryTextColor = d.ik().cka().SecondaryTextColor;
+                this.ListItemHilightColor = d.ik().cka().ListItemHilightColor;
+                this.NormalFontSize = d.ik().cka().NormalFontSize;
+                this.SmallFontSize = d.ik().cka().SmallFontSize;
+            }
+
+            public string DeviceName
+            {
+                get { return this.deviceName; }
+                set { this.deviceName = value; }
+            }
+
+            public string LoginDate
+            {
+                get { return this.loginDate; }
+                set { this.loginDate = value; }
+            }
+
+            public SolidColorBrush PrimaryTextColor
+            {
+                get { return this.primaryTextColor; }
+                set { this.primaryTextColor = value; }
+            }
+
+            public SolidColorBrush SecondaryTextColor
+            {
+                get { return this.secondaryTextColor; }
+                set { this.secondaryTextColor = value; }
+            }
+
+            public SolidColorBrush ListItemHilightColor
+            {
+                get { return this.listItemHilightColor; }
+                set { this.listItemHilightColor = value; }
+            }
+
+            public double SmallFontSize
+            {
+                get { return this.smallFontSize; }
+                set { this.smallFontSize = value; }
+            }
+
+            public double NormalFontSize
+            {
+                get { return this.normalFontSize; }
+                set { this.normalFontSize = value; }
+            }
+        }
+
+        private ObservableCollection<DeviceListItem> deviceListItems =
+            new ObservableCollection<DeviceListItem>();
+        public DeviceListWPF()
+        {
+            this.InitializeComponent();
+        }
+
+        public void Init(float scale, string titleString, string buttonString)
+        {
+            this.CancelButton.Content = buttonString;
+            this.TextBlockTitle.Text = titleString;
+            this.DataContext = d.ik().cka();
+            this.listBoxDeviceList.ItemsSource = this.deviceListItems;
+            this.UpdateLayout();
+            this.listBoxDeviceList.AddHandler(
+                UIElement.MouseDownEvent,
+                new MouseButtonEventHandler(this.ListBoxDeviceList_MouseDown),
+                true);
+        }
+
+        public void AddListItem(string deviceNameStr, string loginDateStr)
+        {
+            if (deviceNameStr == null || loginDateStr == null)
+            {
+                return;
+            }
+
+            this.deviceListItems.Add(new DeviceListItem(deviceNameStr, loginDateStr));
+        }
+
+        public void UpdateListHeight()
+        {
+            int num = this.deviceListItems.Count;
+            FormattedText formattedText =
+                new FormattedText(
+                    this.TextBlockTitle.Text,
+                    CultureInfo.CurrentCulture,
+                    FlowDirection.LeftToRight,
+                    new Typeface(
+                        this.TextBlockTitle.FontFamily,
+                        this.TextBlockTitle.FontStyle,
+                        this.TextBlockTitle.FontWeight,
+                        this.TextBlockTitle.FontStretch),
+                    this.TextBlockTitle.FontSize,
+                    Brushes.Black,
+                    VisualTreeHelper.GetDpi(this).DpiScaleX);
+            double num2 =
+                (double)num
+                * (formattedText.Height + 5.0)
+                + 6.0;
+            this.listBoxDeviceList.Height = num2;
+        }
+
+        public void UpdateListHeight(string dateString)
+        {
+            int num = this.deviceListItems.Count;
+            FormattedText formattedText =
+                new FormattedText(
+                    dateString,
+                    CultureInfo.CurrentCulture,
+                    FlowDirection.LeftToRight,
+                    new Typeface(
+                        this.TextBlockTitle.FontFamily,
+                        this.TextBlockTitle.FontStyle,
+                        this.TextBlockTitle.FontWeight,
+                        this.TextBlockTitle.FontStretch),
+                    d.ik().cka().NormalFontSize,
+                    Brushes.Black,
+                    VisualTreeHelper.GetDpi(this).DpiScaleX);
+            double num2 =
+                ((int)(formattedText.Width / 360.0 + 2.0)
+                * (formattedText.Height + 2.0)
+                + 5.0) * (double)num + 6.0;
+            FormattedText formattedText2 =
+                new FormattedText(
+                    this.TextBlockTitle.Text,
+                    CultureInfo.CurrentCulture,
+                    FlowDirection.LeftToRight,
+                    new Typeface(
+                        this.TextBlockTitle.FontFamily,
+                        this.TextBlockTitle.FontStyle,
+                        this.TextBlockTitle.FontWeight,
+                        this.TextBlockTitle.FontStretch),
+                    d.ik().cka().NormalFontSize,
+                    Brushes.Black,
+                    VisualTreeHelper.GetDpi(this).DpiScaleX);
+            int num3 = (int)(formattedText2.Width / this.TextBlockTitle.Width + 2.0);
+            double num4 =
+                this.TextBlockTitle.Margin.Top
+                + (double)num3 * formattedText2.Height
+                + this.TextBlockTitle.Margin.Bottom;
+            double num5 =
+                this.CancelButton.Margin.Top
+                + this.CancelButton.Margin.Bottom
+                + this.CancelButton.Height;
+            if (123.8 - (num4 + num5) > num2)
+            {
+                this.listBoxDeviceList.Margin =
+                    new Thickness(
+                        this.listBoxDeviceList.Margin.Left,
+                        this.listBoxDeviceList.Margin.Top,
+                        2.0,
+                        this.listBoxDeviceList.Margin.Bottom);
+            }
+            else
+            {
+                ScrollViewer scrollViewer =
+                    this.FindScrollViewer(this.listBoxDeviceList) as ScrollViewer;
+                if (scrollViewer != null)
+                {
+                    scrollViewer.VerticalScrollBarVisibility = ScrollBarVisibility.Disabled;
+                }
+            }
+
+            this.listBoxDeviceList.Height = num2;
+        }
+
+        private Visual FindScrollViewer(Visual m)
+        {
+            if (m != null)
+            {
+                if (m.GetType() == typeof(ScrollViewer))
+                {
+                    return m;
+                }
+
+                Visual visual = null;
+                if (m is FrameworkElement)
+                {
+                    (m as FrameworkElement).ApplyTemplate();
+                }
+
+                for (int i = 0; i < VisualTreeHelper.GetChildrenCount(m); i++)
+                {
+                    Visual m2 =
+                        VisualTreeHelper.GetChild(m, i) as Visual;
+                    visual = this.FindScrollViewer(m2);
+                    if (visual != null)
+                    {
+                        break;
+                    }
+                }
+
+                return visual;
+            }
+
+            return null;
+        }
+
+        public double GetDeviceListHeight()
+        {
+            double num =
+                this.TextBlockTitle.Margin.Bottom
+                + this.TextBlockTitle.Margin.Top;
+            double num3 =
+                this.TextBlockTitle.ActualHeight > 2.0
+                    ? this.TextBlockTitle.ActualHeight
+                    : this.TextBlockTitle.LineHeight;
+            num += num3;
+            double num4 =
+                this.listBoxDeviceList.ActualHeight > 2.0
+                    ? this.listBoxDeviceList.ActualHeight
+                    : 29.0 * (double)this.deviceListItems.Count;
+            num += num4;
+            double num5 =
+                this.CancelButton.ActualHeight > 2.0
+                    ? this.CancelButton.ActualHeight
+                    : this.CancelButton.Height;
+            num += num5;
+            double num6 =
+                this.CancelButton.Margin.Bottom
+                + this.CancelButton.Margin.Top;
+            num += num6;
+            if (123.8 < num)
+            {
+                this.listBoxDeviceList.Height = this.listBoxDeviceList.ActualHeight
+                    - (num - 123.8);
+                num = 123.8;
+                this.listBoxDeviceList.UpdateLayout();
+            }
+
+            return num;
+        }
+
+        private void ListBoxDeviceList_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                DeviceListWpfEventArgs deviceListWpfEventArgs =
+                    new DeviceListWpfEventArgs();
+                deviceListWpfEventArgs.result =
+                    DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+                deviceListWpfEventArgs.selectedIndex =
+                    this.listBoxDeviceList.SelectedIndex;
+                this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
+            }
+        }
+
+        private void ListBoxItem_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if ((e.KeyStates & KeyStates.Down) != KeyStates.Down)
+            {
+                return;
+            }
+
+            Key key = e.Key;
+            if ((key != Key.Enter && key != Key.Space) || this.listBoxDeviceList.SelectedIndex < 0)
+            {
+                return;
+            }
+
+            DeviceListWpfEventArgs deviceListWpfEventArgs =
+                new DeviceListWpfEventArgs();
+            deviceListWpfEventArgs.result =
+                DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+            deviceListWpfEventArgs.selectedIndex =
+                this.listBoxDeviceList.SelectedIndex;
+            this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
+        }
+
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.DeviceListWpfEvent(
+                sender,
+                new DeviceListWpfEventArgs()
+                {
+                    result = DEVICE_LIST_WPF_EVENT.CANCEL_BUTTON_CLICKED,
+                });
+        }
+
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent()
+        {
+            if (this.contentLoaded)
+            {
+                return;
+            }
+
+            this.contentLoaded = true;
+            Uri resourceLocator =
+                new Uri(
+                    "/RemoteplayUI;component/devicelistwpf.xaml",
+                    UriKind.Relative);
+            Application.LoadComponent(this, resourceLocator);
+        }
+
+        [DebuggerNonUserCode]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                    this.TextBlockTitle = (TextBlock)target;
+                    break;
+                case 2:
+                    this.listBoxDeviceList = (ListBox)target;
+                    break;
+                case 4:
+                    this.CancelButton = (Button)target;
+                    this.CancelButton.Click +=
+                        new RoutedEventHandler(this.CancelButton_Click);
+                    break;
+                default:
+                    this.contentLoaded = true;
+                    break;
+            }
+        }
+
+        [DebuggerNonUserCode]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        void IStyleConnector.Connect(int connectionId, object target)
+        {
+            if (connectionId != 7)
+            {
+                return;
+            }
+
+            EventSetter eventSetter =
+                new EventSetter()
+                {
+                    Event = UIElement.PreviewKeyDownEvent,
+                };
+            KeyEventHandler keyEventHandler =
+                new KeyEventHandler(this.ListBoxItem_PreviewKeyDown);
+            eventSetter.Handler = keyEventHandler;
+            ((Style)target).Setters.Add(eventSetter);
+        }
+    }
+}

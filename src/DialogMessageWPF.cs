@@ -1,0 +1,124 @@
+namespace RemoteplayUI
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media;
+    using System.Windows.Markup;
+
+    public class DialogMessageWPF : UserControl, IComponentConnector
+    {
+        internal StackPanel ViewMessage;
+        internal TextBlock TextBlockTitle;
+        internal TextBlock TextBlockMessage;
+        private bool contentLoaded;
+
+        public DialogMessageWPF()
+        {
+            this.InitializeComponent();
+            LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
+            this.DataContext =
+                new
+                {
+                    PrimaryTextColor = new SolidColorBrush(Color.FromArgb((byte)33, (byte)33, (byte)33, (byte)33)),
+                    SecondaryTextColor = new SolidColorBrush(Color.FromArgb((byte)20, (byte)0, (byte)0, (byte)0)),
+                    ListItemHilightColor = new SolidColorBrush(Color.FromArgb((byte)42, (byte)0, (byte)0, (byte)0)),
+                    NormalFontSize = 16.0,
+                    SmallFontSize = 13.0,
+                };
+        }
+
+        public void Init(string title, string message)
+        {
+            if (title != null)
+            {
+                if (title.Length > 0)
+                {
+                    this.TextBlockTitle.Text = title;
+                    this.TextBlockTitle.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    this.TextBlockTitle.Visibility = Visibility.Collapsed;
+                }
+            }
+            else
+            {
+                this.TextBlockTitle.Visibility = Visibility.Collapsed;
+            }
+
+            if (message != null && message.Length > 0)
+            {
+                this.TextBlockMessage.Text = message;
+                this.TextBlockMessage.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                this.TextBlockMessage.Visibility = Visibility.Collapsed;
+            }
+        }
+
+        public void UpdateMessageLayoutForErrorCode()
+        {
+            this.TextBlockMessage.TextAlignment = TextAlignment.Center;
+            this.TextBlockMessage.FlowDirection = FlowDirection.LeftToRight;
+        }
+
+        public double GetHeight()
+        {
+            double actualHeight = this.TextBlockTitle.ActualHeight;
+            if (this.TextBlockMessage.Visibility == Visibility.Visible)
+            {
+                actualHeight +=
+                    this.TextBlockMessage.ActualHeight
+                    + this.TextBlockMessage.Margin.Top;
+            }
+
+            return actualHeight
+                + this.ViewMessage.Margin.Bottom
+                + this.ViewMessage.Margin.Top;
+        }
+
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (this.contentLoaded)
+            {
+                return;
+            }
+
+            this.contentLoaded = true;
+            Uri resourceLocator =
+                new Uri(
+                    "/RemoteplayUI;component/dialogmessagewpf.xaml",
+                    UriKind.Relative);
+            Application.LoadComponent(this, resourceLocator);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                    this.ViewMessage = (StackPanel)target;
+                    break;
+                case 2:
+                    this.TextBlockTitle = (TextBlock)target;
+                    break;
+                case 3:
+                    this.TextBlockMessage = (TextBlock)target;
+                    break;
+                default:
+                    this.contentLoaded = true;
+                    break;
+            }
+        }
+    }
+}
