@@ -919,5 +919,1605 @@ namespace RemoteplayUI
                 return ResourceManager.GetString("RPUI_SHORTCUT_MUTE_WIN_KEYBOARD_FEATURE", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A11U0005.
+        /// </summary>
+        internal static string A11U0005 {
+            get {
+                return ResourceManager.GetString("A11U0005", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A11U0007.
+        /// </summary>
+        internal static string A11U0007 {
+            get {
+                return ResourceManager.GetString("A11U0007", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A11U0011.
+        /// </summary>
+        internal static string A11U0011 {
+            get {
+                return ResourceManager.GetString("A11U0011", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A11U0014.
+        /// </summary>
+        internal static string A11U0014 {
+            get {
+                return ResourceManager.GetString("A11U0014", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A11U0084.
+        /// </summary>
+        internal static string A11U0084 {
+            get {
+                return ResourceManager.GetString("A11U0084", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        internal static string BUTTON_CLOSE {
+            get {
+                return ResourceManager.GetString("BUTTON_CLOSE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Retry.
+        /// </summary>
+        internal static string BUTTON_RETRY {
+            get {
+                return ResourceManager.GetString("BUTTON_RETRY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Retry.
+        /// </summary>
+        internal static string BUTTON_RETRY_CAN {
+            get {
+                return ResourceManager.GetString("BUTTON_RETRY_CAN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Retry.
+        /// </summary>
+        internal static string BUTTON_RETRY_CAN_ERROR {
+            get {
+                return ResourceManager.GetString("BUTTON_RETRY_CAN_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Try connecting.
+        /// </summary>
+        internal static string BUTTON_TRY_CONNECTING {
+            get {
+                return ResourceManager.GetString("BUTTON_TRY_CONNECTING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string CANCEL {
+            get {
+                return ResourceManager.GetString("CANCEL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The camera is not detected..
+        /// </summary>
+        internal static string CAN_ERROR_3D_CAMERA_NOT_DETECT {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_3D_CAMERA_NOT_DETECT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The console is not detected..
+        /// </summary>
+        internal static string CAN_ERROR_CONSOLE_NOT_DETECT {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_CONSOLE_NOT_DETECT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reset the controller with its reset button..
+        /// </summary>
+        internal static string CAN_ERROR_NEED_HARDRESET_PAD {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_NEED_HARDRESET_PAD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The device was not found..
+        /// </summary>
+        internal static string CAN_ERROR_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check that the device is turned on..
+        /// </summary>
+        internal static string CAN_ERROR_NOT_FOUND_1 {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_NOT_FOUND_1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection error.
+        /// </summary>
+        internal static string CAN_ERROR_TITLE {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unplug the cable and plug it in again..
+        /// </summary>
+        internal static string CAN_ERROR_UNPLUG_CABLE {
+            get {
+                return ResourceManager.GetString("CAN_ERROR_UNPLUG_CABLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connected..
+        /// </summary>
+        internal static string CONNECTING_CONNECTED_MSG_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECTING_CONNECTED_MSG_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The console was found. Connecting....
+        /// </summary>
+        internal static string CONNECTING_FOUND_MSG_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECTING_FOUND_MSG_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The console was found. Connecting....
+        /// </summary>
+        internal static string CONNECTING_FOUND_MSG_DESCRIPTION_PS4 {
+            get {
+                return ResourceManager.GetString("CONNECTING_FOUND_MSG_DESCRIPTION_PS4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Searching for the console....
+        /// </summary>
+        internal static string CONNECTING_SEARCHING_MSG_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECTING_SEARCHING_MSG_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Search again.
+        /// </summary>
+        internal static string CONNECTING_TIME_FINISH_BTN_MESSAGE {
+            get {
+                return ResourceManager.GetString("CONNECTING_TIME_FINISH_BTN_MESSAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The search has timed out..
+        /// </summary>
+        internal static string CONNECTING_TIME_FINISH_MSG_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECTING_TIME_FINISH_MSG_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Waiting for the console....
+        /// </summary>
+        internal static string CONNECTING_WAITING_MSG_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECTING_WAITING_MSG_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Waiting for the console....
+        /// </summary>
+        internal static string CONNECTING_WAITING_MSG_DESCRIPTION_PS4 {
+            get {
+                return ResourceManager.GetString("CONNECTING_WAITING_MSG_DESCRIPTION_PS4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connecting to the console..
+        /// </summary>
+        internal static string CONNECT_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("CONNECT_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection limit has been reached..
+        /// </summary>
+        internal static string CONNECT_LIMIT {
+            get {
+                return ResourceManager.GetString("CONNECT_LIMIT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Registration failed..
+        /// </summary>
+        internal static string CONNECT_REGISTERING_MESSAGE_FAIL {
+            get {
+                return ResourceManager.GetString("CONNECT_REGISTERING_MESSAGE_FAIL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not connect.
+        /// </summary>
+        internal static string CONNECT_TIMEOUT_DIFFERENT_MESSAGE_TITLE {
+            get {
+                return ResourceManager.GetString("CONNECT_TIMEOUT_DIFFERENT_MESSAGE_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not connect.
+        /// </summary>
+        internal static string CONNECT_TIMEOUT_DIFFERENT_MESSAGE_TITLE_PS4 {
+            get {
+                return ResourceManager.GetString("CONNECT_TIMEOUT_DIFFERENT_MESSAGE_TITLE_PS4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection timed out..
+        /// </summary>
+        internal static string CONNECT_TIMEOUT_DIFFERENT_STRING {
+            get {
+                return ResourceManager.GetString("CONNECT_TIMEOUT_DIFFERENT_STRING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection timed out..
+        /// </summary>
+        internal static string CONNECT_TIMEOUT_DIFFERENT_STRING_PS4 {
+            get {
+                return ResourceManager.GetString("CONNECT_TIMEOUT_DIFFERENT_STRING_PS4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The console was not found..
+        /// </summary>
+        internal static string CONN_ERROR_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("CONN_ERROR_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No console was found..
+        /// </summary>
+        internal static string CONN_ERROR_NOT_FOUND_ALL_DEVICES {
+            get {
+                return ResourceManager.GetString("CONN_ERROR_NOT_FOUND_ALL_DEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No console is registered..
+        /// </summary>
+        internal static string CONN_ERROR_NO_DEVICE {
+            get {
+                return ResourceManager.GetString("CONN_ERROR_NO_DEVICE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check that the console is turned on or in rest mode..
+        /// </summary>
+        internal static string CONN_NOT_FOUND_1 {
+            get {
+                return ResourceManager.GetString("CONN_NOT_FOUND_1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check that your consoles are turned on or in rest mode..
+        /// </summary>
+        internal static string CONN_NOT_FOUND_1_ALL_DEVICES {
+            get {
+                return ResourceManager.GetString("CONN_NOT_FOUND_1_ALL_DEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check that this PC is connected to the network..
+        /// </summary>
+        internal static string CONN_NOT_FOUND_2 {
+            get {
+                return ResourceManager.GetString("CONN_NOT_FOUND_2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check the network settings of the console..
+        /// </summary>
+        internal static string CONN_NOT_FOUND_3 {
+            get {
+                return ResourceManager.GetString("CONN_NOT_FOUND_3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check the network settings of your consoles..
+        /// </summary>
+        internal static string CONN_NOT_FOUND_3_ALL_DEVICES {
+            get {
+                return ResourceManager.GetString("CONN_NOT_FOUND_3_ALL_DEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No devices.
+        /// </summary>
+        internal static string CONN_NO_DEVICES {
+            get {
+                return ResourceManager.GetString("CONN_NO_DEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The operation was cancelled..
+        /// </summary>
+        internal static string CancellationNotice {
+            get {
+                return ResourceManager.GetString("CancellationNotice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A new version of the app is available. Download it now?.
+        /// </summary>
+        internal static string ClientDownloadNotice {
+            get {
+                return ResourceManager.GetString("ClientDownloadNotice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect to another device..
+        /// </summary>
+        internal static string ConnectToOtherDeviceMessage {
+            get {
+                return ResourceManager.GetString("ConnectToOtherDeviceMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect to another device.
+        /// </summary>
+        internal static string ConnectToOtherDeviceTitle {
+            get {
+                return ResourceManager.GetString("ConnectToOtherDeviceTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check your network connection and try again..
+        /// </summary>
+        internal static string ConnectionErrorDetail {
+            get {
+                return ResourceManager.GetString("ConnectionErrorDetail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId111.
+        /// </summary>
+        internal static string CurlId111 {
+            get {
+                return ResourceManager.GetString("CurlId111", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId112.
+        /// </summary>
+        internal static string CurlId112 {
+            get {
+                return ResourceManager.GetString("CurlId112", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId113.
+        /// </summary>
+        internal static string CurlId113 {
+            get {
+                return ResourceManager.GetString("CurlId113", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId11f.
+        /// </summary>
+        internal static string CurlId11f {
+            get {
+                return ResourceManager.GetString("CurlId11f", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId120.
+        /// </summary>
+        internal static string CurlId120 {
+            get {
+                return ResourceManager.GetString("CurlId120", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId124.
+        /// </summary>
+        internal static string CurlId124 {
+            get {
+                return ResourceManager.GetString("CurlId124", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId125.
+        /// </summary>
+        internal static string CurlId125 {
+            get {
+                return ResourceManager.GetString("CurlId125", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId126.
+        /// </summary>
+        internal static string CurlId126 {
+            get {
+                return ResourceManager.GetString("CurlId126", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId130.
+        /// </summary>
+        internal static string CurlId130 {
+            get {
+                return ResourceManager.GetString("CurlId130", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId134.
+        /// </summary>
+        internal static string CurlId134 {
+            get {
+                return ResourceManager.GetString("CurlId134", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId142.
+        /// </summary>
+        internal static string CurlId142 {
+            get {
+                return ResourceManager.GetString("CurlId142", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to CurlId147.
+        /// </summary>
+        internal static string CurlId147 {
+            get {
+                return ResourceManager.GetString("CurlId147", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data collection.
+        /// </summary>
+        internal static string DATA_COLLECTION {
+            get {
+                return ResourceManager.GetString("DATA_COLLECTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Share app data.
+        /// </summary>
+        internal static string DATA_COLLECTION_TITLE {
+            get {
+                return ResourceManager.GetString("DATA_COLLECTION_TITLE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Choose which app data to share..
+        /// </summary>
+        internal static string DATA_COLLECTION_UC_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("DATA_COLLECTION_UC_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Learn more.
+        /// </summary>
+        internal static string DATA_COLLECTION_UC_HYPERLINK1 {
+            get {
+                return ResourceManager.GetString("DATA_COLLECTION_UC_HYPERLINK1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Full data.
+        /// </summary>
+        internal static string DC_REGISTFULL_RADIO_BUTTON {
+            get {
+                return ResourceManager.GetString("DC_REGISTFULL_RADIO_BUTTON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Share all usage data..
+        /// </summary>
+        internal static string DC_REGISTFULL_RADIO_EXP {
+            get {
+                return ResourceManager.GetString("DC_REGISTFULL_RADIO_EXP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Limited data.
+        /// </summary>
+        internal static string DC_REGISTLIMITED_RADIO_BUTTON {
+            get {
+                return ResourceManager.GetString("DC_REGISTLIMITED_RADIO_BUTTON", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Share only the data that is needed..
+        /// </summary>
+        internal static string DC_REGISTLIMITED_RADIO_EXP {
+            get {
+                return ResourceManager.GetString("DC_REGISTLIMITED_RADIO_EXP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm.
+        /// </summary>
+        internal static string DECISION {
+            get {
+                return ResourceManager.GetString("DECISION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a device..
+        /// </summary>
+        internal static string DEVICE_LIST_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("DEVICE_LIST_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect the wireless controller with a USB cable..
+        /// </summary>
+        internal static string DualsensewirelesscontrollerConnecttoUSBconnection {
+            get {
+                return ResourceManager.GetString("DualsensewirelesscontrollerConnecttoUSBconnection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error code.
+        /// </summary>
+        internal static string ErrorCode {
+            get {
+                return ResourceManager.GetString("ErrorCode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The device is already connected..
+        /// </summary>
+        internal static string ErrorDeviceAlreadyConnected {
+            get {
+                return ResourceManager.GetString("ErrorDeviceAlreadyConnected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The device could not connect..
+        /// </summary>
+        internal static string ErrorDeviceConnectionNg {
+            get {
+                return ResourceManager.GetString("ErrorDeviceConnectionNg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ErrorDialogTitle {
+            get {
+                return ResourceManager.GetString("ErrorDialogTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ErrorId121.
+        /// </summary>
+        internal static string ErrorId121 {
+            get {
+                return ResourceManager.GetString("ErrorId121", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ErrorId122.
+        /// </summary>
+        internal static string ErrorId122 {
+            get {
+                return ResourceManager.GetString("ErrorId122", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not reach the sign-in service..
+        /// </summary>
+        internal static string ErrorMessageIdp {
+            get {
+                return ResourceManager.GetString("ErrorMessageIdp", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Initialization failed..
+        /// </summary>
+        internal static string ErrorMessageInitialize {
+            get {
+                return ResourceManager.GetString("ErrorMessageInitialize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Screen sharing has ended..
+        /// </summary>
+        internal static string ErrorMessageScreenSharingEndFormat {
+            get {
+                return ResourceManager.GetString("ErrorMessageScreenSharingEndFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string GENERAL_BUTTON_OK {
+            get {
+                return ResourceManager.GetString("GENERAL_BUTTON_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The console was not found, or it is not signed in..
+        /// </summary>
+        internal static string HINT_DUID_NOT_FOUND_NOT_LOGIN {
+            get {
+                return ResourceManager.GetString("HINT_DUID_NOT_FOUND_NOT_LOGIN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check the internet connection.
+        /// </summary>
+        internal static string HINT_INTERNET_CONNECTION {
+            get {
+                return ResourceManager.GetString("HINT_INTERNET_CONNECTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restart the console..
+        /// </summary>
+        internal static string HINT_SYSTEM_RELOAD {
+            get {
+                return ResourceManager.GetString("HINT_SYSTEM_RELOAD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection hints.
+        /// </summary>
+        internal static string HINT_TITLE_CONNECTION {
+            get {
+                return ResourceManager.GetString("HINT_TITLE_CONNECTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to If no device is found.
+        /// </summary>
+        internal static string HINT_TITLE_NO_DEVICES {
+            get {
+                return ResourceManager.GetString("HINT_TITLE_NO_DEVICES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The sign-in service returned an error..
+        /// </summary>
+        internal static string IdpErrorMessage {
+            get {
+                return ResourceManager.GetString("IdpErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not receive the information..
+        /// </summary>
+        internal static string InformationReceiveError {
+            get {
+                return ResourceManager.GetString("InformationReceiveError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remote Play.
+        /// </summary>
+        internal static string KREMOTEPLAY {
+            get {
+                return ResourceManager.GetString("KREMOTEPLAY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Microphone error.
+        /// </summary>
+        internal static string MIC_ERROR {
+            get {
+                return ResourceManager.GetString("MIC_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The microphone on this PC could not start..
+        /// </summary>
+        internal static string MIC_START_CLIENT_ERROR {
+            get {
+                return ResourceManager.GetString("MIC_START_CLIENT_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The microphone could not start..
+        /// </summary>
+        internal static string MIC_START_ERROR {
+            get {
+                return ResourceManager.GetString("MIC_START_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The microphone on the console could not start..
+        /// </summary>
+        internal static string MIC_START_HOST_ERROR {
+            get {
+                return ResourceManager.GetString("MIC_START_HOST_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Microphone test.
+        /// </summary>
+        internal static string MIC_TEST_TITLE_HARDWARE_PRODUCT {
+            get {
+                return ResourceManager.GetString("MIC_TEST_TITLE_HARDWARE_PRODUCT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Could not receive the message..
+        /// </summary>
+        internal static string MessageReceiveError {
+            get {
+                return ResourceManager.GetString("MessageReceiveError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Try again later..
+        /// </summary>
+        internal static string MessageReceiveErrorDetail {
+            get {
+                return ResourceManager.GetString("MessageReceiveErrorDetail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check the network and try again..
+        /// </summary>
+        internal static string MessageReceiveErrorDetailAlt {
+            get {
+                return ResourceManager.GetString("MessageReceiveErrorDetailAlt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server could not be reached..
+        /// </summary>
+        internal static string MessageServerBase {
+            get {
+                return ResourceManager.GetString("MessageServerBase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A server error occurred..
+        /// </summary>
+        internal static string MessageServerError {
+            get {
+                return ResourceManager.GetString("MessageServerError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Check the network connection..
+        /// </summary>
+        internal static string NETWORK_DISCONNECT_DESCRIPTION {
+            get {
+                return ResourceManager.GetString("NETWORK_DISCONNECT_DESCRIPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The network was disconnected..
+        /// </summary>
+        internal static string NETWORK_DISCONNECT_MESSAGE {
+            get {
+                return ResourceManager.GetString("NETWORK_DISCONNECT_MESSAGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This controller is not supported..
+        /// </summary>
+        internal static string NO_SUPPORT_WIRELESS_CONTROLLER_1 {
+            get {
+                return ResourceManager.GetString("NO_SUPPORT_WIRELESS_CONTROLLER_1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Use a supported wireless controller..
+        /// </summary>
+        internal static string NO_SUPPORT_WIRELESS_CONTROLLER_2 {
+            get {
+                return ResourceManager.GetString("NO_SUPPORT_WIRELESS_CONTROLLER_2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Checking the NAT type....
+        /// </summary>
+        internal static string NatTypeChecking {
+            get {
+                return ResourceManager.GetString("NatTypeChecking", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The NAT type check failed..
+        /// </summary>
+        internal static string NatTypeFailed {
+            get {
+                return ResourceManager.GetString("NatTypeFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to NAT type.
+        /// </summary>
+        internal static string NatTypeResult {
+            get {
+                return ResourceManager.GetString("NatTypeResult", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A network error occurred..
+        /// </summary>
+        internal static string NetworkErrorMessage {
+            get {
+                return ResourceManager.GetString("NetworkErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There is no device for remote play..
+        /// </summary>
+        internal static string NoRemotePlayDevice {
+            get {
+                return ResourceManager.GetString("NoRemotePlayDevice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The PIN format is not valid..
+        /// </summary>
+        internal static string PIN_FORMAT_ERROR_REGISTER {
+            get {
+                return ResourceManager.GetString("PIN_FORMAT_ERROR_REGISTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An internal error occurred..
+        /// </summary>
+        internal static string PythonCommonError {
+            get {
+                return ResourceManager.GetString("PythonCommonError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Return to the main page.
+        /// </summary>
+        internal static string ReturnToMainPage {
+            get {
+                return ResourceManager.GetString("ReturnToMainPage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to •.
+        /// </summary>
+        internal static string STRING_FOR_BULLET_HINT {
+            get {
+                return ResourceManager.GetString("STRING_FOR_BULLET_HINT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The microphone is not available to guests..
+        /// </summary>
+        internal static string STRING_NOT_CONN_MIC_GUEST {
+            get {
+                return ResourceManager.GetString("STRING_NOT_CONN_MIC_GUEST", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to General.
+        /// </summary>
+        internal static string SettingTabGeneral {
+            get {
+                return ResourceManager.GetString("SettingTabGeneral", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Information.
+        /// </summary>
+        internal static string SettingTabInformation {
+            get {
+                return ResourceManager.GetString("SettingTabInformation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Video quality.
+        /// </summary>
+        internal static string SettingTabVideoQuality {
+            get {
+                return ResourceManager.GetString("SettingTabVideoQuality", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Settings.
+        /// </summary>
+        internal static string SettingWindowTitle {
+            get {
+                return ResourceManager.GetString("SettingWindowTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sign-in failed..
+        /// </summary>
+        internal static string SignInErrorMessage {
+            get {
+                return ResourceManager.GetString("SignInErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sign-out failed..
+        /// </summary>
+        internal static string SignOutError {
+            get {
+                return ResourceManager.GetString("SignOutError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The wireless controller cannot be connected..
+        /// </summary>
+        internal static string StartConnectDualSenseWirelessControllerConnectimpossible {
+            get {
+                return ResourceManager.GetString("StartConnectDualSenseWirelessControllerConnectimpossible", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string StringCancelButton {
+            get {
+                return ResourceManager.GetString("StringCancelButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string StringOkButton {
+            get {
+                return ResourceManager.GetString("StringOkButton", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server is under maintenance. Try again later..
+        /// </summary>
+        internal static string StringServerMaintenanceRetry {
+            get {
+                return ResourceManager.GetString("StringServerMaintenanceRetry", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred..
+        /// </summary>
+        internal static string UnknownErrorCodeFormat {
+            get {
+                return ResourceManager.GetString("UnknownErrorCodeFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred during initialization..
+        /// </summary>
+        internal static string UnknownErrorMessageInitialize {
+            get {
+                return ResourceManager.GetString("UnknownErrorMessageInitialize", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The form data is unknown..
+        /// </summary>
+        internal static string UnknownFormData {
+            get {
+                return ResourceManager.GetString("UnknownFormData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown system error occurred..
+        /// </summary>
+        internal static string UnknownLibrarySystemError {
+            get {
+                return ResourceManager.GetString("UnknownLibrarySystemError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred..
+        /// </summary>
+        internal static string UnknownStringError111 {
+            get {
+                return ResourceManager.GetString("UnknownStringError111", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred..
+        /// </summary>
+        internal static string UnknownStringFormat {
+            get {
+                return ResourceManager.GetString("UnknownStringFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred. Restart the app..
+        /// </summary>
+        internal static string UnknownStringFormatRestart {
+            get {
+                return ResourceManager.GetString("UnknownStringFormatRestart", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred..
+        /// </summary>
+        internal static string UnknownStringMessage {
+            get {
+                return ResourceManager.GetString("UnknownStringMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown.
+        /// </summary>
+        internal static string UnknownTitle {
+            get {
+                return ResourceManager.GetString("UnknownTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Message.
+        /// </summary>
+        internal static string UxMessage {
+            get {
+                return ResourceManager.GetString("UxMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bzn.
+        /// </summary>
+        internal static string bzn {
+            get {
+                return ResourceManager.GetString("bzn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bzo.
+        /// </summary>
+        internal static string bzo {
+            get {
+                return ResourceManager.GetString("bzo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bzs.
+        /// </summary>
+        internal static string bzs {
+            get {
+                return ResourceManager.GetString("bzs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bzu.
+        /// </summary>
+        internal static string bzu {
+            get {
+                return ResourceManager.GetString("bzu", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to bzv.
+        /// </summary>
+        internal static string bzv {
+            get {
+                return ResourceManager.GetString("bzv", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to can.
+        /// </summary>
+        internal static string can {
+            get {
+                return ResourceManager.GetString("can", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to caw.
+        /// </summary>
+        internal static string caw {
+            get {
+                return ResourceManager.GetString("caw", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cbe.
+        /// </summary>
+        internal static string cbe {
+            get {
+                return ResourceManager.GetString("cbe", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cbk.
+        /// </summary>
+        internal static string cbk {
+            get {
+                return ResourceManager.GetString("cbk", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cbm.
+        /// </summary>
+        internal static string cbm {
+            get {
+                return ResourceManager.GetString("cbm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cbo.
+        /// </summary>
+        internal static string cbo {
+            get {
+                return ResourceManager.GetString("cbo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cbx.
+        /// </summary>
+        internal static string cbx {
+            get {
+                return ResourceManager.GetString("cbx", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cby.
+        /// </summary>
+        internal static string cby {
+            get {
+                return ResourceManager.GetString("cby", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ccv.
+        /// </summary>
+        internal static string ccv {
+            get {
+                return ResourceManager.GetString("ccv", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ccz.
+        /// </summary>
+        internal static string ccz {
+            get {
+                return ResourceManager.GetString("ccz", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cda.
+        /// </summary>
+        internal static string cda {
+            get {
+                return ResourceManager.GetString("cda", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cdg.
+        /// </summary>
+        internal static string cdg {
+            get {
+                return ResourceManager.GetString("cdg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cdp.
+        /// </summary>
+        internal static string cdp {
+            get {
+                return ResourceManager.GetString("cdp", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cdv.
+        /// </summary>
+        internal static string cdv {
+            get {
+                return ResourceManager.GetString("cdv", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ceg.
+        /// </summary>
+        internal static string ceg {
+            get {
+                return ResourceManager.GetString("ceg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cei.
+        /// </summary>
+        internal static string cei {
+            get {
+                return ResourceManager.GetString("cei", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cej.
+        /// </summary>
+        internal static string cej {
+            get {
+                return ResourceManager.GetString("cej", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ceq.
+        /// </summary>
+        internal static string ceq {
+            get {
+                return ResourceManager.GetString("ceq", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ceu.
+        /// </summary>
+        internal static string ceu {
+            get {
+                return ResourceManager.GetString("ceu", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cfa.
+        /// </summary>
+        internal static string cfa {
+            get {
+                return ResourceManager.GetString("cfa", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cfb.
+        /// </summary>
+        internal static string cfb {
+            get {
+                return ResourceManager.GetString("cfb", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cfr.
+        /// </summary>
+        internal static string cfr {
+            get {
+                return ResourceManager.GetString("cfr", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cfv.
+        /// </summary>
+        internal static string cfv {
+            get {
+                return ResourceManager.GetString("cfv", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cfx.
+        /// </summary>
+        internal static string cfx {
+            get {
+                return ResourceManager.GetString("cfx", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cgj.
+        /// </summary>
+        internal static string cgj {
+            get {
+                return ResourceManager.GetString("cgj", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cgn.
+        /// </summary>
+        internal static string cgn {
+            get {
+                return ResourceManager.GetString("cgn", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cgo.
+        /// </summary>
+        internal static string cgo {
+            get {
+                return ResourceManager.GetString("cgo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to cha.
+        /// </summary>
+        internal static string cha {
+            get {
+                return ResourceManager.GetString("cha", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to chc.
+        /// </summary>
+        internal static string chc {
+            get {
+                return ResourceManager.GetString("chc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The app collects data about how it is used..
+        /// </summary>
+        internal static string data_collect_about_body {
+            get {
+                return ResourceManager.GetString("data_collect_about_body", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to About data collection.
+        /// </summary>
+        internal static string data_collect_about_heading {
+            get {
+                return ResourceManager.GetString("data_collect_about_heading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data collection.
+        /// </summary>
+        internal static string data_collect_title {
+            get {
+                return ResourceManager.GetString("data_collect_title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shut down.
+        /// </summary>
+        internal static string dialog_button_shutdown {
+            get {
+                return ResourceManager.GetString("dialog_button_shutdown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Standby.
+        /// </summary>
+        internal static string dialog_button_standby {
+            get {
+                return ResourceManager.GetString("dialog_button_standby", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string dlgCancel {
+            get {
+                return ResourceManager.GetString("dlgCancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string dlgOK {
+            get {
+                return ResourceManager.GetString("dlgOK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        internal static string learn_more_svg_title_close {
+            get {
+                return ResourceManager.GetString("learn_more_svg_title_close", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Quit the app?.
+        /// </summary>
+        internal static string quit_msg {
+            get {
+                return ResourceManager.GetString("quit_msg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Put the console into sleep mode when quitting.
+        /// </summary>
+        internal static string remote_play_sleep_mode_start_setting {
+            get {
+                return ResourceManager.GetString("remote_play_sleep_mode_start_setting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string by its key.
+        /// </summary>
+        internal static string T(string key) {
+            return ResourceManager.GetString(key, resourceCulture);
+        }
     }
 }
