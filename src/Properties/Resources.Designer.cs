@@ -651,5 +651,581 @@ namespace RemoteplayUI.Properties
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static global::System.Drawing.Bitmap BackGround
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("BackGround", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap MutedBackGround
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("MutedBackGround", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap PS_Cross
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("PS_Cross", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap PushBackGround
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("PushBackGround", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap TopSlider
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("TopSlider", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap batteryEmpty
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("batteryEmpty", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap batteryFull
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("batteryFull", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap batteryHalfFull
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("batteryHalfFull", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap batteryNearEmpty
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("batteryNearEmpty", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap batteryNone
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("batteryNone", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chat_password_asterisk_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chat_password_asterisk_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chat_password_asterisk_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chat_password_asterisk_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chat_password_guide_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chat_password_guide_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chat_password_guide_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chat_password_guide_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chh
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chh", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chi
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chi", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chj
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chj", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chk
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chk", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chm
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chm", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap chn
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("chn", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_back_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_back_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_back_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_back_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_controller_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_controller_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_controller_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_controller_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_5_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_5_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_5_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_5_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_top_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_top_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_top_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_top_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_ps_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_ps_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_settings_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_settings_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_settings_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_settings_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_user_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_user_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap common_user_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("common_user_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap mic_level_high_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("mic_level_high_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap mic_level_low_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("mic_level_low_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap mic_mute_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("mic_mute_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap mic_na_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("mic_na_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap mic_ok_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("mic_ok_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap option_active_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("option_active_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap option_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("option_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap ps_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ps_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quality_dialog_c
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quality_dialog_c", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quality_dialog_error
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quality_dialog_error", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quality_dialog_l
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quality_dialog_l", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quality_dialog_r
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quality_dialog_r", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quickaccess_host_images_ps4
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quickaccess_host_images_ps4", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quickaccess_host_images_ps4_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quickaccess_host_images_ps4_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quickaccess_host_images_ps5
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quickaccess_host_images_ps5", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap quickaccess_host_images_ps5_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("quickaccess_host_images_ps5_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap screen_full_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("screen_full_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap screen_not_full_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("screen_not_full_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap settings_history_dot_black
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("settings_history_dot_black", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap settings_history_dot_white
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("settings_history_dot_white", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap share_active_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("share_active_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap share_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("share_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap soundVolumeBackGround
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("soundVolumeBackGround", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap soundVolumeLogo
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("soundVolumeLogo", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap toolbar_background
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("toolbar_background", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap twelveBackGround
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("twelveBackGround", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap volume_low_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("volume_low_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap volume_max_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("volume_max_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap volume_middle_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("volume_middle_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap volume_mute_button
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("volume_mute_button", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
