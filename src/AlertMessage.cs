@@ -55,6 +55,8 @@ namespace RemoteplayUI
 		internal const uint WS_EX_LAYERED = 0x00080000;
 		internal const uint WS_EX_APPWINDOW = 0x00040000;
 		internal const uint WS_BORDER = 0x00800000;
+		internal const uint WS_EX_TOOLWINDOW = 0x00000080;
+		internal const uint WS_CLIPCHILDREN = 0x02000000;
 
 		internal const uint SIZE_MINIMIZED = 1;
 		internal const uint SIZE_MAXIMIZED = 2;
@@ -93,6 +95,19 @@ namespace RemoteplayUI
 		internal const int BUBBLE_TEXT_OFFSET = 16;
 		internal const int BUBBLE_LINE_GAP = 6;
 		internal const int BUBBLE_CORNER = 4;
+		// The layout below is built from the bubble sizes above: the frame edges, the icon with
+		// the space after it, and padding above and below the text. FONT_RES is the 96 DPI base.
+		internal const int FONT_RES = 96;
+		internal const int EDGE_WIDTH = BUBBLE_EDGE;
+		internal const int SMALL_ALLOWANCE = BUBBLE_EDGE * 2;
+		internal const int ICON_SIZE = BUBBLE_ICON_WIDTH;
+		internal const int ICON_DIVIDER = 2;
+		internal const int SPACE_ICON_AFTER = BUBBLE_TEXT_OFFSET;
+		internal const int ICON_AFTER_X = BUBBLE_EDGE + SPACE_ICON_AFTER;
+		internal const int SMALL_ALLOWANCE_ICON = SMALL_ALLOWANCE + ICON_SIZE + SPACE_ICON_AFTER;
+		internal const int IMAGE_HEIGHT = BUBBLE_PADDING * 2;
+		internal const int MARGIN_TOP_SMALL = BUBBLE_LINE_GAP;
+		internal const int MAX_RIGHT_MARGIN = BUBBLE_MIN_WIDTH;
 
 		[DllImport("user32.dll", EntryPoint = "GetDC", CharSet = CharSet.Auto, SetLastError = true)]
 		public static extern IntPtr GetDC(IntPtr hWnd);
@@ -285,7 +300,7 @@ namespace RemoteplayUI
 
 			string messageText = null;
 			Font tmpFont = new Font(Form2.MS_SHELL_DLG, 32);
-			Font font = new Font(tmpFont.Name, (float)LocaleSettings.GetInstance().GetFontInfo().NormalFontSize * font_scaling, tmpFont.Style, GraphicsUnit.Pixel);
+			Font font = new Font(tmpFont.Name, (float)ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize * font_scaling, tmpFont.Style, GraphicsUnit.Pixel);
 
 			// The default display time is 8 s. The controller update notices below stay three
 			// times as long, at 24 s.

@@ -150,7 +150,7 @@ namespace RemoteplayUI
 
         private void OnDataCollectionWpfEvent(object sender, DataCollectionWpfEventArgs e)
         {
-            if (e.result == DATA_COLLECTION_WPF_EVENT.SELECT_CHANGE_EVENT)
+            if (e.result == DATA_COLLECTION_WPF_EVENT.EVENT_RADIO_BUTTON_CHECKED)
                 this.dataCollectionValue = e.checked_index;
         }
 
@@ -313,7 +313,7 @@ namespace RemoteplayUI
         {
             DataCollectionWpfEventArgs args = new DataCollectionWpfEventArgs();
 
-            args.result = DATA_COLLECTION_WPF_EVENT.SELECT_CHANGE_EVENT;
+            args.result = DATA_COLLECTION_WPF_EVENT.EVENT_RADIO_BUTTON_CHECKED;
             // The sender's XAML name decides the mode. Any radio button not named "FullData"
             // reports limited.
             if (((System.Windows.Controls.RadioButton)send).Name == "FullData")

@@ -31,7 +31,7 @@ namespace RemoteplayUI
         }
 
         // ── Device list entries ─────────────────────────────────────────
-        private System.Collections.Generic.List<o.ag> device_list = new System.Collections.Generic.List<o.ag>();
+        private System.Collections.Generic.List<DeviceInfo> device_list = new System.Collections.Generic.List<DeviceInfo>();
         // ─────────────────────────────────────────────────────────────
 
         private static float scale_factor;
@@ -54,8 +54,8 @@ namespace RemoteplayUI
             graphics.Dispose();
             // A snapshot of the device count and update status, taken at construction; the refresh
             // timer compares against it.
-            device_update_num = d.ik().ckd();
-            device_update_status = d.ik().ckc();
+            device_update_num = ThemeTable.Singleton().getLargeText();
+            device_update_status = ThemeTable.Singleton().isLightTheme();
 
             // The count is capped at the maximum number of entries. That cap limits both the
             // native buffer and the number of list rows.
@@ -66,8 +66,8 @@ namespace RemoteplayUI
             this.userControl.DeviceListWpfEvent += new DeviceListWpfEventHandler(OnDeviceListWpfEvent);
 
             // ── Marshal from native struct array into device_array[] ───────
-            o.ag[] device_array = new o.ag[device_num];
-            int size_of = System.Runtime.InteropServices.Marshal.SizeOf<o.ag>(default);
+            DeviceInfo[] device_array = new DeviceInfo[device_num];
+            int size_of = System.Runtime.InteropServices.Marshal.SizeOf<DeviceInfo>(default);
             // An unmanaged buffer with one element-sized slot per entry, which the native call
             // fills. It is freed in the finally block even if parsing throws.
             IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(device_num * size_of);
@@ -85,13 +85,13 @@ namespace RemoteplayUI
                     {
                         // Each entry is read at its base address plus the element size times its
                         // index.
-                        device_array[i] = (o.ag)Marshal.PtrToStructure(new IntPtr(hGlobal.ToInt64() + (size_of * i)), typeof(o.ag));
+                        device_array[i] = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(hGlobal.ToInt64() + (size_of * i)), typeof(DeviceInfo));
                         device_list.Add((device_array[i]));
-                        s = device_array[i].aqj;
+                        s = device_array[i].latestLoginStr;
                         // Convert.ToDateTime throws on text it cannot parse. That exception leaves
                         // the constructor after the buffer is freed.
                         DateTime login_time = Convert.ToDateTime(s); DateTimeOffset login_offset = new DateTimeOffset(login_time, TimeZoneInfo.Local.GetUtcOffset(login_time)); s = login_offset.LocalDateTime.ToString("yyyy/MM/dd HH:mm:ss");
-                        this.userControl.AddListItem(device_array[i].aqi, s);
+                        this.userControl.AddListItem(device_array[i].deviceNameStr, s);
                     }
                     // The list height is measured using the last formatted timestamp string.
                     this.userControl.UpdateListHeight(s);
@@ -133,15 +133,15 @@ namespace RemoteplayUI
         {
             switch (e.result)
             {
-                case DEVICE_LIST_WPF_EVENT.SELECTED:
+                case DEVICE_LIST_WPF_EVENT.EVENT_SELECTED_DEVICE:
                     // The WPF row index is mapped to the device's own stored index, so
                     // SelectedIndex is not the row position. It stays -1 unless a row is selected.
-                    this.selected_index = (int)(this.device_list[e.selectedIndex]).aqk;
-                    this.register_flag = (this.device_list[e.selectedIndex]).aql;
+                    this.selected_index = (int)(this.device_list[e.selectedIndex]).index;
+                    this.register_flag = (this.device_list[e.selectedIndex]).isRegisteredDeviceData;
                     DialogResult = System.Windows.Forms.DialogResult.OK;
                     Close();
                     break;
-                case DEVICE_LIST_WPF_EVENT.END_PAIRING_REQUESTED:
+                case DEVICE_LIST_WPF_EVENT.EVENT_CANCEL:
                     Close();
                     break;
                 default:
@@ -163,14 +163,14 @@ namespace RemoteplayUI
         {
             bool need_refresh = false;
 
-            double curr_num = d.ik().ckd();
+            double curr_num = ThemeTable.Singleton().getLargeText();
             if (this.device_update_num != curr_num)
             {
                 // Device count changed
                 need_refresh = true;
             }
 
-            bool curr_status = d.ik().ckc();
+            bool curr_status = ThemeTable.Singleton().isLightTheme();
             if (this.device_update_status != curr_status)
             {
                 // Update status changed

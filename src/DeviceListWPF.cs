@@ -45,11 +45,11 @@ namespace RemoteplayUI
             {
                 this.DeviceName = name;
                 this.LoginDate = date;
-                this.PrimaryTextColor = d.ik().cka().PrimaryTextColor;
-                this.SecondaryTextColor = d.ik().cka().SecondaryTextColor;
-                this.ListItemHilightColor = d.ik().cka().ListItemHilightColor;
-                this.NormalFontSize = d.ik().cka().NormalFontSize;
-                this.SmallFontSize = d.ik().cka().SmallFontSize;
+                this.PrimaryTextColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor;
+                this.SecondaryTextColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().SecondaryTextColor;
+                this.ListItemHilightColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().ListItemHilightColor;
+                this.NormalFontSize = ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize;
+                this.SmallFontSize = ThemeTable.Singleton().getInstanceOfViewModelTheme().SmallFontSize;
             }
 
             public string DeviceName
@@ -106,7 +106,7 @@ namespace RemoteplayUI
         {
             this.CancelButton.Content = buttonString;
             this.TextBlockTitle.Text = titleString;
-            this.DataContext = d.ik().cka();
+            this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
             this.listBoxDeviceList.ItemsSource = this.deviceListItems;
             this.UpdateLayout();
             this.listBoxDeviceList.AddHandler(
@@ -161,7 +161,7 @@ namespace RemoteplayUI
                         this.TextBlockTitle.FontStyle,
                         this.TextBlockTitle.FontWeight,
                         this.TextBlockTitle.FontStretch),
-                    d.ik().cka().NormalFontSize,
+                    ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
             double num2 =
@@ -178,7 +178,7 @@ namespace RemoteplayUI
                         this.TextBlockTitle.FontStyle,
                         this.TextBlockTitle.FontWeight,
                         this.TextBlockTitle.FontStretch),
-                    d.ik().cka().NormalFontSize,
+                    ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
             int num3 = (int)(formattedText2.Width / this.TextBlockTitle.Width + 2.0);
@@ -286,7 +286,7 @@ namespace RemoteplayUI
                 DeviceListWpfEventArgs deviceListWpfEventArgs =
                     new DeviceListWpfEventArgs();
                 deviceListWpfEventArgs.result =
-                    DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+                    DEVICE_LIST_WPF_EVENT.EVENT_SELECTED_DEVICE;
                 deviceListWpfEventArgs.selectedIndex =
                     this.listBoxDeviceList.SelectedIndex;
                 this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
@@ -309,7 +309,7 @@ namespace RemoteplayUI
             DeviceListWpfEventArgs deviceListWpfEventArgs =
                 new DeviceListWpfEventArgs();
             deviceListWpfEventArgs.result =
-                DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+                DEVICE_LIST_WPF_EVENT.EVENT_SELECTED_DEVICE;
             deviceListWpfEventArgs.selectedIndex =
                 this.listBoxDeviceList.SelectedIndex;
             this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
@@ -321,7 +321,7 @@ namespace RemoteplayUI
                 sender,
                 new DeviceListWpfEventArgs()
                 {
-                    result = DEVICE_LIST_WPF_EVENT.CANCEL_BUTTON_CLICKED,
+                    result = DEVICE_LIST_WPF_EVENT.EVENT_CANCEL,
                 });
         }
 

@@ -213,7 +213,7 @@ namespace RemoteplayUI
                     message = RpUIres.ErrorMessageScreenSharingEndFormat;
                     // This is the only error that sets EXIT. It survives Cancel, because
                     // OnClick_Button does not overwrite the result.
-                    m_DialogResult = ERROR_DIALOG_RESULT.EXIT;
+                    m_DialogResult = ERROR_DIALOG_RESULT.RESULT_APPLICATION_CLOSE;
                     break;
                 case ERROR_80001012:
                     message = useDefaultMessage ? RpUIres.CurlId124 : RpUIres.ErrorId121;
@@ -326,7 +326,7 @@ namespace RemoteplayUI
 
         private void OnClick_OkButton(object sender, EventArgs e)
         {
-            m_DialogResult = ERROR_DIALOG_RESULT.OK;
+            m_DialogResult = ERROR_DIALOG_RESULT.RESULT_OK;
             Close();
         }
 

@@ -19,6 +19,7 @@ namespace RemoteplayUI
             MIC_START_HOST_ERROR = 6,
             MIC_START_CLIENT_ERROR = 7,
             CONNECTION_HINT = 8,
+            HINT_TYPE_PASSCODE = 9,
         }
 
         static private float hintDialogDpiRatio;

@@ -300,7 +300,7 @@ namespace RemoteplayUI
 
             using (var font = new Font(new Utf8ToUnicode().Convert_Utf8_To_Unicode(多言語対応KeyTable.MSGothicBytes), 24f))
             {
-                using (var MessageFont = new Font(font.Name, d.ik().cka().NormalFontSize * DpiImageBar_, font.Style, GraphicsUnit.Pixel))
+                using (var MessageFont = new Font(font.Name, (float)ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize * DpiImageBar_, font.Style, GraphicsUnit.Pixel))
                 {
 
                     // The earlier bitmap is disposed before a new one is built, so only the latest
@@ -350,9 +350,9 @@ namespace RemoteplayUI
                             bitmap.Height);
 
                         //ピン
-                        var pin_posx = (int)((LowQualityMessageImageC.Width - LowQualityMessageImageC.Width * (d.ik().ckd() - 76) / 60) * DpiImageBar_);
-                        var pin_x = (int)(LOW_QUALITY_MESSAAGE_PIN_SIZE * (float)d.ik().ckd() * DpiImageBar_);
-                        var pin_y = (int)(48 * d.ik().ckd() * DpiImageBar_);
+                        var pin_posx = (int)((LowQualityMessageImageC.Width - LowQualityMessageImageC.Width * (ThemeTable.Singleton().getLargeText() - 76) / 60) * DpiImageBar_);
+                        var pin_x = (int)(LOW_QUALITY_MESSAAGE_PIN_SIZE * (float)ThemeTable.Singleton().getLargeText() * DpiImageBar_);
+                        var pin_y = (int)(48 * ThemeTable.Singleton().getLargeText() * DpiImageBar_);
                         gr.DrawImage(
                             LowQualityMessageImageC,
                             pin_posx,

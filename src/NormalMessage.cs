@@ -9,9 +9,9 @@ namespace RemoteplayUI
 	public class NormalMessage : Form
 	{
 		/// <summary>
-		/// Closing the window without clicking a button leaves this at MDR_NG.
+		/// Closing the window without clicking a button leaves this at RESULT_CANCEL.
 		/// </summary>
-		private MESSAGE_DIALOG_RESULT result = MESSAGE_DIALOG_RESULT.MDR_NG;
+		private MESSAGE_DIALOG_RESULT result = MESSAGE_DIALOG_RESULT.RESULT_CANCEL;
 		private MESSAGE_DIALOG_SHOW_TYPE type;
 		private int focusType;
 		/// <summary>
@@ -26,7 +26,7 @@ namespace RemoteplayUI
 		public NormalMessage(string str, MESSAGE_DIALOG_SHOW_TYPE type, int focus, bool validCloseButton = true) : this(str, null, type, focus, validCloseButton) { }
 
 		/// <summary>
-		/// title may be null. With MDST_OK only buttonNG is shown, and it carries the OK text.
+		/// title may be null. With SHOW_OK only buttonNG is shown, and it carries the OK text.
 		/// </summary>
 		public NormalMessage(string title, string message, MESSAGE_DIALOG_SHOW_TYPE type, int focus, bool validCloseButton = true)
 		{
@@ -68,7 +68,7 @@ namespace RemoteplayUI
 
 			buttonNG.Font = ButtonFont;
 
-			if (type == MESSAGE_DIALOG_SHOW_TYPE.MDST_OK)
+			if (type == MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK)
 			{
 				buttonNG.Text = RpUIres.ceg;
 				buttonOK.Hide();
@@ -78,7 +78,7 @@ namespace RemoteplayUI
 				buttonNG.Text = RpUIres.bzu;
 				buttonOK.Text = RpUIres.cgj;
 			}
-			else if (type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO)
+			else if (type == MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO)
 			{
 				buttonNG.Text = RpUIres.cdg;
 				buttonOK.Text = RpUIres.chc;
@@ -94,7 +94,7 @@ namespace RemoteplayUI
 			buttonNG.Left = this.elementHost1.Width - (buttonNG.Width + (int)(10f * dpi));
 			buttonNG.Update();
 
-			if (type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO || type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO_FOCUS_NO)
+			if (type == MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO || type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO_FOCUS_NO)
 			{
 				//Yesボタンのサイズフォントの設定
 				buttonOK.ForeColor = Color.FromArgb(0x00, 0x00, 0x00);
@@ -127,14 +127,14 @@ namespace RemoteplayUI
 		{
 			switch (type)
 			{
-				case MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO:
-					result = MESSAGE_DIALOG_RESULT.MDR_NO;
+				case MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO:
+					result = MESSAGE_DIALOG_RESULT.RESULT_NO;
 					break;
 				case MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO_FOCUS_NO:
 					result = MESSAGE_DIALOG_RESULT.MDR_NO_FOCUS_NO;
 					break;
 				default:
-					result = MESSAGE_DIALOG_RESULT.MDR_OK;
+					result = MESSAGE_DIALOG_RESULT.RESULT_OK;
 					break;
 			}
 			Close();
@@ -142,7 +142,7 @@ namespace RemoteplayUI
 
 		private void ButtonOKClick(object sender, System.EventArgs e)
 		{
-			result = (type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO_FOCUS_NO) ? MESSAGE_DIALOG_RESULT.MDR_YES_FOCUS_NO : MESSAGE_DIALOG_RESULT.MDR_YES;
+			result = (type == MESSAGE_DIALOG_SHOW_TYPE.MDST_YESNO_FOCUS_NO) ? MESSAGE_DIALOG_RESULT.MDR_YES_FOCUS_NO : MESSAGE_DIALOG_RESULT.RESULT_YES;
 			Close();
 		}
 

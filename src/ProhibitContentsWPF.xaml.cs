@@ -14,7 +14,7 @@ namespace RemoteplayUI
         {
             InitializeComponent();
 
-            this.DataContext = d.ik().cka();
+            this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
             LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
         }
 
@@ -31,7 +31,7 @@ namespace RemoteplayUI
         private void HomeButton_Click1(object sender, RoutedEventArgs e)
         {
             ProhibitContentsWpfEventArgs ea = new ProhibitContentsWpfEventArgs();
-            ea.result = PROHIBIT_CONTENTS_WPF_EVENT.CLOSE;
+            ea.result = PROHIBIT_CONTENTS_WPF_EVENT.EVENT_HOME_BUTTON_CLICKED;
             // At least one handler must be attached before the button can be clicked, because the
             // event is raised without a null check.
             ProhibitContentsWpfEvent(sender, ea);

@@ -83,7 +83,7 @@ namespace RemoteplayUI
             // The font size is in pixels and multiplied by the scale by hand, because
             // GraphicsUnit.Pixel is not scaled by the system.
             Font tabPageFont = new Font(fontSituation.Name, ConstantTable.Float(12) * scale_ratio, fontSituation.Style, GraphicsUnit.Pixel);
-            mSettingResult = SETTING_RESULT.Ok;
+            mSettingResult = SETTING_RESULT.SETTING_RESULT_OK;
             settingValue = new SettingValue();
             bNeedRestart = false;
             ProcessingClickBusy = false;
@@ -242,7 +242,7 @@ namespace RemoteplayUI
 
         private void buttonIpAddress_Click(object sender, EventArgs e)
         {
-            mSettingResult = SETTING_RESULT.IpAddressChanged;
+            mSettingResult = SETTING_RESULT.SETTING_RESULT_IP_DIRECT;
             settingValue.WriteIpAddress(textBoxIpAddress.Text);
             Close();
         }
@@ -335,7 +335,7 @@ namespace RemoteplayUI
         /// </summary>
         private async void settingWpf_SettingWpfEvent(object sender, SettingWpfEventArgs e)
         {
-            if (e.result != SETTING_WPF_EVENT.SignOut)
+            if (e.result != SETTING_WPF_EVENT.EVENT_SIGNOUT)
             {
                 return;
             }
@@ -350,7 +350,7 @@ namespace RemoteplayUI
             // stored sign in state stays as it was.
             if (!await WebView.WaitInitialize())
             {
-                NormalMessage message = new NormalMessage(RpUIres.SignOutError, MESSAGE_DIALOG_SHOW_TYPE.Ok);
+                NormalMessage message = new NormalMessage(RpUIres.SignOutError, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
                 message.ShowDialog();
                 message.Dispose();
                 return;
@@ -365,12 +365,12 @@ namespace RemoteplayUI
 
         private void settingVideoQualityWpf_SettingVideoQualityWpfEvent(object sender, SettingVideoQualityWpfEventArgs e)
         {
-            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.Hdr)
+            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.EVENT_HDR_SETTING_CHANGED)
             {
                 settingValue.EnableHdrValue = e.isHdrEnabled ? 1 : 0;
                 return;
             }
-            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.Resolution)
+            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.EVENT_PS4_RESOLUTION_CHANGED)
             {
                 // A negative index means nothing is selected and is ignored, so the stored
                 // resolution stays as it was.
@@ -385,7 +385,7 @@ namespace RemoteplayUI
             // Changing the frame rate refreshes the debug bandwidth and FPS controls from
             // settingValue. This implies settingValue works those values out from the new frame
             // rate.
-            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.Framerate)
+            if (e.result == SETTING_VIDEO_QUALITY_WPF_EVENT.EVENT_PS4_FRAME_RATE_CHANGED)
             {
                 settingValue.FramerateValue = e.selectedIndex;
                 textBoxBandWidth.Text = settingValue.BandWidthValue.ToString();
@@ -395,12 +395,12 @@ namespace RemoteplayUI
 
         private void settingInformationWpf_SettingInformationWpfEvent(object sender, SettingInformationWpfEventArgs e)
         {
-            if (e.result == SETTING_INFORMATION_WPF_EVENT.OpenUrl)
+            if (e.result == SETTING_INFORMATION_WPF_EVENT.EVENT_SHOW_USER_AGREEMENT)
             {
                 Process.Start(StringTable.Get(22821));
                 return;
             }
-            if (e.result == SETTING_INFORMATION_WPF_EVENT.DataCollection)
+            if (e.result == SETTING_INFORMATION_WPF_EVENT.EVENT_SHOW_APP_DATA_COLLECTION)
             {
                 DataCollection dataCollection = new DataCollection();
                 dataCollection.SetDecisionMode(DATA_COLLECTION_MODE.Setting);
@@ -419,7 +419,7 @@ namespace RemoteplayUI
             {
                 DialogResult = DialogResult.Abort;
                 Close();
-                mSettingResult = SETTING_RESULT.RemoveCompleted;
+                mSettingResult = SETTING_RESULT.SETTING_RESULT_CHANGE_PS4;
             }
         }
 
@@ -518,7 +518,7 @@ namespace RemoteplayUI
             // after Close, so it is what SettingResult reports.
             DialogResult = DialogResult.Abort;
             Close();
-            mSettingResult = SETTING_RESULT.SignedOut;
+            mSettingResult = SETTING_RESULT.SETTING_RESULT_SIGN_OUT;
             return blocked;
         }
 
@@ -780,7 +780,7 @@ namespace RemoteplayUI
         {
             OAUTH_GET_RESULT ret = localUserInfo.GetAccountInfo(localUserInfo.AccessToken);
 
-            if (ret == OAUTH_GET_RESULT.Success)
+            if (ret == OAUTH_GET_RESULT.RESULT_OK)
             {
                 ret = localUserInfo.GetUserProfileBaseUrl(localUserInfo.AccessToken);
             }
@@ -799,7 +799,7 @@ namespace RemoteplayUI
 
             OAUTH_GET_RESULT ret = await Task.Run(() => localGetWpfAccountInfo());
 
-            if (ret == OAUTH_GET_RESULT.Success)
+            if (ret == OAUTH_GET_RESULT.RESULT_OK)
             {
                 SettingValue.IsSignIn = true;
                 settingWpf.BrowseBlockSignOut.IsEnabled = true;

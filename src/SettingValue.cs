@@ -30,6 +30,40 @@ namespace RemoteplayUI
         private const Int32 EnableHdrValue_Off = 1;
         private const Int32 EnableHdrValue_On = 1;
 
+        /// <summary>
+        /// SettingValue keeps only 1 and -1 as data collection values; the other variants only
+        /// need to differ from them. Resolution and frame rate values follow ResolutionSettingIndex
+        /// and FpsSettingIndex, which the engine is sent as well.
+        /// </summary>
+        public const Int32 SETTING_VALUE_DATA_COLLECT_AGREE = 1;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_AGREE2 = 2;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_DISPLAYED_2 = 3;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_AGREE4 = 4;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_DISAGREE = -1;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_DISAGREE2 = -2;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_DISAGREE3 = -3;
+        public const Int32 SETTING_VALUE_DATA_COLLECT_DISAGREE4 = -4;
+        public const Int32 _FULLDATA_ = SETTING_VALUE_DATA_COLLECT_AGREE;
+        public const Int32 _LIMITEDDATA_ = SETTING_VALUE_DATA_COLLECT_DISAGREE;
+        public const Int32 SETTING_VALUE_HDR_DS4_ON = EnableHdrValue_On;
+        public const Int32 RESOLUTION_VALUE_720P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_720;
+        public const Int32 RESOLUTION_VALUE_540P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_540;
+        public const Int32 RESOLUTION_VALUE_360P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_360;
+        public const Int32 RESOLUTION_VALUE_WESELEST = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_1080;
+        public const Int32 REMOTE_PLAY_RESOLUTION_720P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_720;
+        public const Int32 REMOTE_PLAY_RESOLUTION_540P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_540;
+        public const Int32 REMOTE_PLAY_RESOLUTION_360P = (Int32)ResolutionSettingIndex.RESOLUTION_SETTING_360;
+        public const Int32 FRAMERATE_VALUE_30FPS = FramerateValue_30Fps;
+        public const Int32 FRAMERATE_VALUE_60FPS = (Int32)FpsSettingIndex.FPS_SETTING_60;
+        public const Int32 FRAMERATE_VALUE_WESELEST = (Int32)FpsSettingIndex.FPS_SETTING_VARIABLE;
+        public const Int32 REMOTE_PLAY_FPS_30FPS = (Int32)FpsSettingIndex.FPS_SETTING_30;
+        public const Int32 REMOTE_PLAY_FPS_60FPS = (Int32)FpsSettingIndex.FPS_SETTING_60;
+        public const Int32 REMOTE_PLAY_FPS_WESELEST = (Int32)FpsSettingIndex.FPS_SETTING_VARIABLE;
+        public enum DS4_CONTROLLER_TYPE_VALUE
+        {
+            DS4_CONTROLLER_TYPE_DEFAULT,
+        }
+
         private const String VersionNumberValue_Default = "0.0.0.0";
 
         private const Int32 IsSoundVolumeMutedValue_MutedOff = 0;

@@ -339,16 +339,16 @@ namespace RemoteplayUI
                 // Transition side effects are decided from the previous state, so this block must
                 // run before _mic_in_state is assigned. Going from MUTE, DISCONNECT or BUSY to OK
                 // sends the command only while the toolbar is active.
-                if (_mic_in_state == MIC_IN_STATE.MUTE || _mic_in_state == MIC_IN_STATE.DISCONNECT || _mic_in_state == MIC_IN_STATE.BUSY)
+                if (_mic_in_state == MIC_IN_STATE.MUTE || _mic_in_state == MIC_IN_STATE.NO_MIC || _mic_in_state == MIC_IN_STATE.PROHIBIT)
                 {
-                    if (value == MIC_IN_STATE.OK && _isActive)
+                    if (value == MIC_IN_STATE.ACTIVE && _isActive)
                     {
                         AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
                     }
                 }
-                else if (_mic_in_state == MIC_IN_STATE.OK)
+                else if (_mic_in_state == MIC_IN_STATE.ACTIVE)
                 {
-                    if (value == MIC_IN_STATE.MUTE || value == MIC_IN_STATE.DISCONNECT || value == MIC_IN_STATE.BUSY)
+                    if (value == MIC_IN_STATE.MUTE || value == MIC_IN_STATE.NO_MIC || value == MIC_IN_STATE.PROHIBIT)
                     {
                         // The level animation is stopped and its queue emptied first. Otherwise a
                         // pending tick would dequeue a level and overwrite the Mute, NotAvailable
@@ -367,17 +367,17 @@ namespace RemoteplayUI
                     __MicInButtonState = MicInButtonState.Mute;
                     return;
                 }
-                if (_mic_in_state == MIC_IN_STATE.DISCONNECT)
+                if (_mic_in_state == MIC_IN_STATE.NO_MIC)
                 {
                     __MicInButtonState = MicInButtonState.NotAvailable;
                     return;
                 }
-                if (_mic_in_state == MIC_IN_STATE.BUSY)
+                if (_mic_in_state == MIC_IN_STATE.PROHIBIT)
                 {
                     __MicInButtonState = MicInButtonState.Busy;
                     return;
                 }
-                if (_mic_in_state == MIC_IN_STATE.OK)
+                if (_mic_in_state == MIC_IN_STATE.ACTIVE)
                 {
                     __MicInButtonState = MicInButtonState.Ok;
                 }
@@ -732,13 +732,13 @@ namespace RemoteplayUI
 
             if (_showMode)
             {
-                __streaming_toolbar_event_args.result = STREAMING_TOOLBAR_EVENT.TOOLBAR_OPENED;
+                __streaming_toolbar_event_args.result = STREAMING_TOOLBAR_EVENT.EVENT_SHOW_TOOLBAR_COMPLETE;
             }
             else
             {
                 // When fully hidden, any running mic level animation is dropped and the button
                 // returns to plain Ok, so the next show starts clean.
-                if (_mic_in_state == MIC_IN_STATE.OK)
+                if (_mic_in_state == MIC_IN_STATE.ACTIVE)
                 {
                     __tmrMicInButtonAnimation.Stop();
                     __MicInLevelQueue.Clear();
@@ -749,7 +749,7 @@ namespace RemoteplayUI
                 _isActive = false;
 
                 AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(17), 0);
-                __streaming_toolbar_event_args.result = STREAMING_TOOLBAR_EVENT.TOOLBAR_CLOSED;
+                __streaming_toolbar_event_args.result = STREAMING_TOOLBAR_EVENT.EVENT_HIDE_TOOLBAR_COMPLETE;
             }
 
             __StreamingToolBarEventHandlerEvent(this, __streaming_toolbar_event_args);
@@ -804,7 +804,7 @@ namespace RemoteplayUI
         /// </summary>
         public void ShowToolBar()
         {
-            if (_mic_in_state == MIC_IN_STATE.OK)
+            if (_mic_in_state == MIC_IN_STATE.ACTIVE)
             {
                 AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
             }
@@ -1053,7 +1053,7 @@ namespace RemoteplayUI
             // still OK and the toolbar is shown.
             __tmrMicInButtonAnimation.Stop();
 
-            if (_mic_in_state == MIC_IN_STATE.OK && _isActive)
+            if (_mic_in_state == MIC_IN_STATE.ACTIVE && _isActive)
             {
                 AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
             }

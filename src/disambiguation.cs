@@ -26,6 +26,9 @@ namespace RemoteplayUI
         RESULT_SUGGEST,
         RESULT_APPLICATION_CLOSE,
         RESULT_UPDATE_CHECK,
+        CANCEL,
+        ERROR_DIALOG_RESULT_LOG_OUTPUT,
+        ERROR_DIALOG_RESULT_RESETED,
     }
     public enum FORM2_EVENT : uint
     {
@@ -90,6 +93,8 @@ namespace RemoteplayUI
         RESULT_RETRY,
         RESULT_BACK,
         RESULT_CANCEL,
+        MDR_NO_FOCUS_NO,
+        MDR_YES_FOCUS_NO,
     }
 
     public enum MESSAGE_DIALOG_SHOW_TYPE : uint
@@ -97,6 +102,8 @@ namespace RemoteplayUI
         SHOW_OK,
         SHOW_YESNO,
         SHOW_RETRYBACK,
+        MDST_YESNO_FOCUS_NO,
+        MESSAGE_DIALOG_SHOW_TYPE_CLOSED,
     }
     /// <summary>
     /// INVALID is 4, the last value. Values outside 0 to 4 can still be cast into this enum without
@@ -131,6 +138,8 @@ namespace RemoteplayUI
         RESULT_CLOSED,
         RESULT_MAINTENANCE,
         RESULT_OTHER_ERROR,
+        OAUTH_GET_NETWORK_ERROR,
+        OAUTH_GET_AVATAR_DOWNLOAD_ERROR,
     }
     /// <summary>
     /// Each group of options (input type, line type, input mode, enter-key label, capitalization,

@@ -465,13 +465,13 @@ namespace RemoteplayUI.page
             {
                 message = RpUIres.PIN_FORMAT_ERROR_REGISTER;
             }
-            NormalMessage msgDialog = new NormalMessage(message, RpUIres.BUTTON_RETRY, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_TWOBUTTON, 0, true);
+            NormalMessage msgDialog = new NormalMessage(message, RpUIres.BUTTON_RETRY, MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO, 0, true);
             msgDialog.ShowDialog();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             // The right-hand button means retry PIN; any other way of closing the dialog returns
             // to the previous page.
-            ck.result = (msgDialog.NormalMessageResult == MESSAGE_DIALOG_DEFAULTBUTTON.MESSAGE_BUTTONRIGHT) ? CONNECT_RESULT.CONNECT_RESULT_PIN_RETRY : CONNECT_RESULT.CONNECT_RESULT_BACK;
+            ck.result = (msgDialog.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_NO) ? CONNECT_RESULT.CONNECT_RESULT_PIN_RETRY : CONNECT_RESULT.CONNECT_RESULT_BACK;
             ConnectingEvent(this, ck);
         }
 
@@ -488,7 +488,7 @@ namespace RemoteplayUI.page
                 message = RpUIres.CONNECT_TIMEOUT_DIFFERENT_STRING_PS4;
             }
 
-            NormalMessage ck_msg = new NormalMessage(title, message, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_ONEBUTTON_ONLY, 0, true);
+            NormalMessage ck_msg = new NormalMessage(title, message, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK, 0, true);
             ck_msg.ShowDialog();
             ck_msg.Dispose();
 
@@ -502,7 +502,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void OpenDeviceNotFoundErrorDialog()
         {
-            HintDialog.HINT_TYPE type = HintDialog.HINT_TYPE.HINT_TYPE_DEVICE_NOT_FOUND;
+            HintDialog.HINT_TYPE type = HintDialog.HINT_TYPE.NOT_FOUND;
 
             HintDialog hintDialog = new HintDialog(type);
 
@@ -522,11 +522,11 @@ namespace RemoteplayUI.page
             HintDialog hintDialog;
             if (isRegisteredDevice)
             {
-                hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_PRIMARY_DEVICE_NOT_FOUND_REGIST_DEVICE);
+                hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND_REGISTERED_DEVICE);
             }
             else
             {
-                hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_PRIMARY_DEVICE_NOT_FOUND_FIRST);
+                hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND);
             }
 
             hintDialog.ShowDialog();
@@ -553,7 +553,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void OpenCanRegisteredDeviceNotFoundErrorDialog()
         {
-            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_DEVICE_NOT_FOUND_IN_AVAILABELE);
+            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_DEVICE_NOT_FOUND);
 
             hintDialog.ShowDialog();
 
@@ -571,7 +571,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void OpenCanErrorDialog()
         {
-            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_GENERAL_ERROR);
+            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_ERROR);
 
             hintDialog.ShowDialog();
 
@@ -583,7 +583,7 @@ namespace RemoteplayUI.page
         //Canが見つからないときのエラーダイアログ
         public void OpenDeviceNotInCanFoundErrorDialog()
         {
-            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_DEVICE_NOT_FOUND_IN_AVAILABELE);
+            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_DEVICE_NOT_FOUND);
 
             hintDialog.ShowDialog();
 
@@ -605,18 +605,18 @@ namespace RemoteplayUI.page
         {
             Panel panel = panelLoading;
             Color backGroundColor = Color.FromArgb(
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PageBackgroundColor.Color.A,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PageBackgroundColor.Color.R,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PageBackgroundColor.Color.G,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PageBackgroundColor.Color.B);
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.A,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.R,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.G,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.B);
             panel.BackColor = backGroundColor;
 
             Label label = labelDescription;
             Color primaryColor = Color.FromArgb(
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PrimaryTextColor.Color.A,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PrimaryTextColor.Color.R,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PrimaryTextColor.Color.G,
-                (int)ThemeDef.GetInstance().GetCurrentTheme().PrimaryTextColor.Color.B);
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.A,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.R,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.G,
+                (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.B);
             label.ForeColor = primaryColor;
             Graphics gfx = CreateGraphics();
             float surfaceDpiX = gfx.DpiX;
@@ -634,7 +634,7 @@ namespace RemoteplayUI.page
             Font origFont = new Font("メイリオ", 12);
             // The size is given in pixels and scaled by DPI by hand; the 12 in origFont is used
             // only for its name and style.
-            Font newFont = new Font(origFont.Name, (float)ThemeDef.GetInstance().GetCurrentTheme().SmallFontSize * labelFontScale, origFont.Style, GraphicsUnit.Pixel);
+            Font newFont = new Font(origFont.Name, (float)ThemeTable.Singleton().getInstanceOfViewModelTheme().SmallFontSize * labelFontScale, origFont.Style, GraphicsUnit.Pixel);
             labelDescription.Font = newFont;
 
             string orgDescriptionTxt = RpUIres.CONNECT_DESCRIPTION;
@@ -873,7 +873,7 @@ namespace RemoteplayUI.page
             }
             this.Invoke(new MethodInvoker(() =>
             {
-                NormalMessage ck_msg = new NormalMessage(RpUIres.NETWORK_DISCONNECT_MESSAGE, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_ONEBUTTON_ONLY);
+                NormalMessage ck_msg = new NormalMessage(RpUIres.NETWORK_DISCONNECT_MESSAGE, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
                 ck_msg.ShowDialog();
                 ck_msg.Dispose();
                 ConnectingEventArgs ck = new ConnectingEventArgs();
@@ -964,7 +964,7 @@ namespace RemoteplayUI.page
                         // request is dropped and the page goes back.
                         if (!NetworkConnectivityChecker.IsConnectedInternet())
                         {
-                            NormalMessage ck_msg = new NormalMessage(RpUIres.NETWORK_DISCONNECT_MESSAGE, RpUIres.NETWORK_DISCONNECT_DESCRIPTION, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_ONEBUTTON_ONLY, 0, true);
+                            NormalMessage ck_msg = new NormalMessage(RpUIres.NETWORK_DISCONNECT_MESSAGE, RpUIres.NETWORK_DISCONNECT_DESCRIPTION, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK, 0, true);
                             ck_msg.ShowDialog();
                             ck_msg.Dispose();
                             requestState = requestStatus.REQUEST_NONE;
@@ -1072,13 +1072,13 @@ namespace RemoteplayUI.page
             // a re-entrant CheckConnectResult must see it.
             isErrorDialogShowing = true;
             errorDialog.ShowDialog(this);
-            if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.ERROR_DIALOG_RESULT_HINT)
+            if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.RESULT_SUGGEST)
             {
-                HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_CONNECT_ERROR);
+                HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CONNECTION_HINT);
                 hintDialog.ShowDialog(this);
                 hintDialog.Dispose();
             }
-            if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.ERROR_DIALOG_RESULT_EXIT)
+            if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.RESULT_APPLICATION_CLOSE)
             {
                 ConnectingEventArgs closeArgs = new ConnectingEventArgs();
                 closeArgs.result = CONNECT_RESULT.CONNECT_RESULT_CLOSE;
@@ -1257,7 +1257,7 @@ namespace RemoteplayUI.page
                 return;
             }
 
-            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_DUIDNOTFOUND);
+            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.DUID_NOT_FOUND);
             hintDialog.ShowDialog();
             if (hintDialog.DialogResult == DialogResult.Cancel)
             {
@@ -1328,7 +1328,7 @@ namespace RemoteplayUI.page
         private OAUTH_GET_RESULT CheckAccountInfoAsync()
         {
             OAUTH_GET_RESULT result = oauth.GetAccountInfo(oauth.AccessToken);
-            if (result == OAUTH_GET_RESULT.OAUTH_GET_RESULT_SUCCESS)
+            if (result == OAUTH_GET_RESULT.RESULT_OK)
             {
                 result = oauth.GetUserProfileBaseUrl(oauth.AccessToken);
             }
@@ -1353,7 +1353,7 @@ namespace RemoteplayUI.page
                 || (requestState == requestStatus.REQUEST_SEARCHING)
                 )
             {
-                if (result == OAUTH_GET_RESULT.OAUTH_GET_RESULT_SUCCESS)
+                if (result == OAUTH_GET_RESULT.RESULT_OK)
                 {
                     SettingValue.IsSignIn = true;
                     // アカウントIDができたのでログイン処理を開始する
@@ -1362,7 +1362,7 @@ namespace RemoteplayUI.page
                 else
                 {
                     //ログイン失敗通知
-                    NormalMessage ck_msg = new NormalMessage(RpUIres.CONNECT_REGISTERING_MESSAGE_FAIL, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_ONEBUTTON_ONLY);
+                    NormalMessage ck_msg = new NormalMessage(RpUIres.CONNECT_REGISTERING_MESSAGE_FAIL, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
                     ck_msg.ShowDialog();
                     ck_msg.Dispose();
                     requestState = requestStatus.REQUEST_NONE;
@@ -1372,7 +1372,7 @@ namespace RemoteplayUI.page
                     ConnectingEvent(this, ck);
                 }
             }
-            else if (result == OAUTH_GET_RESULT.OAUTH_GET_RESULT_SUCCESS)
+            else if (result == OAUTH_GET_RESULT.RESULT_OK)
             {
                 IntPtr accountIdIntPtr = Marshal.StringToHGlobalUni(oauth.AccountId.ToString());
                 try

@@ -30,7 +30,7 @@ namespace RemoteplayUI.page
             InitializeComponent();
             LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
             // data context
-            this.DataContext = Locales.GetInstance().GetConnectingContext();
+            this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
 
             // Both status lines start empty, so the first StringAnimation call with non-empty text
             // always sees a change and fades it in.
@@ -72,7 +72,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void UpdateHostIcon(bool isTargetPs4)
         {
-            HostImage.Source = isTargetPs4 ? Locales.GetInstance().GetConnectingContext().HostPS4Image : Locales.GetInstance().GetConnectingContext().HostPS5Image;
+            HostImage.Source = isTargetPs4 ? ThemeTable.Singleton().getInstanceOfViewModelTheme().HostPS4Image : ThemeTable.Singleton().getInstanceOfViewModelTheme().HostPS5Image;
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace RemoteplayUI.page
         {
             // Reassigned from the current context because the bound image is not refreshed after a
             // settings change; UpdateLayout makes the new image show at once.
-            DotImageLeft.Source = Locales.GetInstance().GetConnectingContext().ConnectingDotImage;
+            DotImageLeft.Source = ThemeTable.Singleton().getInstanceOfViewModelTheme().ConnectingDotImage;
             DotImageLeft.UpdateLayout();
         }
 
@@ -156,7 +156,7 @@ namespace RemoteplayUI.page
             ConnectingWpfEventArgs _event = new ConnectingWpfEventArgs();
 
             // 処理結果を格納
-            _event.result = CONNECTING_WPF_EVENT.CONNECTING_WPF_EVENT_RESTART;
+            _event.result = CONNECTING_WPF_EVENT.CONNECTING_WPF_EVENT_REGISTER;
 
             // イベントの発火
             ConnectingWpfEvent(sender, _event);

@@ -176,7 +176,7 @@ namespace RemoteplayUI.page
 			if (mostRecentlyUsedDeviceIndex <= 0)
 			{
 				//登録デバイスがない場合はヒントを表示
-				HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_NO_REGISTERED_DEVICE);
+				HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND);
 				hintDialog.ShowDialog();
 
 				if (hintDialog.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -294,16 +294,16 @@ namespace RemoteplayUI.page
 			//解像度
 			switch ((isPHR) ? settingValue.ResolutionValue : settingValue.PprResolutionValue)
 			{
-				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_360P:
+				case (int)ResolutionSettingIndex.RESOLUTION_SETTING_360:
 					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_360P);
 					break;
-				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_540P:
+				case (int)ResolutionSettingIndex.RESOLUTION_SETTING_540:
 					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_540P);
 					break;
-				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_720P:
+				case (int)ResolutionSettingIndex.RESOLUTION_SETTING_720:
 					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_720P);
 					break;
-				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_1080P:
+				case (int)ResolutionSettingIndex.RESOLUTION_SETTING_1080:
 					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_1080P);
 					break;
 			}
@@ -366,7 +366,7 @@ namespace RemoteplayUI.page
 					normalMessage.Dispose();
 
 					// OK on the confirmation keeps the user on this screen, so no event is raised.
-					if (normalMessage.NormalMessageResult == NORMAL_MESSAGE_RESULT.NORMAL_MESSAGE_RESULT_OK)
+					if (normalMessage.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_OK)
 					{
 						return;
 					}
@@ -408,7 +408,7 @@ namespace RemoteplayUI.page
 		private void ConnectionTarget_ConnectionTargetWpfEvent(object sender, ConnectionTargetWpfEventArgs e)
 		{
 			// Only cancel is forwarded; other results from the WPF view raise nothing.
-			if (e.result == CONNECTION_TARGET_WPF_EVENT.CONNECTION_TARGET_WPF_EVENT_CANCEL)
+			if (e.result == CONNECTION_TARGET_WPF_EVENT.CONNECTION_TARGET_WPF_EVENT_BACK)
 			{
 				ConnectionTargetEventArgs cancelResult = new ConnectionTargetEventArgs();
 				cancelResult.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_CANCEL;

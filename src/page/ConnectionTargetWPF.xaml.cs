@@ -26,7 +26,7 @@ namespace RemoteplayUI.page
 			Object oretkey = new RpUIRegistry();
 			DataContext = oretkey;
 
-			ConnectTargetGuide.Text = RpUIres.T("RPUI_PC_REMOTE_CONNECT_GUIDE");
+			ConnectTargetGuide.Text = RpUIres.ResourceManager.GetString("RPUI_PC_REMOTE_CONNECT_GUIDE", RpUIres.Culture);
 		}
 
 

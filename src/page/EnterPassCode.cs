@@ -235,7 +235,7 @@ namespace RemoteplayUI.page
 				wpfPasscodeGuide1.updatePasscodeImageVisibility(passcode_num);
 				if (isError)
 				{
-					wpfPasscodeGuide1.SetPassCodeDescription(RpUIres.T("RPUI_PASSCODE_ERR"));
+					wpfPasscodeGuide1.SetPassCodeDescription(RpUIres.ResourceManager.GetString("RPUI_PASSCODE_ERR", RpUIres.Culture));
 				}
 				else
 				{
@@ -245,7 +245,7 @@ namespace RemoteplayUI.page
 					// other value the normal one.
 					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
 					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(wParam);
-					var description = result == 0 ? RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE") : RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE");
+					var description = result == 0 ? RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE", RpUIres.Culture) : RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE", RpUIres.Culture);
 					wpfPasscodeGuide1.SetPassCodeDescription(description);
 				}
 			}
@@ -292,7 +292,7 @@ namespace RemoteplayUI.page
 					RpUIRegistry.regStrGet("DISP_STR_IDENTIFY_SWITCH", wParam);
 					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
 					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(wParam);
-					Description = result == 0 ? RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE") : RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE");
+					Description = result == 0 ? RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE", RpUIres.Culture) : RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE", RpUIres.Culture);
 
 					wpfPasscodeGuide1.SetPassCodeDescription(Description);
 				}
@@ -338,7 +338,7 @@ namespace RemoteplayUI.page
 						case 0:
 							ErrorDialog errorDialog = new ErrorDialog();
 							errorDialog.ShowDialog(this);
-							if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.ERROR_DIALOG_RESULT_HINT)
+							if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.RESULT_SUGGEST)
 							{
 								HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.HINT_TYPE_PASSCODE);
 								hintDialog.ShowDialog(this);

@@ -47,7 +47,7 @@ namespace RemoteplayUI.page
 		{
 			// YES completes at once and DETAILS completes only on OK in the dialog. Any other
 			// result raises nothing, so the page stays up.
-			if (PlatformPrivacyWpfResult.PLATFORM_PRIVACY_WPF_RESULT_YES == e.result)
+			if (PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_FINISH == e.result)
 			{
 				SettingValue settingValue = new SettingValue();
 				settingValue.DataCollectionValue = (int)DataCollectionResult.DATA_COLLECTION_RESULT_DECISION_SELECT;	// OK を選択
@@ -57,14 +57,14 @@ namespace RemoteplayUI.page
 				// sender is the page.
 				PlatformPrivacyEvent(sender, returnEvent);
 			}
-			else if (PlatformPrivacyWpfResult.PLATFORM_PRIVACY_WPF_RESULT_DETAILS == e.result)
+			else if (PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_MODIFY == e.result)
 			{
 				DataCollection dataCollection = new DataCollection();
-				dataCollection.SetDecisionMode(DATA_COLLECTION_MODE.DATA_COLLECTION_MODE_DIALOG);
+				dataCollection.SetDecisionMode(DATA_COLLECTION_MODE.DECISION);
 				dataCollection.ShowDialog(this);
 				// Closing the dialog without OK raises no event, so the user can choose again on
 				// this page.
-				if (DataCollection.RpDialogResult.RP_DIALOG_RESULT_OK == dataCollection.DialogResult)
+				if (DialogResult.OK == dataCollection.DialogResult)
 				{
 					PlatformPrivacyEventArgs returnEvent = new PlatformPrivacyEventArgs();
 					returnEvent.result = PLATFORM_PRIVACY_RESULT.PLATFORM_PRIVACY_RESULT_PROCESSING_COMPLETED;

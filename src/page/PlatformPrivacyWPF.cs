@@ -4,7 +4,6 @@ namespace RemoteplayUI.page
     using System.Windows.Controls;
     using System.Windows.Navigation;
     using RemoteplayUI;
-    using RpCapri;
 
     public partial class PlatformPrivacyWPF : UserControl
     {
@@ -19,7 +18,7 @@ namespace RemoteplayUI.page
         {
           this.InitializeComponent();
           LocaleChecker.AdjustFontAndLayoutForWindowsControls((UserControl) this);
-          DataContext = Locator.GetLocator().RegisterguideMainViewModel;
+          DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
           ConfirmButton.Content = RpUIres.can;
           ModifySettingButton.Content = RpUIres.cda;
           DataCollection.Text = RpUIres.ccv;

@@ -7,7 +7,6 @@ namespace RemoteplayUI.page
     using System.Windows.Input;
     using System.Windows.Media;
     using RemoteplayUI;
-    using RpCapri;
 
     public partial class RegisterGuideWPF : UserControl
     {
@@ -28,7 +27,7 @@ namespace RemoteplayUI.page
           LocaleChecker.AdjustFontAndLayoutForWindowsControls((UserControl) this);
           // Stays disabled until TextChanged sees exactly 54 characters.
           this.RegisterButton.IsEnabled = false;
-          this.DataContext = Locator.GetLocator().RegisterguideMainViewModel;
+          this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
         }
 
         /// <summary>
@@ -40,9 +39,9 @@ namespace RemoteplayUI.page
           this.RegisterGuide.Text = guideStr;
           this.RegisterDetail.Text = detailStr;
           this.RegisterTextBox.Text = RpUIres.cbm;
-          this.RegisterTextBox.Foreground = (Brush) Locator.GetLocator().RegisterguideMainViewModel.PlaceholderColor;
-          this.RegisterTextBox.Width = Locator.GetLocator().ThemeScale * 14.0;
-          this.RegisterTextBox.Height = Locator.GetLocator().ThemeScale * 15.0;
+          this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
+          this.RegisterTextBox.Width = ThemeTable.Singleton().getLargeText() * 14.0;
+          this.RegisterTextBox.Height = ThemeTable.Singleton().getLargeText() * 15.0;
           this.RegisterButton.Content = RpUIres.cej;
           this.m_isPincodePlaceHolder = false;
         }
@@ -100,7 +99,7 @@ namespace RemoteplayUI.page
             if (this.m_isPincodePlaceHolder && length == 0)
             {
               this.RegisterTextBox.Text = RpUIres.cbm;
-              this.RegisterTextBox.Foreground = (Brush) Locator.GetLocator().RegisterguideMainViewModel.PlaceholderColor;
+              this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
               this.m_isPincodePlaceHolder = false;
               return;
             }
@@ -110,14 +109,14 @@ namespace RemoteplayUI.page
           // colour and sets the flag.
           if (length > 0)
           {
-            this.RegisterTextBox.Foreground = (Brush) Locator.GetLocator().RegisterguideMainViewModel.PrimaryTextColor;
+            this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor;
             this.m_isPincodePlaceHolder = true;
           }
         }
 
         public void UpdateTextBoxColor()
         {
-          this.RegisterTextBox.Foreground = this.m_isPincodePlaceHolder ? (Brush) Locator.GetLocator().RegisterguideMainViewModel.PrimaryTextColor : (Brush) Locator.GetLocator().RegisterguideMainViewModel.PlaceholderColor;
+          this.RegisterTextBox.Foreground = this.m_isPincodePlaceHolder ? (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor : (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
         }
 
         /// <summary>
@@ -126,8 +125,8 @@ namespace RemoteplayUI.page
         /// </summary>
         public void AdjustTextBoxAlignmentIfNeeded()
         {
-          this.RegisterTextBox.Width = Locator.GetLocator().ThemeScale * 14.0;
-          this.RegisterTextBox.Height = Locator.GetLocator().ThemeScale * 15.0;
+          this.RegisterTextBox.Width = ThemeTable.Singleton().getLargeText() * 14.0;
+          this.RegisterTextBox.Height = ThemeTable.Singleton().getLargeText() * 15.0;
           this.RegisterTextBox.Margin = new Thickness(4.0);
           // Layout is forced so TranslatePoint reads the updated positions.
           this.RegisterTextBox.UpdateLayout();

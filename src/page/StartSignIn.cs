@@ -251,13 +251,13 @@ namespace RemoteplayUI.page
 				// download errors after sign-in, shows the generic sign-in error.
 				if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_NETWORK_ERROR)
 				{
-					NormalMessage normalMessage = new NormalMessage(RpUIres.NetworkErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_DIALOG_SHOW_OK);
+					NormalMessage normalMessage = new NormalMessage(RpUIres.NetworkErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
 					normalMessage.ShowDialog();
 					normalMessage.Dispose();
 				}
 				else
 				{
-					NormalMessage normalMessage2 = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_DIALOG_SHOW_OK);
+					NormalMessage normalMessage2 = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
 					normalMessage2.ShowDialog();
 					normalMessage2.Dispose();
 				}
@@ -287,7 +287,7 @@ namespace RemoteplayUI.page
 					this.signInOutWebView = new SignInOutWebView();
 					if (!await this.signInOutWebView.WaitInitialize())
 					{
-						NormalMessage normalMessage = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.MESSAGE_DIALOG_SHOW_OK);
+						NormalMessage normalMessage = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
 						normalMessage.ShowDialog();
 						normalMessage.Dispose();
 						StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
@@ -390,17 +390,17 @@ namespace RemoteplayUI.page
 			// Cleared first so a failed refresh never leaves an earlier sign-in marked as active.
 			SettingValue.IsSignIn = false;
 			OAUTH_GET_RESULT oauth_GET_RESULT = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				oauth_GET_RESULT = this.oauth2Base.GetUserProfileBaseUrl(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
 				AccountInfo.GetInstance.OnlineId = this.oauth2Base.OnlineId;
 				oauth_GET_RESULT = this.oauth2Base.GetUserProfilePersonalData(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				AccountInfo.GetInstance.UserFirstName = this.oauth2Base.UserFirstName;
 				AccountInfo.GetInstance.UserLastName = this.oauth2Base.UserLastName;
@@ -428,22 +428,22 @@ namespace RemoteplayUI.page
 			// GetAccountInfo uses oauth2Base.AccessToken.
 			OAUTH_GET_RESULT oauth_GET_RESULT = this.oauth2Base.GetAccessToken(1, this.signInOutWebView.AuthCode, this.npInfo.NpClientId, this.npInfo.NpClientSecret, out text);
 			SettingValue.IsSignIn = false;
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				oauth_GET_RESULT = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
 				AccountInfo.GetInstance.OnlineId = this.oauth2Base.OnlineId;
 				oauth_GET_RESULT = this.oauth2Base.GetUserProfileBaseUrl(text);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
 				oauth_GET_RESULT = this.oauth2Base.GetUserProfilePersonalData(text);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_OK)
+			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				AccountInfo.GetInstance.UserFirstName = this.oauth2Base.UserFirstName;
 				AccountInfo.GetInstance.UserLastName = this.oauth2Base.UserLastName;

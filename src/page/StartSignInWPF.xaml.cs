@@ -1,5 +1,3 @@
-using RemoteplayUI.Control;
-using RemoteplayUI.Locale;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
@@ -28,7 +26,7 @@ namespace RemoteplayUI.page
 		{
 			InitializeComponent();
 			LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
-			DataContext = d.ik().cka();
+			DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
 		}
 
 		public void Init(float scale)

@@ -1,4 +1,3 @@
-using RemoteplayUI.commonControl;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -96,7 +95,7 @@ namespace RemoteplayUI.page
             switch (e.result)
             {
                 case STARTUP_WPF_EVENT.EVENT_CONNECT_DS4:
-                    NormalMessage normalMessage = new NormalMessage(RpUIres.StartConnectDualSenseWirelessControllerConnectimpossible, RpUIres.DualsensewirelesscontrollerConnecttoUSBconnection, MESSAGE_DIALOG_SHOW_TYPE.OK, 0, true);
+                    NormalMessage normalMessage = new NormalMessage(RpUIres.StartConnectDualSenseWirelessControllerConnectimpossible, RpUIres.DualsensewirelesscontrollerConnecttoUSBconnection, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK, 0, true);
                     normalMessage.ShowDialog(this);
                     normalMessage.Dispose();
                     break;
@@ -111,7 +110,7 @@ namespace RemoteplayUI.page
                         SETTING_RESULT res = settingPage.SettingResult;
                         switch (res)
                         {
-                            case SETTING_RESULT.SETTING_RESULT_CONNECT:
+                            case SETTING_RESULT.SETTING_RESULT_IP_DIRECT:
                                 // Stop the controller poll before handing control to the host, so
                                 // the tick cannot update a page that is being left.
                                 timer.Stop();
@@ -123,7 +122,7 @@ namespace RemoteplayUI.page
                                 args.ip_Value = settingValue.IpAddressValue;
                                 StartUpHandler(sender, args);
                                 break;
-                            case SETTING_RESULT.SETTING_RESULT_DISCONNECT:
+                            case SETTING_RESULT.SETTING_RESULT_SIGN_OUT:
                                 timer.Stop();
                                 StartUpEventArgs argsDisconnect = new StartUpEventArgs();
                                 argsDisconnect.result = STARTUP_RESULT.STARTUP_RESULT_DISCONNECT;
@@ -161,11 +160,11 @@ namespace RemoteplayUI.page
         {
             switch (e.result)
             {
-                case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_CHANGE:
+                case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_OK:
                     startupType = SATARTUP_PROC_TYPE.OTHER_CONNECTION;
                     RemotePlayStart();
                     break;
-                case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_CONNECT:
+                case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_CANCEL:
                     startupType = SATARTUP_PROC_TYPE.CANCEL;
                     RemotePlayStart();
                     break;
@@ -234,11 +233,11 @@ namespace RemoteplayUI.page
             Marshal.FreeCoTaskMem(ptrDs4State);
             if (0 == ds4State)
             {
-                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DS4BT_DISCONNECTED);
+                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DISCONNECT_DS4);
             }
             else
             {
-                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DS4BT_CONNECTED);
+                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.CONNECT_DS4);
             }
         }
 
@@ -368,10 +367,10 @@ namespace RemoteplayUI.page
                     // notifying the host. The dialog is read after Dispose.
                     if (startupType == SATARTUP_PROC_TYPE.CANCEL)
                     {
-                        NormalMessage connectMessage = new NormalMessage(RpUIres.ConnectToOtherDeviceTitle, RpUIres.ConnectToOtherDeviceMessage, MESSAGE_DIALOG_SHOW_TYPE.OK, 0, true);
+                        NormalMessage connectMessage = new NormalMessage(RpUIres.ConnectToOtherDeviceTitle, RpUIres.ConnectToOtherDeviceMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK, 0, true);
                         connectMessage.ShowDialog();
                         connectMessage.Dispose();
-                        if (connectMessage.NormalMessageResult == NORMALMESSAGE_RESULT.NORMALMESSAGE_RESULT_CANCEL)
+                        if (connectMessage.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_CANCEL)
                         {
                             return;
                         }
@@ -423,12 +422,12 @@ namespace RemoteplayUI.page
             {
                 if (startupType == SATARTUP_PROC_TYPE.CANCEL)
                 {
-                    NormalMessage connectMessage = new NormalMessage(RpUIres.ConnectToOtherDeviceTitle, RpUIres.ConnectToOtherDeviceMessage, MESSAGE_DIALOG_SHOW_TYPE.OK, 0, true);
+                    NormalMessage connectMessage = new NormalMessage(RpUIres.ConnectToOtherDeviceTitle, RpUIres.ConnectToOtherDeviceMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK, 0, true);
                     connectMessage.ShowDialog();
                     connectMessage.Dispose();
                     // The count may already have arrived while the notice was open. In that case
                     // neither cancel nor the wait dialog applies.
-                    if (deviceIndex < 0 && connectMessage.NormalMessageResult == NORMALMESSAGE_RESULT.NORMALMESSAGE_RESULT_CANCEL)
+                    if (deviceIndex < 0 && connectMessage.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_CANCEL)
                     {
                         return;
                     }
@@ -449,7 +448,7 @@ namespace RemoteplayUI.page
             StartUpEventArgs args = new StartUpEventArgs();
             if (deviceIndex <= 0)
             {
-                HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.NO_DEVICE_FOUND);
+                HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND);
                 hintDialog.ShowDialog();
                 if (hintDialog.DialogResult == DialogResult.OK)
                 {
@@ -577,11 +576,11 @@ namespace RemoteplayUI.page
             // already freed.
             downloadUrl = sendOutput.downloadUrl.ToString();
             sha256Str = sendOutput.downloadSha256.ToString();
-            NormalMessage clientDownloadNotice = new NormalMessage(RpUIres.ClientDownloadNotice, MESSAGE_DIALOG_SHOW_TYPE.YESNO, (int)BUTTON_TYPE.YESNO, false);
+            NormalMessage clientDownloadNotice = new NormalMessage(RpUIres.ClientDownloadNotice, MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO, (int)BUTTON_TYPE.YESNO, false);
             clientDownloadNotice.ShowDialog();
-            NORMALMESSAGE_RESULT ret = clientDownloadNotice.NormalMessageResult;
+            MESSAGE_DIALOG_RESULT ret = clientDownloadNotice.NormalMessageResult;
             clientDownloadNotice.Dispose();
-            if (ret == NORMALMESSAGE_RESULT.NORMALMESSAGE_RESULT_YES)
+            if (ret == MESSAGE_DIALOG_RESULT.RESULT_YES)
             {
                 DownloadProgress downloadProgress = new DownloadProgress
                 {
@@ -594,9 +593,9 @@ namespace RemoteplayUI.page
                 StartUpHandler(this, args);
                 return;
             }
-            else if (ret == NORMALMESSAGE_RESULT.NORMALMESSAGE_RESULT_NO)
+            else if (ret == MESSAGE_DIALOG_RESULT.RESULT_NO)
             {
-                NormalMessage cancellationNotice = new NormalMessage(RpUIres.CancellationNotice, MESSAGE_DIALOG_SHOW_TYPE.OK);
+                NormalMessage cancellationNotice = new NormalMessage(RpUIres.CancellationNotice, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
                 cancellationNotice.ShowDialog();
                 cancellationNotice.Dispose();
 
@@ -627,11 +626,11 @@ namespace RemoteplayUI.page
             Marshal.FreeCoTaskMem(ptr);
             if (ds4State == 0)
             {
-                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DS4BT_DISCONNECTED);
+                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DISCONNECT_DS4);
             }
             else
             {
-                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.DS4BT_CONNECTED);
+                StartUpWPF.SetConnectMode(StartUpWPF.CONNECT_DS4_MODE.CONNECT_DS4);
             }
         }
         /// <summary>

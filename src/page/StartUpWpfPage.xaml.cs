@@ -34,7 +34,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public StartUpWPF() {
             InitializeComponent();
-            DataContext = Util.getInstance().setDataContext();
+            DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
             LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
 
         }
@@ -144,7 +144,7 @@ namespace RemoteplayUI.page
         private void OtherConnectionButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_OUTSIDE_DEVICES;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_OTHER_CONNECTION;
             // Invoke without a null check throws if no handler is attached; the same holds for
             // every click handler here.
             StartUpWpfEvent.Invoke(sender, event_param);
@@ -153,14 +153,14 @@ namespace RemoteplayUI.page
         private void StartButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_START;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_START_CONNECTION;
             StartUpWpfEvent.Invoke(sender, event_param);
         }
 
         private void ControllerButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_CONTROLLER;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_CONNECT_DS4;
 
             StartUpWpfEvent.Invoke(sender, event_param);
         }
@@ -169,7 +169,7 @@ namespace RemoteplayUI.page
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
 
-            event_param.result = STARTUP_WPF_EVENT.SELECT_SETTINGS;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_SETTINGS;
             StartUpWpfEvent.Invoke(sender, event_param);
         }
     }

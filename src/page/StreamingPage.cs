@@ -60,7 +60,7 @@ namespace RemoteplayUI.page
                 errorDialog.ShowDialog(ownerForm);
 
                 // Only the FAQ choice opens a browser; every other result just closes the dialog.
-                if ((uint)errorDialog.ErrorDialogResult == (uint)ERROR_DIALOG_RESULT.FAQ)
+                if ((uint)errorDialog.ErrorDialogResult == (uint)ERROR_DIALOG_RESULT.RESULT_SUGGEST)
                 {
                     try
                     {
