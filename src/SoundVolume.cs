@@ -940,7 +940,7 @@ namespace RemoteplayUI
                     image = this.twelveBackGroundImage;
                 }
             }
-            else if (v <= 75)
+            else if (v <= 14)
             {
                 if (this.isPushing == true)
                 {
@@ -951,7 +951,7 @@ namespace RemoteplayUI
                     image = this.mutedBackGroundImage;
                 }
             }
-            else if (v <= 14)
+            else if (v <= 75)
             {
                 if (this.isPushing == true)
                 {

@@ -408,12 +408,12 @@ namespace RemoteplayUI
                     _SoundVolumeState = SOUND_VOLUME_STATE.MUTE;
                     return;
                 }
-                if (_volume <= ConstantTable.Int(75))
+                if (_volume <= ConstantTable.Int(14))
                 {
                     _SoundVolumeState = SOUND_VOLUME_STATE.SOUND_LOW;
                     return;
                 }
-                if (_volume <= ConstantTable.Int(14))
+                if (_volume <= ConstantTable.Int(75))
                 {
                     _SoundVolumeState = SOUND_VOLUME_STATE.SOUND_MIDDLE;
                     return;
