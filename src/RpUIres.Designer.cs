@@ -2505,6 +2505,15 @@ namespace RemoteplayUI
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The connection is unstable, so the video quality has been lowered.
+        /// </summary>
+        internal static string quality_lowered_msg {
+            get {
+                return ResourceManager.GetString("quality_lowered_msg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Put the console into sleep mode when quitting.
         /// </summary>
         internal static string remote_play_sleep_mode_start_setting {

@@ -147,7 +147,7 @@ namespace RemoteplayUI.page
             // API code, and other messages are ignored.
             switch (m.Msg)
             {
-                case (int)StreamingForm.COMMON_STREAMING_CALL_BACK:
+                case (int)Form2.COMMON_STREAMING_CALL_BACK:
                     int param = (int)m.WParam;
                     switch ((uint)param)
                     { //コールバックされてきたので、コールバック処理
