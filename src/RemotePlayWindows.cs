@@ -2,23 +2,41 @@ namespace RemoteplayUI
 {
     using System;
     using System.Windows.Forms;
+    using RemoteplayUI.page;
 
     /// <summary>
     /// The main window of the UI, run by StartUp.StartRemotePlayUI on its STA thread. It hands its
-    /// own handle to the engine, shows the pages and routes the engine's window messages to the
-    /// page that is shown.
+    /// own handle to the engine, creates the pages, subscribes their events, shows one page at a
+    /// time by the results they report, and routes the engine's window messages to the page that
+    /// is shown.
     /// </summary>
     public class RemotePlayWindows : Form
     {
+        /// <summary>The engine's notify message; wParam carries an RpEvent code.</summary>
+        private const int WM_REMOTEPLAY_NOTIFY = 1095;
+
+        private const int WM_SETTINGCHANGE = 0x001A;
+
         private delegate void PageWndProc(ref Message m);
 
-        /// <summary>The LocalWndProc of the page that is shown; null while no page is shown.</summary>
+        /// <summary>The LocalWndProc of the page that is shown; null while no page takes messages.</summary>
         private PageWndProc shownPageWndProc;
+
+        private UserControl shownPage;
+
+        private page.PlatformPrivacy platformPrivacy;
+        private page.StartSignIn startSignIn;
+        private page.StartUp startUp;
+        private page.ConnectionTarget connectionTarget;
+        private page.Connecting connecting;
+        private page.RegisterGuide registerGuide;
+        private page.EnterPassCode enterPassCode;
+        private Form2 streamingForm;
 
         public RemotePlayWindows(long hndl)
         {
             NativeMethod.SetGlobalWinHook(hndl);
-            this.Text = "RemotePlay";
+            this.Text = RpUIres.KREMOTEPLAY;
             this.ClientSize = new System.Drawing.Size(1024, 768);
         }
 
@@ -29,19 +47,354 @@ namespace RemoteplayUI
             RemotePlayCtlMethods.sendmainwindowhandlePtr(this.Handle);
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            // The pages are made once the window runs its message loop, so that the window and its
+            // handle exist before the first page talks to the engine.
+            this.BeginInvoke(new MethodInvoker(this.StartScreens));
+        }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            if (this.startUp != null)
+            {
+                this.startUp.StartUpScrrenTerminate();
+            }
             RemotePlayCtlMethods.finPtr();
             base.OnFormClosed(e);
         }
 
         protected override void WndProc(ref Message m)
         {
+            if (m.Msg == WM_SETTINGCHANGE)
+            {
+                ThemeTable.Singleton().getCurrentTheme();
+                if (this.connecting != null)
+                {
+                    this.connecting.UpdateThemeColor();
+                    this.registerGuide.UpdateThemeColor();
+                    this.registerGuide.AdjustLayout();
+                }
+            }
+            if (m.Msg == WM_REMOTEPLAY_NOTIFY && (int)m.WParam == (int)RpEvent.BELRAVEL_RP_EVENT_CHECK_UPDATE_RESULT && this.startUp != null)
+            {
+                this.startUp.SetUpdateResult((int)m.LParam != 0);
+            }
             if (this.shownPageWndProc != null)
             {
                 this.shownPageWndProc(ref m);
+                // The device count that the connection target page waits for has arrived.
+                if (this.shownPage == this.connectionTarget &&
+                    m.Msg == (int)PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID.PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID_DEVICE_DISCOVERY)
+                {
+                    this.connectionTarget.CheckDeviceList();
+                }
             }
             base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// Reads the configuration and the stored settings, creates every page with its event
+        /// subscribed, and shows the page that the stored state calls for.
+        /// </summary>
+        private void StartScreens()
+        {
+            new NpInfo().Initialise();
+            SettingValue settingValue = new SettingValue(this);
+            settingValue.InitSettingValue();
+
+            this.platformPrivacy = new page.PlatformPrivacy();
+            this.platformPrivacy.PlatformPrivacyEvent += new PlatformPrivacyEventHandler(this.PlatformPrivacyEvent);
+            this.startSignIn = new page.StartSignIn();
+            this.startSignIn.StartSignInEvent += new StartSignInEventHandler(this.StartSignInEvent);
+            this.startUp = new page.StartUp();
+            this.startUp.StartUpEvent += new StartupEventHandler(this.StartUpEvent);
+            this.connectionTarget = new page.ConnectionTarget();
+            this.connectionTarget.ConnectionTargetEvent += new ConnectionTargetEventHandler(this.ConnectionTargetEvent);
+            this.connecting = new page.Connecting();
+            this.connecting.ConnectingEvent += new ConnectingEventHandler(this.ConnectingEvent);
+            this.registerGuide = new page.RegisterGuide();
+            this.registerGuide.RegisterGuideEvent += new RegisterGuideEventHandler(this.RegisterGuideEvent);
+            this.enterPassCode = new page.EnterPassCode();
+            this.enterPassCode.EnterPassCodeEvent += new EnterPassCodeEventHandler(this.EnterPassCodeEvent);
+            foreach (UserControl pageControl in new UserControl[] { this.platformPrivacy, this.startSignIn, this.startUp,
+                this.connectionTarget, this.connecting, this.registerGuide, this.enterPassCode })
+            {
+                pageControl.Dock = DockStyle.Fill;
+                pageControl.Visible = false;
+                this.Controls.Add(pageControl);
+            }
+
+            // Consent is given once the privacy page has stored its decision.
+            if (settingValue.DataCollectionValue != (int)DataCollectionResult.DATA_COLLECTION_RESULT_DECISION_SELECT)
+            {
+                this.ShowPage(this.platformPrivacy, null);
+            }
+            else if (!SettingValue.IsSignIn)
+            {
+                this.ShowSignIn();
+            }
+            else
+            {
+                this.ShowStartPage();
+            }
+        }
+
+        private void ShowPage(UserControl pageControl, PageWndProc wndProc)
+        {
+            if (this.shownPage == this.startUp && pageControl != this.startUp)
+            {
+                this.startUp.StartUpScrrenTerminate();
+            }
+            if (this.shownPage != null && this.shownPage != pageControl)
+            {
+                this.shownPage.Visible = false;
+            }
+            this.shownPage = pageControl;
+            this.shownPageWndProc = wndProc;
+            pageControl.Visible = true;
+            pageControl.Focus();
+        }
+
+        private void ShowSignIn()
+        {
+            this.ShowPage(this.startSignIn, this.startSignIn.LocalWndProc);
+            this.startSignIn.SetEnableSignInButton(true);
+        }
+
+        private void ShowStartPage()
+        {
+            this.ShowPage(this.startUp, this.startUp.LocalWndProc);
+            this.startUp.StartUpScrrenInit();
+        }
+
+        /// <summary>Shows the connecting page and starts the search or connection the type names.</summary>
+        private void ShowConnecting(CONNECT_TYPE type, string ipAddress)
+        {
+            this.ShowPage(this.connecting, this.connecting.LocalWndProc);
+            this.connecting.SetSearchType(type, ipAddress);
+            this.connecting.OpenScreen();
+            if (type == CONNECT_TYPE.CONNECT_TYPE_SEARCH)
+            {
+                RemotePlayCtlMethods.clistartPtr();
+            }
+            else if (type == CONNECT_TYPE.CONNECT_TYPE_IP)
+            {
+                RemotePlayCtlMethods.constartPtr(ipAddress);
+            }
+        }
+
+        private void ShowRegisterGuide(REGISTER_MODE mode)
+        {
+            this.ShowPage(this.registerGuide, null);
+            this.registerGuide.SetRegisterMode(mode);
+            this.registerGuide.AdjustLayout();
+            this.registerGuide.SetFocus();
+        }
+
+        private void LeaveConnecting()
+        {
+            this.connecting.CloseScreen();
+            this.connecting.ClearStatus();
+        }
+
+        private void PlatformPrivacyEvent(object sender, PlatformPrivacyEventArgs e)
+        {
+            if (e.result == PLATFORM_PRIVACY_RESULT.PLATFORM_PRIVACY_RESULT_PROCESSING_COMPLETED)
+            {
+                this.ShowSignIn();
+            }
+        }
+
+        private void StartSignInEvent(object sender, StartSignInEventArgs e)
+        {
+            switch (e.result)
+            {
+                case START_SIGN_IN_RESULT.START_SIGN_IN_OK:
+                case START_SIGN_IN_RESULT.START_SIGN_IN_SAME_ACCOUNT:
+                    this.ShowStartPage();
+                    break;
+                case START_SIGN_IN_RESULT.START_SIGN_IN_FAILED:
+                    this.startSignIn.SetEnableSignInButton(true);
+                    break;
+                case START_SIGN_IN_RESULT.START_SIGN_DATA_COLLECTION_DETAILS:
+                    using (DataCollectDetail detail = new DataCollectDetail())
+                    {
+                        detail.ShowDialog(this);
+                    }
+                    break;
+            }
+        }
+
+        private void StartUpEvent(object sender, StartUpEventArgs e)
+        {
+            switch (e.result)
+            {
+                case STARTUP_RESULT.STARTUP_RESULT_CONNECT:
+                    this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_SEARCH, "");
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_CONNECT_IP:
+                    this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_IP, e.ip_Value);
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_DISCONNECT:
+                    this.ShowSignIn();
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_FAIL:
+                    this.ShowRegisterGuide(REGISTER_MODE.REGISTER_MODE_BY_NOT_FOUND);
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_FAIL_CONNECT_ALREADY:
+                    this.ShowPage(this.connectionTarget, this.connectionTarget.LocalWndProc);
+                    this.connectionTarget.SetConnectionTargetType(CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_CONNECT);
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_FAIL_CONNECT_OTHER:
+                    // The device count has arrived by now (the wait dialog closes on it).
+                    this.startUp.CheckDeviceList();
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_RETURN_KEYWAIT:
+                    this.ShowStartPage();
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_SKIP_UPDATE:
+                    this.startUp.SetUpdateResult(false);
+                    this.startUp.RemotePlayStartConnectToRegisterdDevice();
+                    break;
+                case STARTUP_RESULT.STARTUP_RESULT_UPDATE_FINISH:
+                    // The downloaded installer takes over.
+                    this.Close();
+                    break;
+            }
+        }
+
+        private void ConnectionTargetEvent(object sender, ConnectionTargetEventArgs e)
+        {
+            switch (e.result)
+            {
+                case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_OK_NO_DATA:
+                    // A registered device is chosen: connect to it with the video settings.
+                    this.connectionTarget.UpdateVideoSettingValue();
+                    this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_SEARCH, "");
+                    break;
+                case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_OK:
+                    // A device that is not registered yet is chosen: register it first.
+                    RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(e.selectedDeviceListIndex);
+                    this.ShowRegisterGuide(REGISTER_MODE.REGISTER_MODE_BY_NOT_FOUND);
+                    break;
+                case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_WAIT:
+                    // Ask again; the page checks the list once the count arrives.
+                    this.connectionTarget.SetConnectionTargetType(CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_CONNECT);
+                    break;
+                case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_CANCEL:
+                case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_RESET:
+                    this.ShowStartPage();
+                    break;
+            }
+        }
+
+        private void ConnectingEvent(object sender, ConnectingEventArgs e)
+        {
+            switch (e.result)
+            {
+                case CONNECT_RESULT.CONNECT_RESULT_SUCCESS:
+                    this.LeaveConnecting();
+                    this.ShowStreaming();
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_CONSOLE_CONNECT:
+                    this.ShowPage(this.enterPassCode, this.enterPassCode.LocalWndProc);
+                    this.enterPassCode.StartPassCode(false);
+                    this.enterPassCode.SetFocus();
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_RETRY:
+                    this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_SEARCH, "");
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_PIN_RETRY:
+                    this.LeaveConnecting();
+                    this.ShowRegisterGuide(REGISTER_MODE.REGISTER_MODE_BY_RETRY);
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_PIN_ERROR:
+                    this.connecting.OpenPinErrorDialog();
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_PIN_ERROR_DIFFERENT_NETWORK:
+                    this.connecting.OpenPinErrorByDifferentNetworkDialog();
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_NOT_FOUND:
+                case CONNECT_RESULT.CONNECT_RESULT_DEVICE_NOT_FOUND:
+                    this.connecting.OpenDeviceNotFoundErrorDialog();
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_NOT_FOUND_RETRYING:
+                    this.connecting.OpenPrimaryDeviceNotFoundErrorDialog(true);
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_DUID_NOT_FOUND:
+                case CONNECT_RESULT.CONNECT_RESULT_CONNECT_LIMIT:
+                    this.connecting.OpenDuidNotFoundError(e.deviceNum);
+                    break;
+                case CONNECT_RESULT.CONNECT_RESULT_CLOSE:
+                    this.Close();
+                    break;
+                default:
+                    // BACK, and the results that end the attempt: auth error, already connected,
+                    // network disconnect.
+                    this.LeaveConnecting();
+                    this.ShowStartPage();
+                    break;
+            }
+        }
+
+        private void RegisterGuideEvent(object sender, RegisterGuideEventArgs e)
+        {
+            if (e.result == REGISTER_GUIDE_RESULT.REGISTER_GUIDE_RESULT_REGISTER)
+            {
+                // The code is with the engine, which registers and then connects.
+                this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_MANUAL, "");
+            }
+            else
+            {
+                this.ShowStartPage();
+            }
+        }
+
+        private void EnterPassCodeEvent(object sender, EnterPassCodeEventArgs e)
+        {
+            switch (e.result)
+            {
+                case ENTER_PASSCODE_RESULT.ENTER_PASSCODE_RESULT_SUCCESS:
+                    // The connection goes on; the connecting page reports its end.
+                    this.ShowPage(this.connecting, this.connecting.LocalWndProc);
+                    break;
+                case ENTER_PASSCODE_RESULT.ENTER_PASSCODE_RESULT_USER_CANCEL:
+                    this.ShowPage(this.connecting, this.connecting.LocalWndProc);
+                    this.connecting.CancelRequest();
+                    break;
+                default:
+                    this.LeaveConnecting();
+                    this.ShowStartPage();
+                    break;
+            }
+        }
+
+        /// <summary>Hands over to the streaming window until it closes.</summary>
+        private void ShowStreaming()
+        {
+            this.shownPageWndProc = null;
+            this.streamingForm = new Form2();
+            this.streamingForm.Form2Event += new Form2EventHandler(this.Form2Event);
+            this.streamingForm.FormClosed += new FormClosedEventHandler(this.StreamingFormClosed);
+            this.Hide();
+            this.streamingForm.Show();
+        }
+
+        private void Form2Event(object sender, Form2EventArgs e)
+        {
+            // Shut down or rest mode: the session and the program end with the streaming window.
+            this.streamingForm.FormClosed -= new FormClosedEventHandler(this.StreamingFormClosed);
+            this.Close();
+        }
+
+        private void StreamingFormClosed(object sender, FormClosedEventArgs e)
+        {
+            // The stream has ended: back to the start page.
+            this.streamingForm = null;
+            this.Show();
+            this.ShowStartPage();
         }
     }
 }

@@ -65,6 +65,7 @@ namespace RemoteplayUI.page
     {
         CONNECT_TYPE_SEARCH,
         CONNECT_TYPE_MANUAL,
+        CONNECT_TYPE_IP,
     }
     /// <summary>
     /// The Register button raises REGISTER, which the connecting page handles as a retry.

@@ -21,6 +21,8 @@ namespace RemoteplayHost
                 Console.Error.WriteLine("RemoteplayUI is already running.");
                 return 1;
             }
+            // A real host reports what goes wrong on the UI thread in its log.
+            Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
             using (Form hostWindow = new Form())
             {
                 hostWindow.Text = "RemoteplayHost";

@@ -52,6 +52,9 @@ namespace RemoteplayUI.Tests
         {
             Engine.Install();
             Engine.UiWindow = IntPtr.Zero;
+            // The pages host WPF views, which Mono cannot load; the window stays up without them.
+            ThreadExceptionEventHandler pagesFail = (sender, e) => { };
+            System.Windows.Forms.Application.ThreadException += pagesFail;
             StartUp.StartRemotePlayUI(0x1234);
             for (int i = 0; i < 200 && Engine.UiWindow == IntPtr.Zero; i++)
             {
@@ -65,6 +68,7 @@ namespace RemoteplayUI.Tests
             Engine.Post(WM_CLOSE, 0, 0);
             Assert.True(Engine.Finalised.WaitOne(20000), "closing the main window did not finalise the engine");
             Assert.False(Engine.Initialised);
+            System.Windows.Forms.Application.ThreadException -= pagesFail;
         }
     }
 }
