@@ -10,18 +10,8 @@ using System.Windows.Markup;
 
 namespace RemoteplayUI.page
 {
-	public class StartSignInWPF : UserControl, IComponentConnector
+	public partial class StartSignInWPF : UserControl, IComponentConnector
 	{
-		internal TextBlock TextBlockWelcome;
-
-		internal TextBlock TextBlockGuide;
-
-		internal Button SignInButton;
-
-		internal Image StartImage;
-
-		private bool _contentLoaded;
-
 		public event StartSignInWpfEventHandler StartSignInWpfEvent;
 
 		public StartSignInWPF()
@@ -44,45 +34,6 @@ namespace RemoteplayUI.page
 			StartSignInWpfEventArgs startSignInWpfEventArgs = new StartSignInWpfEventArgs();
 			startSignInWpfEventArgs.result = (START_SIGN_IN_WPF_EVENT)bs.bwr(0);
 			StartSignInWpfEvent(sender, startSignInWpfEventArgs);
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (_contentLoaded)
-			{
-				return;
-			}
-			_contentLoaded = bs.bwr(1) != 0;
-			Uri resourceLocator = new Uri(bp.bwo(11073), (UriKind)bs.bwr(5));
-			Application.LoadComponent(this, resourceLocator);
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId - bs.bwr(1))
-			{
-			case 0:
-				TextBlockWelcome = (TextBlock)target;
-				break;
-			case 1:
-				TextBlockGuide = (TextBlock)target;
-				break;
-			case 2:
-				SignInButton = (Button)target;
-				SignInButton.Click += SignInButton_Click;
-				break;
-			case 3:
-				StartImage = (Image)target;
-				break;
-			default:
-				_contentLoaded = bs.bwr(1) != 0;
-				break;
-			}
 		}
 	}
 }
