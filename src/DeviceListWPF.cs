@@ -12,16 +12,12 @@ namespace RemoteplayUI
     using System.Windows.Media;
     using System.Windows.Markup;
 
-    public class DeviceListWPF : UserControl, IComponentConnector, IStyleConnector
+    public partial class DeviceListWPF : UserControl, IComponentConnector, IStyleConnector
     {
         private const int ItemHeight = 40;
         private const int LineSpacing = 2;
         private const int DateTextWidth = 360;
         private const double MaxDialogHeight = 123.8;
-        internal TextBlock TextBlockTitle;
-        internal ListBox listBoxDeviceList;
-        internal Button CancelButton;
-        private bool contentLoaded;
 
         public event DeviceListWpfEventHandler DeviceListWpfEvent;
 
@@ -323,68 +319,6 @@ namespace RemoteplayUI
                 {
                     result = DEVICE_LIST_WPF_EVENT.CANCEL_BUTTON_CLICKED,
                 });
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this.contentLoaded)
-            {
-                return;
-            }
-
-            this.contentLoaded = true;
-            Uri resourceLocator =
-                new Uri(
-                    "/RemoteplayUI;component/devicelistwpf.xaml",
-                    UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.TextBlockTitle = (TextBlock)target;
-                    break;
-                case 2:
-                    this.listBoxDeviceList = (ListBox)target;
-                    break;
-                case 4:
-                    this.CancelButton = (Button)target;
-                    this.CancelButton.Click +=
-                        new RoutedEventHandler(this.CancelButton_Click);
-                    break;
-                default:
-                    this.contentLoaded = true;
-                    break;
-            }
-        }
-
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IStyleConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId != 7)
-            {
-                return;
-            }
-
-            EventSetter eventSetter =
-                new EventSetter()
-                {
-                    Event = UIElement.PreviewKeyDownEvent,
-                };
-            KeyEventHandler keyEventHandler =
-                new KeyEventHandler(this.ListBoxItem_PreviewKeyDown);
-            eventSetter.Handler = keyEventHandler;
-            ((Style)target).Setters.Add(eventSetter);
         }
     }
 }

@@ -9,13 +9,8 @@ namespace RemoteplayUI
     using System.Windows.Media;
     using System.Windows.Markup;
 
-    public class DialogMessageWPF : UserControl, IComponentConnector
+    public partial class DialogMessageWPF : UserControl, IComponentConnector
     {
-        internal StackPanel ViewMessage;
-        internal TextBlock TextBlockTitle;
-        internal TextBlock TextBlockMessage;
-        private bool contentLoaded;
-
         public DialogMessageWPF()
         {
             this.InitializeComponent();
@@ -80,45 +75,6 @@ namespace RemoteplayUI
             return actualHeight
                 + this.ViewMessage.Margin.Bottom
                 + this.ViewMessage.Margin.Top;
-        }
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this.contentLoaded)
-            {
-                return;
-            }
-
-            this.contentLoaded = true;
-            Uri resourceLocator =
-                new Uri(
-                    "/RemoteplayUI;component/dialogmessagewpf.xaml",
-                    UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.ViewMessage = (StackPanel)target;
-                    break;
-                case 2:
-                    this.TextBlockTitle = (TextBlock)target;
-                    break;
-                case 3:
-                    this.TextBlockMessage = (TextBlock)target;
-                    break;
-                default:
-                    this.contentLoaded = true;
-                    break;
-            }
         }
     }
 }
