@@ -5,8 +5,8 @@ using System.Windows.Controls;
 namespace RemoteplayUI.page
 {
     /// <summary>
-    /// The target picker of the start page and the connection target page. The Ppr button raises
-    /// OK (the usual target), the PS4 button CANCEL (the other target, which both pages confirm).
+    /// The target picker of the start page and the connection target page. ButtonPpr raises OK
+    /// (the usual target), ButtonPs4 raises CANCEL (the other target, which both pages confirm).
     /// </summary>
     public partial class SelectTargetWPF : UserControl
     {
