@@ -754,7 +754,7 @@ namespace RemoteplayUI
             try
             {
 
-                MatchCollection matches = new Regex(@"\.\d+\.\d*").Matches(m_AccountConfirmedVersionValue);
+                MatchCollection matches = new Regex(@"\.\d+").Matches(m_AccountConfirmedVersionValue);
                 if (matches.Count > 0)
                 {
                     returnMinorVersion = Int32.Parse(
