@@ -98,7 +98,7 @@ namespace RemoteplayUI
 			try
 			{
 				//要求を送信する場所
-				string website = "http://connectivity-check.example";
+				string website = System.Environment.GetEnvironmentVariable("REMOTEPLAYUI_SIGNIN_SERVICE") ?? "http://connectivity-check.example";
 
 				//要求オブジェクトを取得
 				var WebReq = (HttpWebRequest)WebRequest.Create(website);

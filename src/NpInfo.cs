@@ -150,6 +150,20 @@ namespace RemoteplayUI
                     NP_ACCOUNT_CANCEL_API = NP_CANCEL_URI_LIVE;
                     NP_ACCOUNT_INFO_API = NP_ACCOUNT_INFO_LIVE;
                 }
+                // REMOTEPLAYUI_SIGNIN_SERVICE (http://host:port) points every endpoint at a sign-in
+                // service on this machine, keeping each endpoint's path.
+                string signInService = Environment.GetEnvironmentVariable("REMOTEPLAYUI_SIGNIN_SERVICE");
+                if (signInService != null)
+                {
+                    Func<string, string> local = uri => signInService.TrimEnd('/') + uri.Substring(uri.IndexOf('/', "https://".Length));
+                    NPAUTH_API = local(NPAUTH_API);
+                    NPAUTHORIZATION_API = local(NPAUTHORIZATION_API);
+                    NPLOGOUT_API = local(NPLOGOUT_API);
+                    NP_USERACCOUNT_API = local(NP_USERACCOUNT_API);
+                    GET_BASEURL = local(GET_BASEURL);
+                    NP_ACCOUNT_CANCEL_API = local(NP_ACCOUNT_CANCEL_API);
+                    NP_ACCOUNT_INFO_API = local(NP_ACCOUNT_INFO_API);
+                }
 
                 // Client id and secret are taken from the configuration in every branch, whatever
                 // the selected environment.

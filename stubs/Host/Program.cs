@@ -8,6 +8,7 @@ namespace RemoteplayHost
     using System.IO;
     using System.Windows.Forms;
     using RemoteplayUI;
+    using RemoteplaySignIn;
 
     internal static class Program
     {
@@ -16,6 +17,9 @@ namespace RemoteplayHost
         {
             Engine.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "engine-state.ini"));
             Engine.Install();
+            // The stand-in sign-in service; the setting points the UI's sign-in endpoints at it.
+            SignInService signIn = new SignInService(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "account.ini"));
+            Environment.SetEnvironmentVariable("REMOTEPLAYUI_SIGNIN_SERVICE", signIn.Address);
             if (!StartUp.isEnabledLaunch())
             {
                 Console.Error.WriteLine("RemoteplayUI is already running.");
