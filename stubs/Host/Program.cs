@@ -8,6 +8,7 @@ namespace RemoteplayHost
     using System.IO;
     using System.Windows.Forms;
     using RemoteplayUI;
+    using RemoteplaySignIn;
 
     internal static class Program
     {
@@ -16,11 +17,16 @@ namespace RemoteplayHost
         {
             Engine.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "engine-state.ini"));
             Engine.Install();
+            // The stand-in sign-in service; the setting points the UI's sign-in endpoints at it.
+            SignInService signIn = new SignInService(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "account.ini"));
+            Environment.SetEnvironmentVariable("REMOTEPLAYUI_SIGNIN_SERVICE", signIn.Address);
             if (!StartUp.isEnabledLaunch())
             {
                 Console.Error.WriteLine("RemoteplayUI is already running.");
                 return 1;
             }
+            // A real host reports what goes wrong on the UI thread in its log.
+            Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
             using (Form hostWindow = new Form())
             {
                 hostWindow.Text = "RemoteplayHost";
