@@ -64,6 +64,7 @@ namespace RemoteplayUI
         private Size normalClientSize;
         private Rectangle fullScreenRestoreBounds;
         private FormWindowState fullScreenRestoreState;
+        private bool closeAsked;
         private FORM2_EVENT closeResult;
 
         /// <summary>
@@ -195,17 +196,19 @@ namespace RemoteplayUI
         }
 
         /// <summary>
-        /// Only a close by the user asks; the answer is kept for Form2Event. An owned tool bar
-        /// refuses its owner's close, which marks this close cancelled: it is closed here instead.
+        /// Only a close by the user asks, and only then is Form2Event raised; a close because the
+        /// session ended just closes. An owned tool bar refuses its owner's close, which marks
+        /// this close cancelled: it is closed here instead.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (!IsClosingStreamingWindow)
             {
                 IsClosingStreamingWindow = true;
-                closeResult = FORM2_EVENT.EVENT_SHUTDOWN;
                 if (e.CloseReason == CloseReason.UserClosing)
                 {
+                    closeAsked = true;
+                    closeResult = FORM2_EVENT.EVENT_SHUTDOWN;
                     CloseDialog closeDialog = new CloseDialog(settingValue.EnableConsoleInRestModeValue == 1);
                     closeDialog.ShowDialog(this);
                     if (closeDialog.NeedConsoleStandby)
@@ -236,12 +239,18 @@ namespace RemoteplayUI
             lowQualityMessage.Close();
         }
 
+        /// <summary>
+        /// Form2Event goes out before FormClosed, so a subscriber knows the user's choice first.
+        /// </summary>
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            if (closeAsked)
+            {
+                Form2EventArgs args = new Form2EventArgs();
+                args.result = closeResult;
+                Form2Event?.Invoke(this, args);
+            }
             base.OnFormClosed(e);
-            Form2EventArgs args = new Form2EventArgs();
-            args.result = closeResult;
-            Form2Event?.Invoke(this, args);
         }
 
         /// <summary>
@@ -252,7 +261,6 @@ namespace RemoteplayUI
             if (e.result == STREAMING_RESULT.END_SUCCESSFULLY || e.result == STREAMING_RESULT.ERR_DISCONNECTED)
             {
                 IsClosingStreamingWindow = true;
-                closeResult = FORM2_EVENT.EVENT_SHUTDOWN;
                 Close();
             }
         }
