@@ -229,8 +229,10 @@ namespace RemoteplayUI
             settingValue.WindowMaxSize = WindowState == FormWindowState.Maximized;
             settingValue.WriteStreamingWindowParam();
 
+            // Hiding the panel ends a fade and saves a changed volume before its thread stops.
             batteryTimer.Stop();
             toolBar.StopStreamingToolBar();
+            soundVolume.HideSoundVolume();
             soundVolume.SoundVolumeStop();
             alertMessage.StopAlertMessage();
             toolBar.Close();
@@ -716,7 +718,9 @@ namespace RemoteplayUI
 
         /// <summary>
         /// The streaming page has no view of its own here (its button is a debug one), so it is
-        /// held hidden; the prohibited-content view covers all but the tool bar strip.
+        /// held hidden; the prohibited-content view covers all but the tool bar strip. The window
+        /// is sized from the saved settings and scales its overlays itself, so it does not
+        /// auto-scale.
         /// </summary>
         private void InitializeComponent()
         {
@@ -731,8 +735,6 @@ namespace RemoteplayUI
             prohibitHost.TabStop = false;
             prohibitHost.Visible = false;
             prohibitHost.Child = prohibitView;
-            AutoScaleDimensions = new SizeF(96F, 96F);
-            AutoScaleMode = AutoScaleMode.Dpi;
             BackColor = Color.Black;
             Controls.Add(prohibitHost);
             Controls.Add(streamingPage);
