@@ -256,11 +256,12 @@ namespace RemoteplayUI
         }
 
         /// <summary>
-        /// The session is over either way; a disconnect has already shown its dialog.
+        /// The session is over either way; a disconnect has already shown its dialog. During the
+        /// user's own close the window is already going.
         /// </summary>
         private void StreamingPage_StreamingEvent(object sender, StreamingEventArgs e)
         {
-            if (e.result == STREAMING_RESULT.END_SUCCESSFULLY || e.result == STREAMING_RESULT.ERR_DISCONNECTED)
+            if (!IsClosingStreamingWindow && (e.result == STREAMING_RESULT.END_SUCCESSFULLY || e.result == STREAMING_RESULT.ERR_DISCONNECTED))
             {
                 IsClosingStreamingWindow = true;
                 Close();
