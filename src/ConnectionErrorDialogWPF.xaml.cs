@@ -75,7 +75,7 @@ namespace RemoteplayUI
 
             IntPtr pQuery = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
             // pQuery 에 에러내용의 Id 를 받는 Call
-            int result = NativeMethods.CallAutomationFunctionGetInteger(SdkInterface.CallbackAction.GET_INFORMATION_FOR_CONNECTION_ERROR, pQuery);
+            int result = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_AUTOMATION, (int)SdkInterface.CallbackAction.GET_INFORMATION_FOR_CONNECTION_ERROR, pQuery);
 
             // The value is read whatever the call returned, so it is always taken from the buffer.
             error_string = (uint)Marshal.PtrToStructure<int>(pQuery);
@@ -220,7 +220,7 @@ namespace RemoteplayUI
                 IntPtr pErrorInfo = Marshal.AllocHGlobal(Marshal.SizeOf(new ErrorInfo{ }));        //< FUNC_SET_MIC_TEST_RESULT
                 // The buffer is zeroed first so the native side never reads uninitialized memory.
                 Marshal.StructureToPtr(new ErrorInfo { }, pErrorInfo, false);
-                NativeMethods.CallAutomationFunctionGetMicTestResult(SdkInterface.CallbackAction.GET_MIC_TEST_RESULT, pErrorInfo);
+                RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_AUTOMATION, (int)SdkInterface.CallbackAction.GET_MIC_TEST_RESULT, pErrorInfo);
                 // The result is read back but not kept, so no field of ErrorInfo affects this
                 // view.
                 Marshal.PtrToStructure<ErrorInfo>(pErrorInfo);
@@ -230,7 +230,7 @@ namespace RemoteplayUI
 
                 // Get a call back from com for Mic reset default value 
                 IntPtr pQuery1 = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-                NativeMethods.CallAutomationFunctionGetInteger(SdkInterface.CallbackAction.GET_HARDWARE_RESET_NECESSARY, pQuery1);
+                RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_AUTOMATION, (int)SdkInterface.CallbackAction.GET_HARDWARE_RESET_NECESSARY, pQuery1);
                 hardReset = Marshal.PtrToStructure<int>(pQuery1);
                 Marshal.FreeCoTaskMem(pQuery1);
 

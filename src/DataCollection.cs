@@ -164,16 +164,16 @@ namespace RemoteplayUI
             switch (this.setting_value.DataCollectionValue)
             {
                 case SettingValue._FULLDATA_:
-                    o.aoc(
-                        el.ann,
-                        (uint)RemoteplayUI.RegistryDef.MODE.REGKEY_PATH_OFF_CONNECT_SUPPORT_FIRST_MENU,
-                        (uint)RemoteplayUI.RegistryDef.MODE.REGEDIT_VALUE_OPTIONAL);
+                    RemotePlayCtlMethods.unmanagedPtr(
+                        (int)MODULE_ID.MODULE_ID_HOME,
+                        (int)RemoteplayUI.RegistryDef.MODE.REGKEY_PATH_OFF_CONNECT_SUPPORT_FIRST_MENU,
+                        (int)RemoteplayUI.RegistryDef.MODE.REGEDIT_VALUE_OPTIONAL);
                     break;
                 case SettingValue._LIMITEDDATA_:
-                    o.aoc(
-                        el.ann,
-                        (uint)RemoteplayUI.RegistryDef.MODE.REGKEY_PATH_OFF_CONNECT_SUPPORT_FIRST_MENU,
-                        (uint)RemoteplayUI.RegistryDef.MODE.REGEDIT_VALUE_NORMAL);
+                    RemotePlayCtlMethods.unmanagedPtr(
+                        (int)MODULE_ID.MODULE_ID_HOME,
+                        (int)RemoteplayUI.RegistryDef.MODE.REGKEY_PATH_OFF_CONNECT_SUPPORT_FIRST_MENU,
+                        (int)RemoteplayUI.RegistryDef.MODE.REGEDIT_VALUE_NORMAL);
                     break;
                 // Values other than the two modes are stored but make no call into the native
                 // layer.

@@ -73,13 +73,13 @@ namespace RemoteplayUI
             IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(device_num * size_of);
                 try
                 {
-                    o.p home_data = new o.p()
+                    DeviceListRequest home_data = new DeviceListRequest()
                     {
                         aod = IntPtr.Zero,
                         aoe = device_num,
                         aof = hGlobal,
                     };
-                    o.aoc(el.ann, (uint)o.eh.ar, home_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_HOME, NativeDefine.HOME_GET_DEVICE_LIST, home_data);
                     string s = "";
                     for (int i = 0; i < device_num; i++)
                     {

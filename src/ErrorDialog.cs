@@ -111,18 +111,18 @@ namespace RemoteplayUI
 
             // The buffer starts as a zeroed ErrorInfo, so any field the core leaves unwritten
             // reads back as zero rather than leftover memory.
-            CoreApi.ErrorInfo emptyErrorInfo = default(CoreApi.ErrorInfo);
+            ErrorInfo emptyErrorInfo = default(ErrorInfo);
             IntPtr errorInfoPtr = Marshal.AllocHGlobal(Marshal.SizeOf(emptyErrorInfo));
             Marshal.StructureToPtr(emptyErrorInfo, errorInfoPtr, false);
-            CoreApi.GetParameter(CoreApi.PARAM_GROUP_UI, CoreApi.PARAM_LAST_ERROR, errorInfoPtr);
+            RemotePlayCtlMethods.unmanagedPtr(NativeDefine.PARAM_GROUP_UI, NativeDefine.PARAM_LAST_ERROR, errorInfoPtr);
             // The struct is copied out before FreeHGlobal. The pointer must not be read after
             // that.
-            CoreApi.ErrorInfo errorInfo = (CoreApi.ErrorInfo)Marshal.PtrToStructure(errorInfoPtr, typeof(CoreApi.ErrorInfo));
+            ErrorInfo errorInfo = (ErrorInfo)Marshal.PtrToStructure(errorInfoPtr, typeof(ErrorInfo));
             Marshal.FreeHGlobal(errorInfoPtr);
             // This reads one native int. It is allocated with CoTaskMem, so it must be freed with
             // FreeCoTaskMem, not FreeHGlobal.
             IntPtr modePtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            CoreApi.GetParameter(CoreApi.PARAM_GROUP_UI, CoreApi.PARAM_ERROR_MODE, modePtr);
+            RemotePlayCtlMethods.unmanagedPtr(NativeDefine.PARAM_GROUP_UI, NativeDefine.PARAM_ERROR_MODE, modePtr);
             int mode = (int)Marshal.PtrToStructure(modePtr, typeof(int));
             Marshal.FreeCoTaskMem(modePtr);
 

@@ -99,21 +99,21 @@ namespace RemoteplayUI
             {
                 // The mask asks the native reader for every configuration group; it is passed by
                 // reference, so the native side may change it.
-                int dwMask = (int)Config.NativeMethods.CONFIG_ALL;
+                int dwMask = NativeDefine.CONFIG_ALL;
 
-                Config.CONFIG emptyConfig = new Config.CONFIG();
-                IntPtr configPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Config.CONFIG)));
+                CONFIG emptyConfig = new CONFIG();
+                IntPtr configPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(CONFIG)));
 
                 IntPtr pIntPtr = configPtr;
                 // The buffer starts from a default CONFIG so that fields the native read does not
                 // fill hold defined values instead of whatever the allocation contained.
                 Marshal.StructureToPtr(emptyConfig, pIntPtr, false);
-                int configReadAllResult = (int)Config.NativeMethods.ConfigReadAll(ref dwMask, configPtr);
+                int configReadAllResult = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_CONFIG, dwMask, configPtr);
 
                 // The structure is copied out of unmanaged memory before the buffer is freed, so
                 // every read of config below uses the managed copy; reversing these two lines
                 // would read freed memory.
-                Config.CONFIG config = (Config.CONFIG)Marshal.PtrToStructure(configPtr, typeof(Config.CONFIG));
+                CONFIG config = (CONFIG)Marshal.PtrToStructure(configPtr, typeof(CONFIG));
                 Marshal.FreeHGlobal(configPtr);
 
                 // Only the exact strings "sp-int" and "e1-np" select test or preprod; any other
@@ -167,7 +167,7 @@ namespace RemoteplayUI
         {
             get
             {
-                return (int)Config.NativeMethods.NPENV_TYPE_TEST;
+                return NPENV_TYPE_TEST;
             }
         }
 

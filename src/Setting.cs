@@ -200,7 +200,7 @@ namespace RemoteplayUI
             // first, so they are stored even though closing is delayed.
             if (ProcessingClickBusy == true)
             {
-                NativeDll.SendCommand(ConstantTable.Int(21), ConstantTable.Int(61), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(61), 0);
             }
             else
             {
@@ -216,7 +216,7 @@ namespace RemoteplayUI
             settingValue.CancelSetting();
             if (ProcessingClickBusy == true)
             {
-                NativeDll.SendCommand(ConstantTable.Int(21), ConstantTable.Int(61), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(61), 0);
             }
             else
             {
@@ -234,7 +234,7 @@ namespace RemoteplayUI
         {
             if (ProcessingClickBusy == true)
             {
-                NativeDll.SendCommand(ConstantTable.Int(21), ConstantTable.Int(61), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(61), 0);
                 e.Cancel = true;
             }
             return;
@@ -278,7 +278,7 @@ namespace RemoteplayUI
             // The native call writes an int status through the pointer. The buffer is freed right
             // after the value is copied out.
             IntPtr pResult = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(57), pResult);
+            RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(57), pResult);
             result = Marshal.PtrToStructure<int>(pResult);
             Marshal.FreeCoTaskMem(pResult);
 
@@ -360,7 +360,7 @@ namespace RemoteplayUI
             // Runs without being awaited. The native command below is therefore sent before the
             // clean up in signOutAsync finishes.
             _ = signOutAsync();
-            NativeDll.SendCommand(ConstantTable.Int(21), ConstantTable.Int(104), 0);
+            RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(104), 0);
         }
 
         private void settingVideoQualityWpf_SettingVideoQualityWpfEvent(object sender, SettingVideoQualityWpfEventArgs e)
@@ -489,27 +489,27 @@ namespace RemoteplayUI
             settingWpf.BrowseBlockSignOut.Focus();
             SettingValue.IsSignIn = false;
             settingWpf.ClearAccountInfo();
-            NativeDll.SendCommand(ConstantTable.Int(21), ConstantTable.Int(72), 0);
+            RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(72), 0);
             settingValue.FirstLowQualityMessageValue = true;
             IntPtr pEmpty = Marshal.StringToHGlobalUni("");
             try
             {
-                NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(87), pEmpty);
-                NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(63), pEmpty);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(87), pEmpty);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(63), pEmpty);
             }
             finally
             {
                 Marshal.FreeHGlobal(pEmpty);
             }
-            var AccountRegionInfo = new NativeDll.RegionalAccountInfo();
-            AccountRegionInfo.userRegion = "";
-            AccountRegionInfo.onlineId = "";
-            AccountRegionInfo.communityDomain = "";
+            var AccountRegionInfo = new om_common_account_data();
+            AccountRegionInfo.Region = "";
+            AccountRegionInfo.OnlineId = "";
+            AccountRegionInfo.CommunityDomain = "";
             // The struct is copied into unmanaged memory just for the call. FreeHGlobal releases
             // only the block, not the strings marshalled inside it.
             IntPtr pAccountRegionInfo = Marshal.AllocHGlobal(Marshal.SizeOf(AccountRegionInfo));
             Marshal.StructureToPtr(AccountRegionInfo, pAccountRegionInfo, false);
-            NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(206), pAccountRegionInfo);
+            RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(206), pAccountRegionInfo);
             Marshal.FreeHGlobal(pAccountRegionInfo);
             AccountInfo.GetInstance.ClearInfo();
             settingValue.clearSettingValue();
@@ -806,7 +806,7 @@ namespace RemoteplayUI
                 IntPtr pAccountId = Marshal.StringToHGlobalUni(localUserInfo.AccountId.ToString());
                 try
                 {
-                    NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(87), pAccountId);
+                    RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(87), pAccountId);
                 }
                 finally
                 {
@@ -815,19 +815,19 @@ namespace RemoteplayUI
                 IntPtr pAccessToken = Marshal.StringToHGlobalUni(localUserInfo.AccessToken.ToString());
                 try
                 {
-                    NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(63), pAccessToken);
+                    RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(63), pAccessToken);
                 }
                 finally
                 {
                     Marshal.FreeHGlobal(pAccessToken);
                 }
-                var RegionInfo = new NativeDll.RegionalAccountInfo();
-                RegionInfo.userRegion = localUserInfo.UserRegion.ToString();
-                RegionInfo.onlineId = localUserInfo.OnlineId.ToString();
-                RegionInfo.communityDomain = localUserInfo.CommunityDomain.ToString();
+                var RegionInfo = new om_common_account_data();
+                RegionInfo.Region = localUserInfo.UserRegion.ToString();
+                RegionInfo.OnlineId = localUserInfo.OnlineId.ToString();
+                RegionInfo.CommunityDomain = localUserInfo.CommunityDomain.ToString();
                 IntPtr pRegionInfo = Marshal.AllocHGlobal(Marshal.SizeOf(RegionInfo));
                 Marshal.StructureToPtr(RegionInfo, pRegionInfo, false);
-                NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(206), pRegionInfo);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(206), pRegionInfo);
                 Marshal.FreeHGlobal(pRegionInfo);
             }
             else
@@ -836,20 +836,20 @@ namespace RemoteplayUI
                 IntPtr pEmpty = Marshal.StringToHGlobalUni("");
                 try
                 {
-                    NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(87), pEmpty);
-                    NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(63), pEmpty);
+                    RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(87), pEmpty);
+                    RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(63), pEmpty);
                 }
                 finally
                 {
                     Marshal.FreeHGlobal(pEmpty);
                 }
-                var RegionInfo = new NativeDll.RegionalAccountInfo();
-                RegionInfo.userRegion = "";
-                RegionInfo.onlineId = "";
-                RegionInfo.communityDomain = "";
+                var RegionInfo = new om_common_account_data();
+                RegionInfo.Region = "";
+                RegionInfo.OnlineId = "";
+                RegionInfo.CommunityDomain = "";
                 IntPtr pRegionInfo = Marshal.AllocHGlobal(Marshal.SizeOf(RegionInfo));
                 Marshal.StructureToPtr(RegionInfo, pRegionInfo, false);
-                NativeDll.CommonSetting(ConstantTable.Int(21), ConstantTable.Int(206), pRegionInfo);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(206), pRegionInfo);
                 Marshal.FreeHGlobal(pRegionInfo);
                 settingWpf.BrowseBlockSignOut.IsEnabled = false;
             }

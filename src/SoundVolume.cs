@@ -651,7 +651,7 @@ namespace RemoteplayUI
             // from the last float call.
             this.addBackGround(volume);
             this.SoundVolumeValue = volume;
-            CESAStats.RecvapiSystemEventUpdate(CESAStat.CESA_SYSTEM_EVENT_TYPE.SOUND, CESAStat.CESA_SYSTEM_EVENT_ID.VOLUME_UPDATE, this.SoundVolumeValue);
+            RemotePlayCtlMethods.unmanagedPtr((int)CESAStat.CESA_SYSTEM_EVENT_TYPE.SOUND, (int)CESAStat.CESA_SYSTEM_EVENT_ID.VOLUME_UPDATE, this.SoundVolumeValue);
         }
 
         public void VolumeButtonPressed()
@@ -680,7 +680,7 @@ namespace RemoteplayUI
             // redraws the icon and fill for the new level on top of them.
             this.addBackGround(1.0f);
             this.addBackGround(this.SoundVolumeValue);
-            CESAStats.RecvapiSystemEventUpdate(CESAStat.CESA_SYSTEM_EVENT_TYPE.SOUND, CESAStat.CESA_SYSTEM_EVENT_ID.VOLUME_UPDATE, this.SoundVolumeValue);
+            RemotePlayCtlMethods.unmanagedPtr((int)CESAStat.CESA_SYSTEM_EVENT_TYPE.SOUND, (int)CESAStat.CESA_SYSTEM_EVENT_ID.VOLUME_UPDATE, this.SoundVolumeValue);
         }
 
         public void VolumeSliderMouseUp()

@@ -343,7 +343,7 @@ namespace RemoteplayUI
                 {
                     if (value == MIC_IN_STATE.OK && _isActive)
                     {
-                        AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
+                        RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(86), 0);
                     }
                 }
                 else if (_mic_in_state == MIC_IN_STATE.OK)
@@ -355,7 +355,7 @@ namespace RemoteplayUI
                         // or Busy button state set below.
                         __tmrMicInButtonAnimation.Stop();
                         __MicInLevelQueue.Clear();
-                        AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(17), 0);
+                        RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(17), 0);
                     }
                 }
 
@@ -748,7 +748,7 @@ namespace RemoteplayUI
 
                 _isActive = false;
 
-                AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(17), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(17), 0);
                 __streaming_toolbar_event_args.result = STREAMING_TOOLBAR_EVENT.TOOLBAR_CLOSED;
             }
 
@@ -806,7 +806,7 @@ namespace RemoteplayUI
         {
             if (_mic_in_state == MIC_IN_STATE.OK)
             {
-                AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(86), 0);
             }
 
             _isActive = true;
@@ -1055,7 +1055,7 @@ namespace RemoteplayUI
 
             if (_mic_in_state == MIC_IN_STATE.OK && _isActive)
             {
-                AudioFunc.SendCommand(ConstantTable.Int(21), ConstantTable.Int(86), 0);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(86), 0);
             }
         }
 
@@ -1161,7 +1161,7 @@ namespace RemoteplayUI
                 IntPtr lphwnd = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(
                     System.Runtime.InteropServices.Marshal.SizeOf(typeof(int)));
 
-                AudioFunc.QueryCommand(ConstantTable.Int(21), ConstantTable.Int(118), lphwnd);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(118), lphwnd);
 
                 int temp = System.Runtime.InteropServices.Marshal.PtrToStructure<int>(lphwnd);
 

@@ -269,6 +269,28 @@ namespace RemoteplayUI
         public static Function168 setNpIdInfoPtr;
         public static Function169 getConnectingProgressStatusPtr;
         /// <summary>
+        /// The generic engine entry (module, code, value). The host fills unmanagedPtrFunc. The
+        /// int form passes its value as a pointer-sized number; the struct form passes a pointer to
+        /// a copy of the struct that is freed when the call returns.
+        /// </summary>
+        public static FunctionCommand unmanagedPtrFunc;
+        public static int unmanagedPtr(int module, int code, int value) { return unmanagedPtrFunc(module, code, (System.IntPtr)value); }
+        public static int unmanagedPtr(int module, int code, System.IntPtr value) { return unmanagedPtrFunc(module, code, value); }
+        public static int unmanagedPtr<T>(int module, int code, T value) where T : struct
+        {
+            System.IntPtr ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf<T>());
+            try
+            {
+                System.Runtime.InteropServices.Marshal.StructureToPtr(value, ptr, false);
+                return unmanagedPtrFunc(module, code, ptr);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
+            }
+        }
+        public delegate int FunctionCommand(int module, int code, System.IntPtr value);
+        /// <summary>
         /// Copied back from native memory by Function13. Structs default to sequential layout, so
         /// the field order and the all-int types must stay exactly as they are: 15 fields of 4
         /// bytes give a 60-byte block. Adding, removing or reordering a field shifts every later

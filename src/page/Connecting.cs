@@ -325,7 +325,7 @@ namespace RemoteplayUI.page
             // The native call writes the host type into a four-byte buffer, which is read back and
             // freed at once; any host type other than PS4 is treated as non-PS4.
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            int getStatus = oda.RemoteplayNative.RemotePlayGetHostType(ptr);
+            int getStatus = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_HOST_TYPE, ptr);
             int hostType;
             hostType = Marshal.PtrToStructure<int>(ptr);
             Marshal.FreeCoTaskMem(ptr);
@@ -342,7 +342,7 @@ namespace RemoteplayUI.page
                     requestState = requestStatus.REQUEST_SEARCHING;
                     // Native searching state is cleared only when a search starts from idle, so
                     // the state a retry relies on survives.
-                    oda.RemoteplayNative.RemotePlayOwnSearchingStateClear(0);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_OWN_SEARCHING_STATE_CLEAR, 0);
                     IsRegistService = true;
                 }
                 else if (requestState == requestStatus.REQUEST_RETRYING)
@@ -376,7 +376,7 @@ namespace RemoteplayUI.page
                 IntPtr ipAddressIntPtr = Marshal.StringToHGlobalUni(ip_addr);
                 try
                 {
-                    oda.RemoteplayNative.RemotePlayOwnSDKPeerAddrSet(ipAddressIntPtr);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_OWN_SDK_PEER_ADDR_SET, ipAddressIntPtr);
                 }
                 finally
                 {
@@ -826,7 +826,7 @@ namespace RemoteplayUI.page
         {
             await Task.Run(() =>
             {
-                oda.RemoteplayNative.RemotePlaySearchCancelRequest(0);
+                RemotePlayCtlMethods.conabrtPtr();
                 return 0;
             });
             return 0;
@@ -908,11 +908,11 @@ namespace RemoteplayUI.page
         /// </summary>
         private void CheckConnectResult()
         {
-            oda.RemoteplayNative.ConnectResultInfo resultInfo = new oda.RemoteplayNative.ConnectResultInfo();
-            IntPtr resultIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<oda.RemoteplayNative.ConnectResultInfo>(resultInfo));
+            ConnectResultInfo resultInfo = new ConnectResultInfo();
+            IntPtr resultIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<ConnectResultInfo>(resultInfo));
             Marshal.StructureToPtr(resultInfo, resultIntPtr, false);
-            int getStatus = oda.RemoteplayNative.RemotePlayGetConnectResult(resultIntPtr);
-            resultInfo = Marshal.PtrToStructure<oda.RemoteplayNative.ConnectResultInfo>(resultIntPtr);
+            int getStatus = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_CONNECT_RESULT, resultIntPtr);
+            resultInfo = Marshal.PtrToStructure<ConnectResultInfo>(resultIntPtr);
             Marshal.FreeHGlobal(resultIntPtr);
 
             // A retry the user has accepted takes precedence over whatever error code the native
@@ -927,7 +927,7 @@ namespace RemoteplayUI.page
             }
             // While a retry is already under way, a not-found result is passed up as "not found,
             // retrying" and leaves the state unchanged, so the host can keep waiting.
-            if ((requestState == requestStatus.REQUEST_RETRYING) && (resultInfo.ErrorCode == oda.RemoteplayNative.RP_RESULT_NOT_FOUND))
+            if ((requestState == requestStatus.REQUEST_RETRYING) && (resultInfo.ErrorCode == NativeDefine.RP_RESULT_NOT_FOUND))
             {
                 ConnectingEventArgs notFoundArgs = new ConnectingEventArgs();
                 notFoundArgs.result = CONNECT_RESULT.CONNECT_RESULT_NOT_FOUND_RETRYING;
@@ -945,7 +945,7 @@ namespace RemoteplayUI.page
                 return;
             }
 
-            if (resultInfo.ErrorCode == oda.RemoteplayNative.RP_RESULT_NOT_FOUND)
+            if (resultInfo.ErrorCode == NativeDefine.RP_RESULT_NOT_FOUND)
             {
                 if (requestState == requestStatus.REQUEST_SEARCHING)
                 {
@@ -977,7 +977,7 @@ namespace RemoteplayUI.page
                         // initialised, so the native call must always write it.
                         int deviceCount = 0;
                         IntPtr countIntPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-                        oda.RemoteplayNative.RemotePlayCheckOdaIsAvailabeAccountId(countIntPtr);
+                        RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_IS_AVAILABLE_ACCOUNT_ID, countIntPtr);
                         deviceCount = Marshal.PtrToStructure<int>(countIntPtr);
                         Marshal.FreeCoTaskMem(countIntPtr);
                         // Sign-in is started before the timeout screen is drawn; SignInLogin
@@ -1021,7 +1021,7 @@ namespace RemoteplayUI.page
                     return;
                 }
             }
-            else if (resultInfo.ErrorCode == oda.RemoteplayNative.RP_RESULT_AUTH_ERROR)
+            else if (resultInfo.ErrorCode == NativeDefine.RP_RESULT_AUTH_ERROR)
             {
                 ConnectingEventArgs authArgs = new ConnectingEventArgs();
                 // An authentication error maps to a PIN error for manual connection and to an auth
@@ -1040,14 +1040,14 @@ namespace RemoteplayUI.page
                 ConnectingEvent(this, authArgs);
                 return;
             }
-            else if (resultInfo.ErrorCode == oda.RemoteplayNative.RP_RESULT_ALREADY_CONNECTED)
+            else if (resultInfo.ErrorCode == NativeDefine.RP_RESULT_ALREADY_CONNECTED)
             {
                 ConnectingEventArgs connectedArgs = new ConnectingEventArgs();
                 connectedArgs.result = CONNECT_RESULT.CONNECT_RESULT_ALREADY_CONNECTED;
                 ConnectingEvent(this, connectedArgs);
                 return;
             }
-            else if (resultInfo.ErrorCode == oda.RemoteplayNative.RP_RESULT_DUID_NOT_FOUND)
+            else if (resultInfo.ErrorCode == NativeDefine.RP_RESULT_DUID_NOT_FOUND)
             {
                 // Only a non-PS4 host handles a missing DUID here; for a PS4 host this code is
                 // silently consumed.
@@ -1093,16 +1093,16 @@ namespace RemoteplayUI.page
                     // copy is freed once the call returns.
                     var fileVersionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
                     //INI情報保存
-                    oda.RemoteplayNative.INI_FILE_Struct ini_set_data = new oda.RemoteplayNative.INI_FILE_Struct
+                    INI_FILE_Struct ini_set_data = new INI_FILE_Struct
                     {
                         ini_path = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments),
                         major_version = fileVersionInfo.ProductMajorPart,
                         minor_version = fileVersionInfo.ProductMinorPart,
                         build_version = fileVersionInfo.ProductBuildPart
                     };
-                    IntPtr inifileIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<oda.RemoteplayNative.INI_FILE_Struct>(ini_set_data));
+                    IntPtr inifileIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<INI_FILE_Struct>(ini_set_data));
                     Marshal.StructureToPtr(ini_set_data, inifileIntPtr, false);
-                    oda.RemoteplayNative.RemotePlayFunctionTestSetArgs(inifileIntPtr);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_FUNCTION_TEST_SET_ARGS, inifileIntPtr);
                     Marshal.FreeHGlobal(inifileIntPtr);
                 }
                 ConnectingEventArgs backArgs = new ConnectingEventArgs();
@@ -1291,17 +1291,17 @@ namespace RemoteplayUI.page
                 return;
             }
 
-            oda.RemoteplayNative.RemotePlayCheckOdaSetAssignedDevice(registerList.SelectedIndex);
+            RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(registerList.SelectedIndex);
             IntPtr accessTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
             try
             {
-                oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                 {
                     Reserved = IntPtr.Zero,
                     TokenLength = oauth.AccessToken.Length + 1,
                     AccessToken = accessTokenIntPtr
                 };
-                oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
             }
             finally
             {
@@ -1377,7 +1377,7 @@ namespace RemoteplayUI.page
                 IntPtr accountIdIntPtr = Marshal.StringToHGlobalUni(oauth.AccountId.ToString());
                 try
                 {
-                    oda.RemoteplayNative.RemotePlayCheckOdaSetAccountId(accountIdIntPtr);
+                    RemotePlayCtlMethods.setaccountidPtr(Marshal.PtrToStringUni(accountIdIntPtr));
                 }
                 finally
                 {
@@ -1404,7 +1404,7 @@ namespace RemoteplayUI.page
             //アカウントIDをセットする
             try
             {
-                oda.RemoteplayNative.RemotePlayCheckOdaSetAccountId(accountIdIntPtr);
+                RemotePlayCtlMethods.setaccountidPtr(Marshal.PtrToStringUni(accountIdIntPtr));
             }
             finally
             {
@@ -1414,20 +1414,20 @@ namespace RemoteplayUI.page
             IntPtr accessTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
             try
             {
-                oda.RemoteplayNative.RemotePlayCheckOdaSetAccessToken(accessTokenIntPtr);
+                RemotePlayCtlMethods.setAccessTokenPtr(Marshal.PtrToStringUni(accessTokenIntPtr));
             }
             finally
             {
                 Marshal.FreeHGlobal(accessTokenIntPtr);
             }
 
-            oda.RemoteplayNative.TokenInfo tokenInfo = new oda.RemoteplayNative.TokenInfo();
+            TokenInfo tokenInfo = new TokenInfo();
             tokenInfo.UserRegion = oauth.UserRegion.ToString();
             tokenInfo.OnlineId = oauth.OnlineId.ToString();
             tokenInfo.CommunityDomain = oauth.CommunityDomain.ToString();
-            IntPtr tokenInfoIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<oda.RemoteplayNative.TokenInfo>(tokenInfo));
+            IntPtr tokenInfoIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<TokenInfo>(tokenInfo));
             Marshal.StructureToPtr(tokenInfo, tokenInfoIntPtr, false);
-            oda.RemoteplayNative.RemotePlayCheckOdaSetTokenInfo(tokenInfoIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_SET_TOKEN_INFO, tokenInfoIntPtr);
             Marshal.FreeHGlobal(tokenInfoIntPtr);
 
             // A PS4 host always registers the token and skips the checks that follow.
@@ -1436,13 +1436,13 @@ namespace RemoteplayUI.page
                 IntPtr registerTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
                 try
                 {
-                    oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                    AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                     {
                         Reserved = IntPtr.Zero,
                         TokenLength = oauth.AccessToken.Length + 1,
                         AccessToken = registerTokenIntPtr
                     };
-                    oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
                 }
                 finally
                 {
@@ -1453,7 +1453,7 @@ namespace RemoteplayUI.page
 
             // RP登録しているかどうかのフラグ取得
             IntPtr registeredIntPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            oda.RemoteplayNative.RemotePlayCheckOdaIsUserRegistered(registeredIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_IS_USER_REGISTERED, registeredIntPtr);
             int isRegisterFlag = Marshal.PtrToStructure<int>(registeredIntPtr);
             Marshal.FreeCoTaskMem(registeredIntPtr);
             // A zero flag means the user is not registered yet, so the token is registered
@@ -1464,13 +1464,13 @@ namespace RemoteplayUI.page
                 IntPtr registerTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
                 try
                 {
-                    oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                    AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                     {
                         Reserved = IntPtr.Zero,
                         TokenLength = oauth.AccessToken.Length + 1,
                         AccessToken = registerTokenIntPtr
                     };
-                    oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
                 }
                 finally
                 {
@@ -1480,7 +1480,7 @@ namespace RemoteplayUI.page
             }
 
             IntPtr isAvaIntPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            oda.RemoteplayNative.RemotePlayCheckOdaIsAvailabeAccountId(isAvaIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_IS_AVAILABLE_ACCOUNT_ID, isAvaIntPtr);
             int isAccountIdAvailable = Marshal.PtrToStructure<int>(isAvaIntPtr);
             Marshal.FreeCoTaskMem(isAvaIntPtr);
             // A positive availability count means the account can register without choosing a
@@ -1490,13 +1490,13 @@ namespace RemoteplayUI.page
                 IntPtr registerTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
                 try
                 {
-                    oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                    AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                     {
                         Reserved = IntPtr.Zero,
                         TokenLength = oauth.AccessToken.Length + 1,
                         AccessToken = registerTokenIntPtr
                     };
-                    oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
                 }
                 finally
                 {
@@ -1509,7 +1509,7 @@ namespace RemoteplayUI.page
             RegisteredDeviceInfo assignedDeviceInfo = new RegisteredDeviceInfo();
             bool isAvailableDuid = false;
             IntPtr assignedDiviceIntPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf<RegisteredDeviceInfo>(assignedDeviceInfo));
-            oda.RemoteplayNative.RemotePlayCheckOdaGetAssignedDevice(assignedDiviceIntPtr);
+            RemotePlayCtlMethods.getRegisteredDeviceInfoPtr(assignedDiviceIntPtr);
             assignedDeviceInfo = Marshal.PtrToStructure<RegisteredDeviceInfo>(assignedDiviceIntPtr);
             isAvailableDuid = assignedDeviceInfo.isAvailableDuid;
             Marshal.FreeCoTaskMem(assignedDiviceIntPtr);
@@ -1520,13 +1520,13 @@ namespace RemoteplayUI.page
                 IntPtr registerTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
                 try
                 {
-                    oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                    AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                     {
                         Reserved = IntPtr.Zero,
                         TokenLength = oauth.AccessToken.Length + 1,
                         AccessToken = registerTokenIntPtr
                     };
-                    oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
                 }
                 finally
                 {
@@ -1539,17 +1539,17 @@ namespace RemoteplayUI.page
             {
                 // A usable DUID selects index 0 before registration, and then the timeout view is
                 // shown.
-                oda.RemoteplayNative.RemotePlayCheckOdaSetAssignedDevice(0);
+                RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(0);
                 IntPtr registerTokenIntPtr = Marshal.StringToHGlobalUni(oauth.AccessToken.ToString());
                 try
                 {
-                    oda.RemoteplayNative.AccountIdListRegisterData reg_data = new oda.RemoteplayNative.AccountIdListRegisterData
+                    AccountIdListRegisterData reg_data = new AccountIdListRegisterData
                     {
                         Reserved = IntPtr.Zero,
                         TokenLength = oauth.AccessToken.Length + 1,
                         AccessToken = registerTokenIntPtr
                     };
-                    oda.RemoteplayNative.RemotePlayAccountIdListRegister(reg_data);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_ACCOUNT_ID_LIST_REGISTER, reg_data);
                 }
                 finally
                 {
@@ -1561,14 +1561,14 @@ namespace RemoteplayUI.page
                 return;
             }
 
-            oda.RemoteplayNative.RegisterStateInfo stateInfo = new oda.RemoteplayNative.RegisterStateInfo();
+            RegisterStateInfo stateInfo = new RegisterStateInfo();
             // When no earlier branch applied, the native register state is set to the value this
             // method uses.
             stateInfo.State = 6;
             stateInfo.Reserved = 0;
-            IntPtr stateIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<oda.RemoteplayNative.RegisterStateInfo>(stateInfo));
+            IntPtr stateIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<RegisterStateInfo>(stateInfo));
             Marshal.StructureToPtr(stateInfo, stateIntPtr, false);
-            oda.RemoteplayNative.RemotePlaySetRegisterState(stateIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_SET_REGISTER_STATE, stateIntPtr);
             Marshal.FreeHGlobal(stateIntPtr);
         }
 

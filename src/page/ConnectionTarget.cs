@@ -106,14 +106,14 @@ namespace RemoteplayUI.page
 			//登録デバイス数通知要求メッセージ送信
 			if (type == CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_CONNECT)
 			{
-			    RpCoreApi.DevNum devNum = new RpCoreApi.DevNum();
+			    DevNum devNum = new DevNum();
 			    devNum.mdl_type = (int)PC_MESSAGE_MDL_TYPE.PC_MESSAGE_MDL_TYPE_DEVICE_DISCOVERY;
 			    devNum.send_id = (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_REQ_DEVICE_DISCOVERY;
 			    // Unmanaged copy of the request struct; it is freed as soon as SendMessagePtr
 			    // returns, so it is only valid during that call.
 			    IntPtr devNumPtr = Marshal.AllocHGlobal(Marshal.SizeOf(devNum));
 			    Marshal.StructureToPtr(devNum, devNumPtr, false);
-			    RpCoreApi.SendMessagePtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_REQ_DEVICE_NUM, devNumPtr);
+			    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_REQ_DEVICE_NUM, devNumPtr);
 			    Marshal.FreeHGlobal(devNumPtr);
 			}
 			
@@ -198,21 +198,21 @@ namespace RemoteplayUI.page
 			if (mostRecentlyUsedDeviceIndex == 1)
 			{
 			    //登録デバイスが1台の場合、選択デバイス情報の取得要求送信
-			    RpCoreApi.SelectedDevice selectedDevice;
+			    SelectedDevice selectedDevice;
 			    // Output buffer the core fills during SendMessage; it is read back before the
 			    // finally block frees it.
-			    IntPtr selectedDevicePtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(RpCoreApi.SelectedDevice)));
+			    IntPtr selectedDevicePtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(SelectedDevice)));
 
 			    try
 			    {
-			        RpCoreApi.SelectedDeviceRequest selectedDeviceStruct = new RpCoreApi.SelectedDeviceRequest
+			        SelectedDeviceRequest selectedDeviceStruct = new SelectedDeviceRequest
 			        {
 			            device_handle = IntPtr.Zero,
 			            device_index = mostRecentlyUsedDeviceIndex,
 			            selected_device = selectedDevicePtr
 			        };
-			        RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_GET_SELECTED_DEVICE, selectedDeviceStruct);
-			        selectedDevice = (RpCoreApi.SelectedDevice)Marshal.PtrToStructure(selectedDevicePtr, typeof(RpCoreApi.SelectedDevice));
+			        RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_GET_SELECTED_DEVICE, selectedDeviceStruct);
+			        selectedDevice = (SelectedDevice)Marshal.PtrToStructure(selectedDevicePtr, typeof(SelectedDevice));
 			    }
 			    finally
 			    {
@@ -261,7 +261,7 @@ namespace RemoteplayUI.page
 						//決定(データ存在)
 						_event.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_OK_NO_DATA;
 						//ホストリスト番号通知要求
-						RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_HOST_NUM, deviceList.SelectedIndex);
+						RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_HOST_NUM, deviceList.SelectedIndex);
 					}
 					else
 					{
@@ -284,7 +284,7 @@ namespace RemoteplayUI.page
 			// チェック PPRであるか
 	    	IntPtr isPprPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
 	    	// The core writes one int into this buffer; it is read before being freed.
-	    	RpCoreApi.SendMessagePtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_GET_PPR, isPprPtr);
+	    	RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_GET_PPR, isPprPtr);
 	    	int isPpr = Marshal.PtrToStructure<int>(isPprPtr);
 	    	Marshal.FreeCoTaskMem(isPprPtr);
 	    	// isPHR is true when the core reports the PPR value as FALSE; it selects the plain
@@ -295,16 +295,16 @@ namespace RemoteplayUI.page
 			switch ((isPHR) ? settingValue.ResolutionValue : settingValue.PprResolutionValue)
 			{
 				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_360P:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_360P);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_360P);
 					break;
 				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_540P:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_540P);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_540P);
 					break;
 				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_720P:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_720P);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_720P);
 					break;
 				case (int)RESOLUTION_PARAMETER_MODE.RESOLUTION_PARAMETER_MODE_1080P:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_1080P);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_RESOLUTION, (int)VIDEO_RESOLUTION_TYPE.VIDEO_RESOLUTION_TYPE_1080P);
 					break;
 			}
 
@@ -313,15 +313,15 @@ namespace RemoteplayUI.page
 			switch (fps)
 			{
 				case (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_30FPS:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_30FPS);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_30FPS);
 					break;
 				
 				case (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_60FPS:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_60FPS);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_60FPS);
 					break;
 				
 				case (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_120FPS:
-					RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_120FPS);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_FPS, (int)RESOLUTION_PARAMETER_MODE_FPS.RESOLUTION_PARAMETER_MODE_FPS_120FPS);
 					break;
 				default:
 					break;
@@ -330,7 +330,7 @@ namespace RemoteplayUI.page
 			// 設定中のビットレート
 			int bandwidth = (isPHR) ? settingValue.BandWidthValue : settingValue.PprBandWidthValue;
 			// Bitrate is sent as stored, with no range check.
-			RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_BITRATE, bandwidth);
+			RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_VIDEO_BITRATE, bandwidth);
 		}
 
 		/// <summary>
@@ -351,7 +351,7 @@ namespace RemoteplayUI.page
 					if (connectionTargetType == CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_REGIST)
 					{
 						//ホストリスト管理台帳クリア要求メッセージ送信
-						RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_CLEAR_HOST_REGISTRY, 0);
+						RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_CLEAR_HOST_REGISTRY, 0);
 						
 						okResult.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_WAIT;
 					}
@@ -374,7 +374,7 @@ namespace RemoteplayUI.page
 					if (connectionTargetType == CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_REGIST)
 					{
 						//ホストリスト台帳クリア要求メッセージ送信
-		    			RpCoreApi.SendMessage((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_CLEAR_HOST_REGISTRY, 0);
+		    			RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_CLEAR_HOST_REGISTRY, 0);
 						
 						result.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_WAIT;
 					}

@@ -23,7 +23,7 @@ namespace RemoteplayUI.page
 			// Insert code required on object creation below this point.
 			LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
 
-			Object oretkey = new RpUIRegistry();
+			Object oretkey = ThemeTable.Singleton().getInstanceOfViewModelTheme();
 			DataContext = oretkey;
 
 			ConnectTargetGuide.Text = RpUIres.T("RPUI_PC_REMOTE_CONNECT_GUIDE");

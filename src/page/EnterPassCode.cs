@@ -206,7 +206,7 @@ namespace RemoteplayUI.page
 				Marshal.Copy(passcode_buf, 0, wParam, 4);
 				// The block is freed as soon as regStrGet returns, so it is valid only for that
 				// call.
-				RpUIRegistry.regStrGet("DISP_STRPAIRING_CODE", wParam);
+				RemotePlayCtlMethods.inputpassPtr(wParam);
 				Marshal.FreeCoTaskMem(wParam);
 				// Clearing the flag stops the same digits from being sent again on the next tick
 				// while the timer keeps running.
@@ -240,7 +240,7 @@ namespace RemoteplayUI.page
 				else
 				{
 					System.IntPtr wParam = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
-					RpUIRegistry.regStrGet("DISP_STR_IDENTIFY_SWITCH", wParam);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, wParam);
 					// The native layer writes one Int32: 0 selects the one-sided message and any
 					// other value the normal one.
 					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
@@ -289,7 +289,7 @@ namespace RemoteplayUI.page
 
 					string Description;
 					System.IntPtr wParam = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
-					RpUIRegistry.regStrGet("DISP_STR_IDENTIFY_SWITCH", wParam);
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, wParam);
 					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
 					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(wParam);
 					Description = result == 0 ? RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE") : RpUIres.T("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE");

@@ -40,7 +40,7 @@ namespace RemoteplayUI.page
           // A native call writes one int into this buffer. The buffer is freed right after the
           // value is read, so it must not be used past the next statement.
           IntPtr num1 = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof (int)));
-          int num2 = System_Interface.CallFunction(21, 118, num1);
+          int num2 = RemotePlayCtlMethods.unmanagedPtr(21, 118, num1);
           int num3 = Marshal.PtrToStructure<int>(num1);
           Marshal.FreeCoTaskMem(num1);
           bool flag = num3 == 0;
@@ -97,7 +97,7 @@ namespace RemoteplayUI.page
               IntPtr hglobalUni = Marshal.StringToHGlobalUni(e.pinCode);
               try
               {
-                System_Interface.CallFunction(21, 23, hglobalUni);
+                RemotePlayCtlMethods.unmanagedPtr(21, 23, hglobalUni);
               }
               finally
               {

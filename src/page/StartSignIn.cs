@@ -111,7 +111,7 @@ namespace RemoteplayUI.page
 				IntPtr accountIdPtr = Marshal.StringToHGlobalUni(this.oauth2Base.AccountId.ToString());
 				try
 				{
-					DRSharedNative.SetOmData(0, 87, accountIdPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 87, accountIdPtr);
 				}
 				finally
 				{
@@ -120,7 +120,7 @@ namespace RemoteplayUI.page
 				IntPtr accessTokenPtr = Marshal.StringToHGlobalUni(this.oauth2Base.AccessToken.ToString());
 				try
 				{
-					DRSharedNative.SetOmData(0, 63, accessTokenPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 63, accessTokenPtr);
 				}
 				finally
 				{
@@ -132,7 +132,7 @@ namespace RemoteplayUI.page
 				accountData.CommunityDomain = this.oauth2Base.CommunityDomain.ToString();
 				IntPtr accountDataPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_account_data>(accountData));
 				Marshal.StructureToPtr<om_common_account_data>(accountData, accountDataPtr, false);
-				DRSharedNative.SetOmData(0, 206, accountDataPtr);
+				RemotePlayCtlMethods.unmanagedPtr(0, 206, accountDataPtr);
 				Marshal.FreeHGlobal(accountDataPtr);
 			}
 			else
@@ -142,8 +142,8 @@ namespace RemoteplayUI.page
 				IntPtr emptyPtr = Marshal.StringToHGlobalUni("");
 				try
 				{
-					DRSharedNative.SetOmData(0, 87, emptyPtr);
-					DRSharedNative.SetOmData(0, 63, emptyPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 87, emptyPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 63, emptyPtr);
 				}
 				finally
 				{
@@ -155,7 +155,7 @@ namespace RemoteplayUI.page
 				emptyAccountData.CommunityDomain = "";
 				IntPtr emptyAccountDataPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_account_data>(emptyAccountData));
 				Marshal.StructureToPtr<om_common_account_data>(emptyAccountData, emptyAccountDataPtr, false);
-				DRSharedNative.SetOmData(0, 206, emptyAccountDataPtr);
+				RemotePlayCtlMethods.unmanagedPtr(0, 206, emptyAccountDataPtr);
 				Marshal.FreeHGlobal(emptyAccountDataPtr);
 			}
 			startSignInEventArgs.result = (SettingValue.IsSignIn ? START_SIGN_IN_RESULT.START_SIGN_IN_OK : START_SIGN_IN_RESULT.START_SIGN_IN_FAILED);
@@ -178,7 +178,7 @@ namespace RemoteplayUI.page
 				lastAccount.Key = 207;
 				IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataStr>(lastAccount));
 				Marshal.StructureToPtr<om_common_keyvalue_dataStr>(lastAccount, intPtr, false);
-				DRSharedNative.SetOmData(0, 208, intPtr);
+				RemotePlayCtlMethods.unmanagedPtr(0, 208, intPtr);
 				// Reads the structure back because the native call fills Value and ResultCode in
 				// place.
 				lastAccount = Marshal.PtrToStructure<om_common_keyvalue_dataStr>(intPtr);
@@ -197,7 +197,7 @@ namespace RemoteplayUI.page
 			}
 			else
 			{
-				DRSharedNative.SetOmValue(0, 72, 0);
+				RemotePlayCtlMethods.unmanagedPtr(0, 72, 0);
 			}
 			OAUTH_GET_RESULT oauth_GET_RESULT = await Task.Run<OAUTH_GET_RESULT>(func);
 			StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
@@ -221,7 +221,7 @@ namespace RemoteplayUI.page
 				IntPtr accountIdPtr = Marshal.StringToHGlobalUni(this.oauth2Base.AccountId.ToString());
 				try
 				{
-					DRSharedNative.SetOmData(0, 87, accountIdPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 87, accountIdPtr);
 				}
 				finally
 				{
@@ -230,7 +230,7 @@ namespace RemoteplayUI.page
 				IntPtr accessTokenPtr = Marshal.StringToHGlobalUni(this.oauth2Base.AccessToken.ToString());
 				try
 				{
-					DRSharedNative.SetOmData(0, 63, accessTokenPtr);
+					RemotePlayCtlMethods.unmanagedPtr(0, 63, accessTokenPtr);
 				}
 				finally
 				{
@@ -242,7 +242,7 @@ namespace RemoteplayUI.page
 				accountData.CommunityDomain = this.oauth2Base.CommunityDomain.ToString();
 				IntPtr accountDataPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_account_data>(accountData));
 				Marshal.StructureToPtr<om_common_account_data>(accountData, accountDataPtr, false);
-				DRSharedNative.SetOmData(0, 206, accountDataPtr);
+				RemotePlayCtlMethods.unmanagedPtr(0, 206, accountDataPtr);
 				Marshal.FreeHGlobal(accountDataPtr);
 			}
 			else
@@ -343,7 +343,7 @@ namespace RemoteplayUI.page
 			om_common_keyvalue_dataInt.Region = this.oauth2Base.UserRegion.ToString();
 			IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataInt>(om_common_keyvalue_dataInt));
 			Marshal.StructureToPtr<om_common_keyvalue_dataInt>(om_common_keyvalue_dataInt, intPtr, false);
-			DRSharedNative.SetOmData(0, 156, intPtr);
+			RemotePlayCtlMethods.unmanagedPtr(0, 156, intPtr);
 			om_common_keyvalue_dataInt = Marshal.PtrToStructure<om_common_keyvalue_dataInt>(intPtr);
 			int num = om_common_keyvalue_dataInt.ResultCode;
 			Marshal.FreeHGlobal(intPtr);

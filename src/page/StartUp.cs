@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using static RemoteplayUI.ResourceUtil;
 using static RemoteplayUI.ServerApi.servertypes;
 using static RemoteplayUI.WinApi;
+using RegisteredDeviceInfo = RemoteplayUI.page.Connecting.RegisteredDeviceInfo;
 
 namespace RemoteplayUI.page
 {
@@ -213,13 +214,13 @@ namespace RemoteplayUI.page
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE2:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE4:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.DATACOLLECTION, SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE);
+                    RemotePlayCtlMethods.enablebiPtr(true);
                     break;
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE2:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE3:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE4:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.DATACOLLECTION, SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE);
+                    RemotePlayCtlMethods.enablebiPtr(false);
                     break;
                 default:
                     break;
@@ -229,7 +230,7 @@ namespace RemoteplayUI.page
 
             //show Ds4 status
             IntPtr ptrDs4State = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            UIConfig.Instance.GetDs4Esitmated(ptrDs4State);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_DS4_ESTIMATED, ptrDs4State);
             int ds4State = Marshal.PtrToStructure<int>(ptrDs4State);
             Marshal.FreeCoTaskMem(ptrDs4State);
             if (0 == ds4State)
@@ -261,7 +262,7 @@ namespace RemoteplayUI.page
         private void UpdateDs4()
         {
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            UIConfig.Instance.GetDs4Type(ptr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_DS4_TYPE, ptr);
             int profileType = Marshal.PtrToStructure<int>(ptr);
             Marshal.FreeCoTaskMem(ptr);
             // A non-default controller profile uses the Ppr resolution and bandwidth and is forced
@@ -272,49 +273,49 @@ namespace RemoteplayUI.page
                 // The WESELEST choice is sent as 540p. Values outside these cases leave the
                 // previous config untouched.
                 case SettingValue.RESOLUTION_VALUE_WESELEST:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.RESOLUTION, SettingValue.REMOTE_PLAY_RESOLUTION_540P);
+                    RemotePlayCtlMethods.setvideoresPtr(SettingValue.REMOTE_PLAY_RESOLUTION_540P);
                     break;
                 case SettingValue.RESOLUTION_VALUE_360P:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.RESOLUTION, SettingValue.REMOTE_PLAY_RESOLUTION_360P);
+                    RemotePlayCtlMethods.setvideoresPtr(SettingValue.REMOTE_PLAY_RESOLUTION_360P);
                     break;
                 case SettingValue.RESOLUTION_VALUE_540P:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.RESOLUTION, SettingValue.REMOTE_PLAY_RESOLUTION_540P);
+                    RemotePlayCtlMethods.setvideoresPtr(SettingValue.REMOTE_PLAY_RESOLUTION_540P);
                     break;
                 case SettingValue.RESOLUTION_VALUE_720P:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.RESOLUTION, SettingValue.REMOTE_PLAY_RESOLUTION_720P);
+                    RemotePlayCtlMethods.setvideoresPtr(SettingValue.REMOTE_PLAY_RESOLUTION_720P);
                     break;
             };
             int framerate = isDefault ? settingValue.FramerateValue : SettingValue.FRAMERATE_VALUE_30FPS;
             switch (framerate)
             {
                 case SettingValue.FRAMERATE_VALUE_WESELEST:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.FRAMERATE, SettingValue.REMOTE_PLAY_FPS_WESELEST);
+                    RemotePlayCtlMethods.setvideofpsPtr(SettingValue.REMOTE_PLAY_FPS_WESELEST);
                     break;
                 case SettingValue.FRAMERATE_VALUE_30FPS:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.FRAMERATE, SettingValue.REMOTE_PLAY_FPS_30FPS);
+                    RemotePlayCtlMethods.setvideofpsPtr(SettingValue.REMOTE_PLAY_FPS_30FPS);
                     break;
                 case SettingValue.FRAMERATE_VALUE_60FPS:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.FRAMERATE, SettingValue.REMOTE_PLAY_FPS_60FPS);
+                    RemotePlayCtlMethods.setvideofpsPtr(SettingValue.REMOTE_PLAY_FPS_60FPS);
                     break;
             };
             int bitrate = isDefault ? settingValue.BandWidthValue : settingValue.PprBandWidthValue;
-            UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.BANDWIDTH, bitrate);
+            RemotePlayCtlMethods.setbwspeedPtr(bitrate);
             switch (settingValue.DataCollectionValue)
             {
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE2:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE4:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.DATACOLLECTION, SettingValue.SETTING_VALUE_DATA_COLLECT_AGREE);
+                    RemotePlayCtlMethods.enablebiPtr(true);
                     break;
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE2:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE3:
                 case SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE4:
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.DATACOLLECTION, SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE);
+                    RemotePlayCtlMethods.enablebiPtr(false);
                     break;
             }
             
-            UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.ENABLE_HDR, settingValue.EnableHdrValue == SettingValue.SETTING_VALUE_HDR_DS4_ON ? 1 : 0);
+            RemotePlayCtlMethods.setEnableHdrStreamPtr(settingValue.EnableHdrValue == SettingValue.SETTING_VALUE_HDR_DS4_ON);
         }
 
         /// <summary>
@@ -337,7 +338,7 @@ namespace RemoteplayUI.page
         {
             StartUpEventArgs args = new StartUpEventArgs();
             IntPtr getCommonDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            UIConfig.Instance.IsCommonDataValid(getCommonDataPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_IS_COMMON_DATA_VALID, getCommonDataPtr);
             Marshal.FreeCoTaskMem(getCommonDataPtr);
 
             //ds4情報更新
@@ -361,7 +362,7 @@ namespace RemoteplayUI.page
                         args.result = STARTUP_RESULT.STARTUP_RESULT_RETURN_KEYWAIT;
                         break;
                 }
-                UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.DATACOLLECTION, SettingValue.SETTING_VALUE_DATA_COLLECT_DISAGREE);
+                RemotePlayCtlMethods.enablebiPtr(false);
                 this.Invoke(new MethodInvoker(() =>
                 {
                     // For the connect-to-other case, a cancel on the notice aborts without
@@ -413,7 +414,7 @@ namespace RemoteplayUI.page
                     };
                     IntPtr stextOutIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<SendCommandStruct>(output));
                     Marshal.StructureToPtr<SendCommandStruct>(output, stextOutIntPtr, false);
-                    UIConfig.Instance.SendRemotePlayCommand(stextOutIntPtr);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_SEND_REMOTE_PLAY_COMMAND, stextOutIntPtr);
                     Marshal.FreeHGlobal(stextOutIntPtr);
                     break;
                 default:
@@ -471,7 +472,7 @@ namespace RemoteplayUI.page
                         index = deviceIndex,
                         output = ptrOut,
                     };
-                    UIConfig.Instance.RegisteredDeviceInformationChanged(registeredDeviceInfo);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_REGISTERED_DEVICE_INFORMATION_CHANGED, registeredDeviceInfo);
                     response = (ResponseGetRegisteredDevice)Marshal.PtrToStructure(ptrOut, response.GetType());
                 }
                 finally
@@ -485,7 +486,7 @@ namespace RemoteplayUI.page
                 else
                 {
                     args.result = STARTUP_RESULT.STARTUP_RESULT_FAIL;
-                    UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.STARTUP_CONNECT_INDEX, (int)response.index);
+                    RemotePlayCtlMethods.setSelectedDeviceListIndexPtr((int)response.index);
                 }
             }
             else
@@ -510,12 +511,12 @@ namespace RemoteplayUI.page
                     if (deviceList.IsRegisteredDeviceData)
                     {
                         args.result = STARTUP_RESULT.STARTUP_RESULT_CONNECT;
-                        UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.STARTUP_CONNECT_INDEX, deviceList.SelectedIndex);
+                        RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(deviceList.SelectedIndex);
                     }
                     else
                     {
                         args.result = STARTUP_RESULT.STARTUP_RESULT_FAIL;
-                        UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.STARTUP_CONNECT_INDEX, deviceList.SelectedIndex);
+                        RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(deviceList.SelectedIndex);
                     }
                 }
             }
@@ -538,9 +539,9 @@ namespace RemoteplayUI.page
         {
             RegisteredDeviceInfo registeredDeviceInfo = new RegisteredDeviceInfo();
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf<RegisteredDeviceInfo>(registeredDeviceInfo));
-            UIConfig.Instance.GetRegisteredDevice(ptr);
+            RemotePlayCtlMethods.getRegisteredDeviceInfoPtr(ptr);
             registeredDeviceInfo = (RegisteredDeviceInfo)Marshal.PtrToStructure(ptr, registeredDeviceInfo.GetType());
-            UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.STARTUP_CONNECT_DEVICE_TYPE, registeredDeviceInfo.deviceType);
+            RemotePlayCtlMethods.setConnecttionTargetPtr(registeredDeviceInfo.deviceType);
             Marshal.FreeCoTaskMem(ptr);
             timer.Stop();
             UpdateDs4();
@@ -552,9 +553,9 @@ namespace RemoteplayUI.page
         {
             RegisteredDeviceInfo registeredDeviceInfo = new RegisteredDeviceInfo();
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf<RegisteredDeviceInfo>(registeredDeviceInfo));
-            UIConfig.Instance.GetRegisteredDevice(ptr);
+            RemotePlayCtlMethods.getRegisteredDeviceInfoPtr(ptr);
             registeredDeviceInfo = (RegisteredDeviceInfo)Marshal.PtrToStructure(ptr, registeredDeviceInfo.GetType());
-            UIConfig.Instance.SetConfig(UIConfig.UiConfigEnum.STARTUP_CONNECT_DEVICE_TYPE, registeredDeviceInfo.deviceType);
+            RemotePlayCtlMethods.setConnecttionTargetPtr(registeredDeviceInfo.deviceType);
             Marshal.FreeCoTaskMem(ptr);
             UpdateDs4();
         }
@@ -569,7 +570,7 @@ namespace RemoteplayUI.page
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf<DownloadStrings>(downloadStrings));
             IntPtr stextOutIntPtr = ptr;
             Marshal.StructureToPtr<DownloadStrings>(downloadStrings, stextOutIntPtr, false);
-            UIConfig.Instance.GetBootAppDesc(stextOutIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_BOOT_APP_DESC, stextOutIntPtr);
             DownloadStrings sendOutput = Marshal.PtrToStructure<DownloadStrings>(stextOutIntPtr);
             Marshal.FreeHGlobal(stextOutIntPtr);
 
@@ -601,7 +602,7 @@ namespace RemoteplayUI.page
                 cancellationNotice.Dispose();
 
                 IntPtr getCommonDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-                UIConfig.Instance.IsCommonDataValid(getCommonDataPtr);
+                RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_IS_COMMON_DATA_VALID, getCommonDataPtr);
                 var isCommonDataValid = Marshal.PtrToStructure<int>(getCommonDataPtr);
                 Marshal.FreeCoTaskMem(getCommonDataPtr);
                 // Declining the update continues with the skip-update result only when common data
@@ -622,7 +623,7 @@ namespace RemoteplayUI.page
         private void Timer_Tick(object sender, EventArgs e)
         {
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            UIConfig.Instance.GetDs4Esitmated(ptr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_DS4_ESTIMATED, ptr);
             var ds4State = Marshal.PtrToStructure<int>(ptr);
             Marshal.FreeCoTaskMem(ptr);
             if (ds4State == 0)
@@ -650,7 +651,7 @@ namespace RemoteplayUI.page
                                 NatTypeCheckResult natResult = new NatTypeCheckResult();
                                 IntPtr ptrSend = Marshal.AllocHGlobal(Marshal.SizeOf(natResult));
                                 Marshal.StructureToPtr(natResult, ptrSend, false);
-                                UIConfig.Instance.GetNatTypeCheckResult(ptrSend);
+                                RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_NAT_TYPE_CHECK_RESULT, ptrSend);
                                 NatTypeCheckResult sendOutput = Marshal.PtrToStructure<NatTypeCheckResult>(ptrSend);
                                 Marshal.FreeHGlobal(ptrSend);
                                 settingPage.NotifyNatTypeCheckResult(sendOutput.natType, sendOutput.delayType);
@@ -665,7 +666,7 @@ namespace RemoteplayUI.page
                             break;
                         case DBT_DEVICEQUERYREMOVE:
                             IntPtr getCommonDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-                            UIConfig.Instance.IsCommonDataValid(getCommonDataPtr);
+                            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_IS_COMMON_DATA_VALID, getCommonDataPtr);
                             var isCommonDataValid = Marshal.PtrToStructure<int>(getCommonDataPtr);
                             Marshal.FreeCoTaskMem(getCommonDataPtr);
                             if (isCommonDataValid > 0)
@@ -718,7 +719,7 @@ namespace RemoteplayUI.page
                             var fvi = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
                             // Records this assembly's product version as the confirmed account
                             // version, using the UIConfig format with four parts.
-                            string thisVersion = string.Format(UIConfig.RemoteplayUIVersion, fvi.ProductMajorPart, fvi.ProductMinorPart, fvi.ProductBuildPart, fvi.ProductPrivatePart);
+                            string thisVersion = string.Format(NativeDefine.RemoteplayUIVersion, fvi.ProductMajorPart, fvi.ProductMinorPart, fvi.ProductBuildPart, fvi.ProductPrivatePart);
                             sv.AccountConfirmedVersionValue = thisVersion;
                         break;
                         default:

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Automation;
+using RegisteredDeviceInfo = RemoteplayUI.page.Connecting.RegisteredDeviceInfo;
 
 namespace RemoteplayUI.page
 {
@@ -51,7 +52,7 @@ namespace RemoteplayUI.page
             // The native call writes a single int into this buffer, so it is sized for an int and
             // freed straight after the read.
             IntPtr targetNamePointer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+            RemotePlayCtlMethods.unmanagedPtr(21,
                 31, targetNamePointer);
             int deviceNameVal = Marshal.ReadInt32(targetNamePointer);
             Marshal.FreeCoTaskMem(targetNamePointer);
@@ -63,7 +64,7 @@ namespace RemoteplayUI.page
                // Sized from the managed RegisteredDeviceInfo layout, so that struct must match
                // what the native side writes for code 90.
                IntPtr devicePointer = Marshal.AllocCoTaskMem(Marshal.SizeOf(deviceInfo));
-               Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+               RemotePlayCtlMethods.unmanagedPtr(21,
                 90, devicePointer);
                 // The name is copied out into a managed string before the buffer is freed, so it
                 // stays valid after FreeCoTaskMem.

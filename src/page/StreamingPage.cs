@@ -45,7 +45,7 @@ namespace RemoteplayUI.page
 
         void errButton_Click(object sender, EventArgs e)
         {
-            Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+            RemotePlayCtlMethods.unmanagedPtr(21,
              61, 0);
         }
         
@@ -159,7 +159,7 @@ namespace RemoteplayUI.page
                         // The native call with code 37 runs before the modal error dialog, and the
                         // disconnect event fires only after the dialog closes.
                         case (uint)STREAMING_RESULT.ERR_DISCONNECTED://異常切断
-                            Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+                            RemotePlayCtlMethods.unmanagedPtr(21,
                                 37, 0);
                             StreamingErrorEvent();
 
@@ -172,7 +172,7 @@ namespace RemoteplayUI.page
                             // The native side writes one double for code 10, so the buffer is
                             // sized for a double and freed after the read.
                             IntPtr intptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(double)));
-                            Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+                            RemotePlayCtlMethods.unmanagedPtr(21,
                                 10, intptr);
                             retDropRate = Marshal.PtrToStructure<double>(intptr);
                             Marshal.FreeCoTaskMem(intptr);
@@ -187,7 +187,7 @@ namespace RemoteplayUI.page
                             break;
                         // Code 61 is the same call the error button makes.
                         case (int)STREAMING_RESULT.REQUEST_REAUTHENTICATE:
-                            Remoteplay.__MIDL_itf_RemoteplayWmfDecoderInterface_0001_0024_0007_0001(21,
+                            RemotePlayCtlMethods.unmanagedPtr(21,
                                 61, 0);
                             break;
                     }
