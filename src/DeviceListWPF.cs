@@ -12,16 +12,12 @@ namespace RemoteplayUI
     using System.Windows.Media;
     using System.Windows.Markup;
 
-    public class DeviceListWPF : UserControl, IComponentConnector, IStyleConnector
+    public partial class DeviceListWPF : UserControl, IComponentConnector, IStyleConnector
     {
         private const int ItemHeight = 40;
         private const int LineSpacing = 2;
         private const int DateTextWidth = 360;
         private const double MaxDialogHeight = 123.8;
-        internal TextBlock TextBlockTitle;
-        internal ListBox listBoxDeviceList;
-        internal Button CancelButton;
-        private bool contentLoaded;
 
         public event DeviceListWpfEventHandler DeviceListWpfEvent;
 
@@ -45,11 +41,11 @@ namespace RemoteplayUI
             {
                 this.DeviceName = name;
                 this.LoginDate = date;
-                this.PrimaryTextColor = d.ik().cka().PrimaryTextColor;
-                this.SecondaryTextColor = d.ik().cka().SecondaryTextColor;
-                this.ListItemHilightColor = d.ik().cka().ListItemHilightColor;
-                this.NormalFontSize = d.ik().cka().NormalFontSize;
-                this.SmallFontSize = d.ik().cka().SmallFontSize;
+                this.PrimaryTextColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor;
+                this.SecondaryTextColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().SecondaryTextColor;
+                this.ListItemHilightColor = ThemeTable.Singleton().getInstanceOfViewModelTheme().ListItemHilightColor;
+                this.NormalFontSize = ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize;
+                this.SmallFontSize = ThemeTable.Singleton().getInstanceOfViewModelTheme().SmallFontSize;
             }
 
             public string DeviceName
@@ -106,7 +102,7 @@ namespace RemoteplayUI
         {
             this.CancelButton.Content = buttonString;
             this.TextBlockTitle.Text = titleString;
-            this.DataContext = d.ik().cka();
+            this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
             this.listBoxDeviceList.ItemsSource = this.deviceListItems;
             this.UpdateLayout();
             this.listBoxDeviceList.AddHandler(
@@ -161,7 +157,7 @@ namespace RemoteplayUI
                         this.TextBlockTitle.FontStyle,
                         this.TextBlockTitle.FontWeight,
                         this.TextBlockTitle.FontStretch),
-                    d.ik().cka().NormalFontSize,
+                    ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
             double num2 =
@@ -178,7 +174,7 @@ namespace RemoteplayUI
                         this.TextBlockTitle.FontStyle,
                         this.TextBlockTitle.FontWeight,
                         this.TextBlockTitle.FontStretch),
-                    d.ik().cka().NormalFontSize,
+                    ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
             int num3 = (int)(formattedText2.Width / this.TextBlockTitle.Width + 2.0);
@@ -286,7 +282,7 @@ namespace RemoteplayUI
                 DeviceListWpfEventArgs deviceListWpfEventArgs =
                     new DeviceListWpfEventArgs();
                 deviceListWpfEventArgs.result =
-                    DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+                    DEVICE_LIST_WPF_EVENT.EVENT_SELECTED_DEVICE;
                 deviceListWpfEventArgs.selectedIndex =
                     this.listBoxDeviceList.SelectedIndex;
                 this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
@@ -309,7 +305,7 @@ namespace RemoteplayUI
             DeviceListWpfEventArgs deviceListWpfEventArgs =
                 new DeviceListWpfEventArgs();
             deviceListWpfEventArgs.result =
-                DEVICE_LIST_WPF_EVENT.LIST_ITEM_CLICKED;
+                DEVICE_LIST_WPF_EVENT.EVENT_SELECTED_DEVICE;
             deviceListWpfEventArgs.selectedIndex =
                 this.listBoxDeviceList.SelectedIndex;
             this.DeviceListWpfEvent(sender, deviceListWpfEventArgs);
@@ -321,70 +317,8 @@ namespace RemoteplayUI
                 sender,
                 new DeviceListWpfEventArgs()
                 {
-                    result = DEVICE_LIST_WPF_EVENT.CANCEL_BUTTON_CLICKED,
+                    result = DEVICE_LIST_WPF_EVENT.EVENT_CANCEL,
                 });
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this.contentLoaded)
-            {
-                return;
-            }
-
-            this.contentLoaded = true;
-            Uri resourceLocator =
-                new Uri(
-                    "/RemoteplayUI;component/devicelistwpf.xaml",
-                    UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.TextBlockTitle = (TextBlock)target;
-                    break;
-                case 2:
-                    this.listBoxDeviceList = (ListBox)target;
-                    break;
-                case 4:
-                    this.CancelButton = (Button)target;
-                    this.CancelButton.Click +=
-                        new RoutedEventHandler(this.CancelButton_Click);
-                    break;
-                default:
-                    this.contentLoaded = true;
-                    break;
-            }
-        }
-
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IStyleConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId != 7)
-            {
-                return;
-            }
-
-            EventSetter eventSetter =
-                new EventSetter()
-                {
-                    Event = UIElement.PreviewKeyDownEvent,
-                };
-            KeyEventHandler keyEventHandler =
-                new KeyEventHandler(this.ListBoxItem_PreviewKeyDown);
-            eventSetter.Handler = keyEventHandler;
-            ((Style)target).Setters.Add(eventSetter);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public StartUpWPF() {
             InitializeComponent();
-            DataContext = Util.getInstance().setDataContext();
+            DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
             LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
 
         }
@@ -145,7 +145,7 @@ namespace RemoteplayUI.page
         private void OtherConnectionButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_OUTSIDE_DEVICES;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_OTHER_CONNECTION;
             // Invoke without a null check throws if no handler is attached; the same holds for
             // every click handler here.
             StartUpWpfEvent.Invoke(sender, event_param);
@@ -154,14 +154,14 @@ namespace RemoteplayUI.page
         private void StartButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_START;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_START_CONNECTION;
             StartUpWpfEvent.Invoke(sender, event_param);
         }
 
         private void ControllerButton_Click(object sender, RoutedEventArgs e)
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
-            event_param.result = STARTUP_WPF_EVENT.SELECT_CONTROLLER;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_CONNECT_DS4;
 
             StartUpWpfEvent.Invoke(sender, event_param);
         }
@@ -170,7 +170,7 @@ namespace RemoteplayUI.page
         {
             StartUpWpfEventArgs event_param = new StartUpWpfEventArgs();
 
-            event_param.result = STARTUP_WPF_EVENT.SELECT_SETTINGS;
+            event_param.result = STARTUP_WPF_EVENT.EVENT_SETTINGS;
             StartUpWpfEvent.Invoke(sender, event_param);
         }
     }
