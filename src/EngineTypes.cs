@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace RemoteplayUI
 {
@@ -16,7 +17,6 @@ namespace RemoteplayUI
         MODULE_ID_REGISTRY = 103,
         MODULE_ID_AUTOMATION = 104,
         MODULE_ID_HOME = 105,
-        MODULE_ID_CONFIG = 108,
     }
 
     /// <summary>
@@ -47,8 +47,6 @@ namespace RemoteplayUI
         public const int DISP_STR_IDENTIFY_SWITCH = 1;
         // MODULE_ID_HOME (RegistryDef.MODE.REGKEY_PATH_OFF_CONNECT_SUPPORT_FIRST_MENU is 2)
         public const int HOME_GET_DEVICE_LIST = 1;
-        // MODULE_ID_CONFIG: the code is the mask of the groups to read
-        public const int CONFIG_ALL = 0xFF;
         // PARAM_GROUP_UI is a module
         public const int PARAM_GROUP_UI = 106;
         public const int PARAM_LAST_ERROR = 1;
@@ -312,14 +310,13 @@ namespace RemoteplayUI
         public int aoe;
         public IntPtr aof;
     }
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct CONFIG
+    /// <summary>
+    /// The sign-in configuration that getnpconfPtr fills.
+    /// </summary>
+    public class CONFIG
     {
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-        public string npenv;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
-        public string npClientId;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
-        public string npClientSecret;
+        public StringBuilder npenv = new StringBuilder(256);
+        public StringBuilder npClientId = new StringBuilder(256);
+        public StringBuilder npClientSecret = new StringBuilder(256);
     }
 }

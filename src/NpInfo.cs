@@ -97,24 +97,9 @@ namespace RemoteplayUI
             // The body always ends at the break below, so it runs exactly once per call.
             while (true)
             {
-                // The mask asks the native reader for every configuration group; it is passed by
-                // reference, so the native side may change it.
-                int dwMask = NativeDefine.CONFIG_ALL;
-
-                CONFIG emptyConfig = new CONFIG();
-                IntPtr configPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(CONFIG)));
-
-                IntPtr pIntPtr = configPtr;
-                // The buffer starts from a default CONFIG so that fields the native read does not
-                // fill hold defined values instead of whatever the allocation contained.
-                Marshal.StructureToPtr(emptyConfig, pIntPtr, false);
-                int configReadAllResult = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_CONFIG, dwMask, configPtr);
-
-                // The structure is copied out of unmanaged memory before the buffer is freed, so
-                // every read of config below uses the managed copy; reversing these two lines
-                // would read freed memory.
-                CONFIG config = (CONFIG)Marshal.PtrToStructure(configPtr, typeof(CONFIG));
-                Marshal.FreeHGlobal(configPtr);
+                // The engine fills the client id, the client secret and the environment.
+                CONFIG config = new CONFIG();
+                int configReadAllResult = RemotePlayCtlMethods.getnpconfPtr(config.npClientId, config.npClientSecret, config.npenv);
 
                 // Only the exact strings "sp-int" and "e1-np" select test or preprod; any other
                 // value, including an empty or unset npenv, falls through to the live endpoints.
