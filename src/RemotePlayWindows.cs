@@ -69,29 +69,62 @@ namespace RemoteplayUI
         {
             if (m.Msg == WM_SETTINGCHANGE)
             {
-                ThemeTable.Singleton().getCurrentTheme();
-                if (this.connecting != null)
-                {
-                    this.connecting.UpdateThemeColor();
-                    this.registerGuide.UpdateThemeColor();
-                    this.registerGuide.AdjustLayout();
-                }
+                this.SystemSettingsChanged();
             }
-            if (m.Msg == WM_REMOTEPLAY_NOTIFY && (int)m.WParam == (int)RpEvent.BELRAVEL_RP_EVENT_CHECK_UPDATE_RESULT && this.startUp != null)
+            if (m.Msg == WM_REMOTEPLAY_NOTIFY && (int)m.WParam == (int)RpEvent.BELRAVEL_RP_EVENT_CHECK_UPDATE_RESULT)
             {
-                this.startUp.SetUpdateResult((int)m.LParam != 0);
+                this.UpdateChecked((int)m.LParam != 0);
             }
             if (this.shownPageWndProc != null)
             {
                 this.shownPageWndProc(ref m);
-                // The device count that the connection target page waits for has arrived.
-                if (this.shownPage == this.connectionTarget &&
-                    m.Msg == (int)PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID.PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID_DEVICE_DISCOVERY)
+                if (m.Msg == (int)PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID.PC_MESSAGE_MODULE_CALLBACK_MESSAGE_ID_DEVICE_DISCOVERY ||
+                    (m.Msg == WinApi.WM_DEVICECHANGE && (int)m.WParam == WinApi.DBT_DEVICECOUNT))
                 {
-                    this.connectionTarget.CheckDeviceList();
+                    this.DeviceCountArrived();
                 }
             }
             base.WndProc(ref m);
+        }
+
+        /// <summary>Hands a change of theme or text size to the views.</summary>
+        private void SystemSettingsChanged()
+        {
+            ThemeTable.Singleton().getCurrentTheme();
+            if (this.connecting != null)
+            {
+                this.connecting.UpdateThemeColor();
+                this.registerGuide.UpdateThemeColor();
+                this.registerGuide.AdjustLayout();
+            }
+        }
+
+        private void UpdateChecked(bool isNeedUpdate)
+        {
+            if (this.startUp != null)
+            {
+                this.startUp.SetUpdateResult(isNeedUpdate);
+            }
+        }
+
+        /// <summary>
+        /// The device count has arrived: it ends the wait dialog of the page that shows one, or
+        /// lets the connection target page check its list.
+        /// </summary>
+        private void DeviceCountArrived()
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is WaitDialog)
+                {
+                    form.Close();
+                    return;
+                }
+            }
+            if (this.shownPage == this.connectionTarget)
+            {
+                this.connectionTarget.CheckDeviceList();
+            }
         }
 
         /// <summary>
