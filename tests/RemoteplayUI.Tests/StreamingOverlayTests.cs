@@ -1,17 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
-using System.Windows.Forms;
 using RemoteplayUI;
-using RemoteplayUI.page;
 using Xunit;
 
 namespace RemoteplayUI.Tests
 {
     /// <summary>
     /// The streaming window itself hosts a WPF view and cannot load under Mono; these drive the
-    /// parts it hosts. The overlays draw through user32's layered windows, which Mono lacks.
+    /// overlays it hosts, which draw through user32's layered windows, which Mono lacks.
     /// </summary>
-    public class StreamingTests
+    public class StreamingOverlayTests
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
@@ -35,34 +34,6 @@ namespace RemoteplayUI.Tests
             catch (EntryPointNotFoundException)
             {
             }
-        }
-
-        private static Message Callback(uint code)
-        {
-            return Message.Create(IntPtr.Zero, Form2.COMMON_STREAMING_CALL_BACK, (IntPtr)code, IntPtr.Zero);
-        }
-
-        [Fact]
-        public void TheEndOfTheSessionIsReportedAsEndedSuccessfully()
-        {
-            Streaming page = new Streaming();
-            STREAMING_RESULT? seen = null;
-            page.StreamingEvent += (s, e) => seen = e.result;
-            Message m = Callback((uint)STREAMING_RESULT.END_SUCCESSFULLY);
-            page.LocalWndProc(ref m);
-            Assert.Equal(STREAMING_RESULT.END_SUCCESSFULLY, seen);
-        }
-
-        [Fact]
-        public void ThePageReadsOnlyTheStreamingCallbackNotTheEngineNotify()
-        {
-            Streaming page = new Streaming();
-            bool raised = false;
-            page.StreamingEvent += (s, e) => raised = true;
-            const int WM_REMOTEPLAY_NOTIFY = 1095;
-            Message m = Message.Create(IntPtr.Zero, WM_REMOTEPLAY_NOTIFY, (IntPtr)STREAMING_RESULT.END_SUCCESSFULLY, IntPtr.Zero);
-            page.LocalWndProc(ref m);
-            Assert.False(raised);
         }
 
         [Theory]
@@ -123,6 +94,39 @@ namespace RemoteplayUI.Tests
             Assert.False((bool)Field(toolBar, "_isNoBattery"));
             BatteryTick(toolBar);
             Assert.Equal(3, Field(toolBar, "_batteryImageIndex"));
+        }
+
+        /// <summary>The engine commands (module, code) an action sends.</summary>
+        internal static List<int[]> Commands(Action action, RemotePlayCtlMethods.FunctionCommand answer = null)
+        {
+            List<int[]> seen = new List<int[]>();
+            RemotePlayCtlMethods.FunctionCommand old = RemotePlayCtlMethods.unmanagedPtrFunc;
+            RemotePlayCtlMethods.unmanagedPtrFunc = (module, code, value) =>
+            {
+                seen.Add(new[] { module, code });
+                return answer == null ? 0 : answer(module, code, value);
+            };
+            try
+            {
+                action();
+            }
+            finally
+            {
+                RemotePlayCtlMethods.unmanagedPtrFunc = old;
+            }
+            return seen;
+        }
+
+        [Fact]
+        public void TurningTheMicOnWhileTheBarIsShownTurnsMicInputOn()
+        {
+            StreamingToolBar toolBar = new StreamingToolBar();
+            List<int[]> seen = Commands(() =>
+            {
+                toolBar.ShowToolBar();
+                toolBar.MicInState = MIC_IN_STATE.ACTIVE;
+            });
+            Assert.Equal(new[] { new[] { ConstantTable.Int(21), ConstantTable.Int(86) } }, seen);
         }
 
         [Fact]
