@@ -59,10 +59,15 @@ namespace RemoteplayUI
         {
             if (this.startUp != null)
             {
-                this.startUp.StartUpScrrenTerminate();
+                this.StopStartPage();
             }
             RemotePlayCtlMethods.finPtr();
             base.OnFormClosed(e);
+        }
+
+        private void StopStartPage()
+        {
+            this.startUp.StartUpScrrenTerminate();
         }
 
         protected override void WndProc(ref Message m)
