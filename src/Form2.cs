@@ -44,8 +44,12 @@ namespace RemoteplayUI
         public event Form2EventHandler Form2Event;
 
         private Streaming streamingPage;
-        private ElementHost prohibitHost;
-        private ProhibitContentsWPF prohibitView;
+        /// <summary>
+        /// The ElementHost of the prohibited-content view. It is held as a Control, and the view is
+        /// reached through it, so that this class carries no WPF-typed field: the engine test
+        /// console keeps a Form2 field and must load under Mono, where WPF does not exist.
+        /// </summary>
+        private Control prohibitHost;
         private StreamingToolBar toolBar;
         private SoundVolume soundVolume;
         private AlertMessage alertMessage;
@@ -89,7 +93,7 @@ namespace RemoteplayUI
 
             streamingPage.SetScreenForm(this);
             streamingPage.StreamingEvent += new StreamingEventHandler(StreamingPage_StreamingEvent);
-            prohibitView.ProhibitContentsWpfEvent += new ProhibitContentsWpfEventHandler(ProhibitView_ProhibitContentsWpfEvent);
+            ProhibitView().ProhibitContentsWpfEvent += new ProhibitContentsWpfEventHandler(ProhibitView_ProhibitContentsWpfEvent);
 
             toolBar = new StreamingToolBar();
             toolBar.StreamingToolBarEvent += new StreamingToolBarEventHandler(ToolBar_StreamingToolBarEvent);
@@ -115,7 +119,7 @@ namespace RemoteplayUI
             {
                 int target;
                 RemotePlayCtlMethods.getConnecttionTargetPtr(out target);
-                prohibitView.Init(dpiScale, target == HOST_TYPE_PS4);
+                ProhibitView().Init(dpiScale, target == HOST_TYPE_PS4);
                 soundVolume.HideSoundVolume();
             }
             toolBar.IsProhibitMode = show;
@@ -723,11 +727,16 @@ namespace RemoteplayUI
         /// is sized from the saved settings and scales its overlays itself, so it does not
         /// auto-scale.
         /// </summary>
+        private ProhibitContentsWPF ProhibitView()
+        {
+            return (ProhibitContentsWPF)((ElementHost)prohibitHost).Child;
+        }
+
         private void InitializeComponent()
         {
             streamingPage = new Streaming();
-            prohibitHost = new ElementHost();
-            prohibitView = new ProhibitContentsWPF();
+            ElementHost elementHost = new ElementHost();
+            prohibitHost = elementHost;
             SuspendLayout();
             streamingPage.Name = "streamingPage";
             streamingPage.Visible = false;
@@ -735,7 +744,7 @@ namespace RemoteplayUI
             prohibitHost.Name = "prohibitHost";
             prohibitHost.TabStop = false;
             prohibitHost.Visible = false;
-            prohibitHost.Child = prohibitView;
+            elementHost.Child = new ProhibitContentsWPF();
             BackColor = Color.Black;
             Controls.Add(prohibitHost);
             Controls.Add(streamingPage);

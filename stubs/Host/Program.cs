@@ -27,6 +27,17 @@ namespace RemoteplayHost
             }
             // A real host reports what goes wrong on the UI thread in its log.
             Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
+            if (Array.IndexOf(args, "--console") >= 0)
+            {
+                // The engine test console instead of the UI; the engine reports to its window.
+                using (Remoteplay console = new Remoteplay())
+                {
+                    Engine.UiWindow = console.Handle;
+                    Application.Run(console);
+                }
+                StartUp.disposeLaunchInfo();
+                return 0;
+            }
             using (Form hostWindow = new Form())
             {
                 hostWindow.Text = "RemoteplayHost";
