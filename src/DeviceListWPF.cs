@@ -277,7 +277,7 @@ namespace RemoteplayUI
 
         private void ListBoxDeviceList_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton == MouseButton.Left)
+            if (e.ChangedButton == MouseButton.Left && this.listBoxDeviceList.SelectedIndex >= 0)
             {
                 DeviceListWpfEventArgs deviceListWpfEventArgs =
                     new DeviceListWpfEventArgs();

@@ -221,10 +221,10 @@ namespace RemoteplayUI
                     break;
                 case ERROR_80001013:
                     message = useDefaultMessage ? RpUIres.UnknownErrorMessageInitialize : RpUIres.ErrorMessageInitialize;
-                    return;
+                    break;
                 case ERROR_80001014:
                     message = RpUIres.UxMessage;
-                    return;
+                    break;
                 case ERROR_80001016:
                     message = useDefaultMessage ? RpUIres.MessageServerBase : RpUIres.MessageServerError;
                     break;

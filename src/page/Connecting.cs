@@ -465,7 +465,7 @@ namespace RemoteplayUI.page
             {
                 message = RpUIres.PIN_FORMAT_ERROR_REGISTER;
             }
-            NormalMessage msgDialog = new NormalMessage(message, RpUIres.BUTTON_RETRY, MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO, 0, true);
+            NormalMessage msgDialog = new NormalMessage(null, message, MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO, 0, true);
             msgDialog.ShowDialog();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
@@ -671,7 +671,7 @@ namespace RemoteplayUI.page
             }
 
             //ログイン
-            CheckTokenValidThread();
+            this.Invoke(new MethodInvoker(() => CheckTokenValidThread()));
         }
 
         /// <summary>
