@@ -80,6 +80,7 @@ namespace RemoteplayHost
             RemotePlayCtlMethods.inputpassPtr = InputPasscode;
             RemotePlayCtlMethods.setSelectedDeviceListIndexPtr = index => { Target = index; return 0; };
             RemotePlayCtlMethods.getRegisteredDeviceInfoPtr = ptr => { WriteRegisteredDevice(ptr); return 0; };
+            RemotePlayCtlMethods.geterrPtr = (out RemotePlayCtlMethods.ErrorInfo info) => { info = new RemotePlayCtlMethods.ErrorInfo { ErrorCode = LastError }; return 0; };
             RemotePlayCtlMethods.setaccountidPtr = id => { AccountId = id == "" ? null : id; return 0; };
             RemotePlayCtlMethods.setAccessTokenPtr = token => { AccessToken = token == "" ? null : token; return 0; };
             RemotePlayCtlMethods.setConnecttionTargetPtr = kind => Set("connection target kind", kind);
@@ -126,6 +127,8 @@ namespace RemoteplayHost
             public string LastLogin;
             public bool Registered;
             public string Address;
+            /// <summary>The engine error (0x8000xxxx) that ends a connection to it; 0 for none.</summary>
+            public int Error;
         }
 
         public static readonly List<Device> Consoles = new List<Device>();
@@ -140,7 +143,12 @@ namespace RemoteplayHost
         public static string OnlineId;
         public static string RegisteredToken;
         public static string PeerAddress;
-        /// <summary>NativeDefine.RP_RESULT_* of the last connect or register attempt; 0 is none.</summary>
+        /// <summary>How many more PCs the account may be assigned to; 0 once the limit is reached.</summary>
+        public static int Slots;
+        /// <summary>
+        /// NativeDefine.RP_RESULT_* or the engine error (0x8000xxxx) of the last connect or register
+        /// attempt; 0 is none.
+        /// </summary>
         public static int LastError;
         public static bool Streaming;
         public static bool NatCheckRunning;
@@ -174,6 +182,7 @@ namespace RemoteplayHost
                         LastLogin = s.Value.TryGetValue("last_login", out v) ? v : "",
                         Registered = s.Value.TryGetValue("registered", out v) && v == "1",
                         Address = s.Value.TryGetValue("address", out v) ? v : "",
+                        Error = s.Value.TryGetValue("error", out v) && v.Length > 0 ? (int)Convert.ToUInt32(v, 16) : 0,
                     });
                 }
             }
@@ -181,6 +190,7 @@ namespace RemoteplayHost
             RegistrationCode = Value("register", "code");
             Passcode = Value("register", "passcode");
             KnownAccountId = Value("account", "account_id", null);
+            Slots = Number("account", "slots");
         }
 
         private static int Set(string name, int value)
@@ -223,13 +233,14 @@ namespace RemoteplayHost
                 : !console.Registered ? NativeDefine.RP_RESULT_DUID_NOT_FOUND
                 : Streaming ? NativeDefine.RP_RESULT_ALREADY_CONNECTED
                 : AccountId == null || (KnownAccountId != null && AccountId != KnownAccountId) ? NativeDefine.RP_RESULT_AUTH_ERROR
-                : 0;
+                : console.Error;
             if (LastError != 0)
             {
                 Notify(RpEvent.BELRAVEL_RP_EVENT_ERROR, 0);
                 return;
             }
             Target = Consoles.IndexOf(console);
+            Notify(RpEvent.BELRAVEL_RP_EVENT_TURNING_ON_PS4, 0);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_CONNECTING, 0);
             if (Passcode.Length > 0)
             {
@@ -261,7 +272,7 @@ namespace RemoteplayHost
         private static void Register(string code)
         {
             Device console = TargetConsole() ?? Consoles.Find(c => !c.Registered);
-            if (console == null || code != RegistrationCode)
+            if (console == null || !string.Equals(code, RegistrationCode, StringComparison.OrdinalIgnoreCase))
             {
                 LastError = console == null ? NativeDefine.RP_RESULT_NOT_FOUND : NativeDefine.RP_RESULT_AUTH_ERROR;
                 Notify(RpEvent.BELRAVEL_RP_EVENT_ERROR, 0);
@@ -441,6 +452,10 @@ namespace RemoteplayHost
                     // device_index counts from 1.
                     SelectedDeviceRequest request = Marshal.PtrToStructure<SelectedDeviceRequest>(value);
                     int i = Math.Max(0, Math.Min(request.device_index, Consoles.Count) - 1);
+                    if (Consoles.Count > 0 && Consoles[i].Registered)
+                    {
+                        Target = i;
+                    }
                     Marshal.StructureToPtr(new SelectedDevice { is_registered = Consoles.Count > 0 && Consoles[i].Registered,
                         device_list_index = (uint)i }, request.selected_device, false);
                     return 0;
@@ -519,7 +534,7 @@ namespace RemoteplayHost
                     Marshal.StructureToPtr(new ConnectResultInfo { ErrorCode = LastError }, value, false);
                     return 0;
                 case NativeDefine.ODA_IS_AVAILABLE_ACCOUNT_ID:
-                    WriteInt(value, AccountId != null && AccountId == KnownAccountId ? RegisteredCount() : 0);
+                    WriteInt(value, AccountId != null ? Slots : 0);
                     return 0;
                 case NativeDefine.ODA_FUNCTION_TEST_SET_ARGS:
                     INI_FILE_Struct ini = Marshal.PtrToStructure<INI_FILE_Struct>(value);
@@ -534,6 +549,12 @@ namespace RemoteplayHost
                     WriteInt(value, AccountId != null && AccountId == KnownAccountId ? 1 : 0);
                     return 0;
                 case NativeDefine.ODA_SET_REGISTER_STATE:
+                    // State 6: the account has reached its limit; the UI picks the device to replace
+                    // from the list of this many.
+                    if (Marshal.PtrToStructure<RegisterStateInfo>(value).State == 6)
+                    {
+                        Post(WM_REMOTEPLAY_NOTIFY, (int)NativeDefine.WMMESSAGE_SEARCH_FINISH_RESULT, Consoles.Count);
+                    }
                     return Set("register state", Marshal.PtrToStructure<RegisterStateInfo>(value).State);
             }
             return -1;
