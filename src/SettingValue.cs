@@ -946,7 +946,7 @@ namespace RemoteplayUI
 
         public void WriteIpAddress(String ipAddr)
         {
-
+            m_IpAddressValue = ipAddr;
         }
 
         /// <summary>
