@@ -138,6 +138,7 @@ namespace RemoteplayHost
         public static string AccountId;
         public static string AccessToken;
         public static string OnlineId;
+        public static string Region;
         public static string RegisteredToken;
         public static string PeerAddress;
         /// <summary>NativeDefine.RP_RESULT_* of the last connect or register attempt; 0 is none.</summary>
@@ -400,6 +401,7 @@ namespace RemoteplayHost
                     AccountId = null;
                     AccessToken = null;
                     OnlineId = null;
+                    Region = null;
                     return 0;
                 case 87:
                     AccountId = ReadString(value);
@@ -416,7 +418,9 @@ namespace RemoteplayHost
                     Marshal.StructureToPtr(age, value, false);
                     return 0;
                 case 206:
-                    OnlineId = Marshal.PtrToStructure<om_common_account_data>(value).OnlineId;
+                    om_common_account_data account = Marshal.PtrToStructure<om_common_account_data>(value);
+                    OnlineId = account.OnlineId;
+                    Region = account.Region;
                     return 0;
                 case 208:
                     // Key 207: the account signed in last.
