@@ -51,7 +51,7 @@ namespace RemoteplayUI.Tests
             new SettingValue().InitSettingValue();
             RestoreKey();
             SettingValue.IsSignIn = signedIn;
-            key.Dispose();
+            // The key is not closed: under Mono, closing it also ends the store's own handle.
             if (!keyExisted)
             {
                 baseKey.DeleteSubKeyTree(KeyPath);
