@@ -89,6 +89,7 @@ namespace RemoteplayHost
             RemotePlayCtlMethods.setbwspeedPtr = v => Set("bitrate", v);
             RemotePlayCtlMethods.setEnableHdrStreamPtr = on => Set("hdr", on ? 1 : 0);
             RemotePlayCtlMethods.enablebiPtr = on => Set("data collection", on ? 1 : 0);
+            InstallStreaming();
             RemotePlayCtlMethods.getnpconfPtr = (id, secret, env) =>
             {
                 id.Append(Value("np", "client_id"));
@@ -104,11 +105,21 @@ namespace RemoteplayHost
         /// </summary>
         public static void Post(int msg, int wParam, int lParam)
         {
+            PostTo(UiWindow, msg, wParam, lParam);
+        }
+
+        /// <summary>Posts a message to one window of the UI.</summary>
+        public static void PostTo(IntPtr window, int msg, int wParam, int lParam)
+        {
+            if (window == IntPtr.Zero)
+            {
+                return;
+            }
             Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
             Type msgType = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
             MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic,
                 null, new[] { typeof(IntPtr), msgType, typeof(IntPtr), typeof(IntPtr) }, null);
-            post.Invoke(null, new object[] { UiWindow, Enum.ToObject(msgType, msg), (IntPtr)wParam, (IntPtr)lParam });
+            post.Invoke(null, new object[] { window, Enum.ToObject(msgType, msg), (IntPtr)wParam, (IntPtr)lParam });
         }
 
         /// <summary>Posts an engine event (an RpEvent code with its value) to the UI window.</summary>
@@ -265,8 +276,78 @@ namespace RemoteplayHost
 
         public static void Abort()
         {
+            if (Streaming && VideoWindow != IntPtr.Zero)
+            {
+                // The stream ends normally: the streaming window hears it on its callback message.
+                PostTo(VideoWindow, COMMON_STREAMING_CALL_BACK, (int)RemoteplayUI.page.STREAMING_RESULT.END_SUCCESSFULLY, 0);
+            }
             Streaming = false;
             Notify(RpEvent.BELRAVEL_RP_EVENT_STOP_COMPLETE, 0);
+        }
+
+        // ── The streaming window: video handle, pad, mic, volume, home screen, standby ─────────
+
+        /// <summary>The streaming window's callback message (Form2.COMMON_STREAMING_CALL_BACK).</summary>
+        public const int COMMON_STREAMING_CALL_BACK = 1096;
+
+        /// <summary>The streaming window, handed over as the video window; zero until then.</summary>
+        public static IntPtr VideoWindow;
+
+        private static void InstallStreaming()
+        {
+            RemotePlayCtlMethods.sendvideohPtr = hwnd => { VideoWindow = hwnd; StreamState(); return 0; };
+            RemotePlayCtlMethods.resizewinPtr = (w, h) => { Set("video width", w); return Set("video height", h); };
+            RemotePlayCtlMethods.getpadbatPtr = (out int connected, out int level, out int chargeState) =>
+            {
+                connected = Number("controller", "connected");
+                level = Number("controller", "battery");
+                chargeState = Number("controller", "charge_state");
+                return 0;
+            };
+            RemotePlayCtlMethods.getConnecttionTargetPtr = (out int kind) =>
+            {
+                kind = TargetConsole() != null ? TargetConsole().Kind : 0;
+                return 0;
+            };
+            RemotePlayCtlMethods.sendPadPtr = bits => Set("pad", bits);
+            RemotePlayCtlMethods.startmicPtr = () => Mic(1, RpEvent.BELRAVEL_RP_MIC_EVENT_CODE_START_SUCCESS);
+            RemotePlayCtlMethods.stopmicPtr = () => Mic(0, RpEvent.BELRAVEL_RP_MIC_EVENT_CODE_STOP_COMPLETE);
+            RemotePlayCtlMethods.setVolumeForAppSpeakerPtr = volume => Set("volume", volume);
+            RemotePlayCtlMethods.requestTargetToHomeScreenPtr = () =>
+            {
+                // The console leaves the prohibited content for its home screen.
+                Section("stream")["prohibited"] = "0";
+                PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, 0);
+                return 0;
+            };
+            RemotePlayCtlMethods.requestTargetOnStandbyPtr = () =>
+            {
+                Streaming = false;
+                Notify(RpEvent.BELRAVEL_RP_EVENT_TARGET_ON_STANDBY_RESULT, 0);
+                return 0;
+            };
+        }
+
+        /// <summary>What the stream shows as it starts: the pad, the network quality, prohibited content.</summary>
+        private static void StreamState()
+        {
+            if (Number("controller", "connected") != 0)
+            {
+                PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PAD_CONNECTED, 0);
+            }
+            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_NETWORK_QUALITY, Number("stream", "quality"));
+            if (Number("stream", "quality") <= 0)
+            {
+                PostTo(VideoWindow, COMMON_STREAMING_CALL_BACK, (int)RemoteplayUI.page.COMMON_API.COMMON_LOW_QUALITY, 0);
+            }
+            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, Number("stream", "prohibited"));
+        }
+
+        private static int Mic(int on, RpEvent answer)
+        {
+            Set("mic", on);
+            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)answer, 0);
+            return 0;
         }
 
         /// <summary>Registers the target console with the code it shows, then connects to it.</summary>
