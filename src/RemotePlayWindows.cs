@@ -1,6 +1,7 @@
 namespace RemoteplayUI
 {
     using System;
+    using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using RemoteplayUI.page;
 
@@ -362,6 +363,9 @@ namespace RemoteplayUI
                     this.connecting.OpenPrimaryDeviceNotFoundErrorDialog(true);
                     break;
                 case CONNECT_RESULT.CONNECT_RESULT_DUID_NOT_FOUND:
+                    // The assigned console is not found: choose among the registered ones.
+                    this.connecting.OpenDuidNotFoundError(RegisteredDeviceCount());
+                    break;
                 case CONNECT_RESULT.CONNECT_RESULT_CONNECT_LIMIT:
                     this.connecting.OpenDuidNotFoundError(e.deviceNum);
                     break;
@@ -407,6 +411,16 @@ namespace RemoteplayUI
                     this.ShowStartPage();
                     break;
             }
+        }
+
+        /// <summary>The number of consoles registered with this PC, asked as the start page asks it.</summary>
+        private static int RegisteredDeviceCount()
+        {
+            IntPtr countPointer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
+            RemotePlayCtlMethods.unmanagedPtr(21, 31, countPointer);
+            int count = Marshal.ReadInt32(countPointer);
+            Marshal.FreeCoTaskMem(countPointer);
+            return count;
         }
 
         /// <summary>Hands over to the streaming window until it closes.</summary>
