@@ -125,8 +125,15 @@ namespace RemoteplayHost
         /// <summary>Posts an engine event (an RpEvent code with its value) to the UI window.</summary>
         public static void Notify(RpEvent code, int value)
         {
-            Post(WM_REMOTEPLAY_NOTIFY, (int)code, value);
+            Post(ConsoleSession ? WM_CONSOLE_NOTIFY : WM_REMOTEPLAY_NOTIFY, (int)code, value);
         }
+
+        /// <summary>The test console's event and statistics messages (Remoteplay.WndProc).</summary>
+        public const int WM_CONSOLE_NOTIFY = 129;
+        public const int WM_CONSOLE_STATISTICS = 135;
+
+        /// <summary>True while the session was started by the test console (module 0), which needs no account.</summary>
+        public static bool ConsoleSession;
 
         // ── State: read from the data file, then changed by what the UI sends ──────────────────
 
@@ -244,7 +251,7 @@ namespace RemoteplayHost
             LastError = console == null ? NativeDefine.RP_RESULT_NOT_FOUND
                 : !console.Registered ? NativeDefine.RP_RESULT_DUID_NOT_FOUND
                 : Streaming ? NativeDefine.RP_RESULT_ALREADY_CONNECTED
-                : AccountId == null || (KnownAccountId != null && AccountId != KnownAccountId) ? NativeDefine.RP_RESULT_AUTH_ERROR
+                : !ConsoleSession && (AccountId == null || (KnownAccountId != null && AccountId != KnownAccountId)) ? NativeDefine.RP_RESULT_AUTH_ERROR
                 : console.Error;
             if (LastError != 0)
             {
@@ -272,6 +279,18 @@ namespace RemoteplayHost
             Streaming = true;
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_BANDWIDTH_CHECK, 0);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_STREAMING, 0);
+            if (ConsoleSession)
+            {
+                // The console's counters: bytes sent and received, frame rate, encode time.
+                int bitrate;
+                int fps;
+                Settings.TryGetValue("bitrate", out bitrate);
+                Settings.TryGetValue("fps", out fps);
+                Post(WM_CONSOLE_STATISTICS, 30, Number("stream", "sent"));
+                Post(WM_CONSOLE_STATISTICS, 31, bitrate * 1000 / 8);
+                Post(WM_CONSOLE_STATISTICS, 32, fps == 1 ? 60 : 30);
+                Post(WM_CONSOLE_STATISTICS, 33, Number("stream", "encode_time"));
+            }
         }
 
         public static void Abort()
@@ -391,6 +410,7 @@ namespace RemoteplayHost
             {
                 case 0:
                 case 21:
+                    ConsoleSession = module == 0;
                     return Common(code, value);
                 case (int)MODULE_ID.MODULE_ID_PC_MESSAGE:
                     return PcMessage(code, value);
