@@ -70,6 +70,7 @@ namespace RemoteplayHost
         public static void Install()
         {
             Finalised.Reset();
+            ConsoleSession = false;
             RemotePlayCtlMethods.initPtr = (hwnd, text) => { UiWindow = hwnd; Initialised = true; return 0; };
             RemotePlayCtlMethods.sendmainwindowhandlePtr = hwnd => { UiWindow = hwnd; return 0; };
             RemotePlayCtlMethods.finPtr = () => { Initialised = false; Finalised.Set(); return 0; };

@@ -30,9 +30,19 @@ namespace RemoteplayUI.Tests
                     context.Response.Close();
                 });
                 serve.Start();
-                using (DownloadProgress download = new DownloadProgress { DownloadUrl = url, Sha256Str = new string('0', 64) })
+                // The download reports back to the UI thread's context, as on the program's UI thread.
+                SynchronizationContext testContext = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                try
                 {
-                    Assert.Equal(DialogResult.Abort, download.ShowDialog());
+                    using (DownloadProgress download = new DownloadProgress { DownloadUrl = url, Sha256Str = new string('0', 64) })
+                    {
+                        Assert.Equal(DialogResult.Abort, download.ShowDialog());
+                    }
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(testContext);
                 }
                 serve.Join();
             }
