@@ -7,6 +7,7 @@ namespace RemoteplayUI
     using System.IO;
     using System.Net;
     using System.Security.Cryptography;
+    using System.Threading;
     using System.Windows.Forms;
 
     /// <summary>
@@ -26,6 +27,8 @@ namespace RemoteplayUI
 
         private string filePath;
 
+        private SynchronizationContext threadContext;
+
         public DownloadProgress()
         {
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -44,11 +47,18 @@ namespace RemoteplayUI
             base.OnShown(e);
             Uri uri = new Uri(this.DownloadUrl);
             this.filePath = Path.Combine(Path.GetTempPath(), Path.GetFileName(uri.LocalPath));
+            // The client and its request report, and go on, through the context of the thread they run
+            // on. The thread's own context is not always bound to this thread (under Mono it is one for the
+            // process, bound to the thread that made the first control), so while the download runs this
+            // thread's context hands all of it to this dialog's window.
+            this.threadContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new DialogContext(this));
             this.webClient.DownloadFileAsync(uri, this.filePath);
         }
 
         private void DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            SynchronizationContext.SetSynchronizationContext(this.threadContext);
             if (e.Error == null && IsSha256Of(this.filePath, this.Sha256Str))
             {
                 Process.Start(this.filePath);
@@ -68,6 +78,22 @@ namespace RemoteplayUI
             {
                 string hash = BitConverter.ToString(sha.ComputeHash(stream)).Replace("-", "");
                 return string.Equals(hash, sha256, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>Hands each callback of the download to the dialog's own thread, in order.</summary>
+        private sealed class DialogContext : SynchronizationContext
+        {
+            private readonly Control dialog;
+
+            public DialogContext(Control dialog)
+            {
+                this.dialog = dialog;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                this.dialog.BeginInvoke(d, state);
             }
         }
 

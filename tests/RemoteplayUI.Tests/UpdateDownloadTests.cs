@@ -30,20 +30,20 @@ namespace RemoteplayUI.Tests
                     context.Response.Close();
                 });
                 serve.Start();
-                // The download reports back to the UI thread's context, as on the program's UI thread.
-                SynchronizationContext testContext = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                try
+                // As in the program: the host makes its window on its own thread, the UI runs on another.
+                new Control().Dispose();
+                DialogResult result = DialogResult.None;
+                Thread ui = new Thread(() =>
                 {
                     using (DownloadProgress download = new DownloadProgress { DownloadUrl = url, Sha256Str = new string('0', 64) })
                     {
-                        Assert.Equal(DialogResult.Abort, download.ShowDialog());
+                        result = download.ShowDialog();
                     }
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(testContext);
-                }
+                }) { IsBackground = true };
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                Assert.True(ui.Join(20000), "the dialog never learnt that the download ended");
+                Assert.Equal(DialogResult.Abort, result);
                 serve.Join();
             }
             Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "update-setup.bin")));
