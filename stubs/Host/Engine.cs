@@ -70,7 +70,6 @@ namespace RemoteplayHost
         public static void Install()
         {
             Finalised.Reset();
-            ConsoleSession = false;
             RemotePlayCtlMethods.initPtr = (hwnd, text) => { UiWindow = hwnd; Initialised = true; return 0; };
             RemotePlayCtlMethods.sendmainwindowhandlePtr = hwnd => { UiWindow = hwnd; return 0; };
             RemotePlayCtlMethods.finPtr = () => { Initialised = false; Finalised.Set(); return 0; };
@@ -100,16 +99,20 @@ namespace RemoteplayHost
             };
         }
 
-        /// <summary>
-        /// Posts a message to the UI window. Mono has no user32 PostMessage, so this goes through
-        /// the window's own queue in System.Windows.Forms (XplatUI), which delivers it to WndProc.
-        /// </summary>
+        /// <summary>Posts a message to the UI window.</summary>
         public static void Post(int msg, int wParam, int lParam)
         {
             PostTo(UiWindow, msg, wParam, lParam);
         }
 
-        /// <summary>Posts a message to one window of the UI.</summary>
+        [DllImport("user32.dll")]
+        private static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Posts a message to one window of the UI. Mono has no user32 PostMessage, so there this goes
+        /// through the window's own queue in System.Windows.Forms (XplatUI), which delivers it to
+        /// WndProc; .NET Framework has no XplatUI, and there user32 posts it.
+        /// </summary>
         public static void PostTo(IntPtr window, int msg, int wParam, int lParam)
         {
             if (window == IntPtr.Zero)
@@ -117,6 +120,11 @@ namespace RemoteplayHost
                 return;
             }
             Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
+            if (xplat == null)
+            {
+                PostMessage(window, msg, (IntPtr)wParam, (IntPtr)lParam);
+                return;
+            }
             Type msgType = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
             MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic,
                 null, new[] { typeof(IntPtr), msgType, typeof(IntPtr), typeof(IntPtr) }, null);
@@ -126,15 +134,8 @@ namespace RemoteplayHost
         /// <summary>Posts an engine event (an RpEvent code with its value) to the UI window.</summary>
         public static void Notify(RpEvent code, int value)
         {
-            Post(ConsoleSession ? WM_CONSOLE_NOTIFY : WM_REMOTEPLAY_NOTIFY, (int)code, value);
+            Post(WM_REMOTEPLAY_NOTIFY, (int)code, value);
         }
-
-        /// <summary>The test console's event and statistics messages (Remoteplay.WndProc).</summary>
-        public const int WM_CONSOLE_NOTIFY = 129;
-        public const int WM_CONSOLE_STATISTICS = 135;
-
-        /// <summary>True while the session was started by the test console (module 0), which needs no account.</summary>
-        public static bool ConsoleSession;
 
         // ── State: read from the data file, then changed by what the UI sends ──────────────────
 
@@ -199,7 +200,7 @@ namespace RemoteplayHost
                     {
                         Name = s.Value.TryGetValue("name", out v) ? v : "",
                         Kind = s.Value.TryGetValue("kind", out v) && v == "1" ? 1 : 0,
-                        LastLogin = s.Value.TryGetValue("last_login", out v) ? v : "",
+                        LastLogin = s.Value["last_login"],
                         Registered = s.Value.TryGetValue("registered", out v) && v == "1",
                         Address = s.Value.TryGetValue("address", out v) ? v : "",
                         Error = s.Value.TryGetValue("error", out v) && v.Length > 0 ? (int)Convert.ToUInt32(v, 16) : 0,
@@ -252,7 +253,7 @@ namespace RemoteplayHost
             LastError = console == null ? NativeDefine.RP_RESULT_NOT_FOUND
                 : !console.Registered ? NativeDefine.RP_RESULT_DUID_NOT_FOUND
                 : Streaming ? NativeDefine.RP_RESULT_ALREADY_CONNECTED
-                : !ConsoleSession && (AccountId == null || (KnownAccountId != null && AccountId != KnownAccountId)) ? NativeDefine.RP_RESULT_AUTH_ERROR
+                : (AccountId == null || (KnownAccountId != null && AccountId != KnownAccountId)) ? NativeDefine.RP_RESULT_AUTH_ERROR
                 : console.Error;
             if (LastError != 0)
             {
@@ -280,18 +281,6 @@ namespace RemoteplayHost
             Streaming = true;
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_BANDWIDTH_CHECK, 0);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_STREAMING, 0);
-            if (ConsoleSession)
-            {
-                // The console's counters: bytes sent and received, frame rate, encode time.
-                int bitrate;
-                int fps;
-                Settings.TryGetValue("bitrate", out bitrate);
-                Settings.TryGetValue("fps", out fps);
-                Post(WM_CONSOLE_STATISTICS, 30, Number("stream", "sent"));
-                Post(WM_CONSOLE_STATISTICS, 31, bitrate * 1000 / 8);
-                Post(WM_CONSOLE_STATISTICS, 32, fps == 1 ? 60 : 30);
-                Post(WM_CONSOLE_STATISTICS, 33, Number("stream", "encode_time"));
-            }
         }
 
         public static void Abort()
@@ -411,7 +400,6 @@ namespace RemoteplayHost
             {
                 case 0:
                 case 21:
-                    ConsoleSession = module == 0;
                     return Common(code, value);
                 case (int)MODULE_ID.MODULE_ID_PC_MESSAGE:
                     return PcMessage(code, value);

@@ -1,11 +1,12 @@
 // Stand-in for the native host program that loads RemoteplayUI.dll and holds the streaming
 // engine. It does only the host's part: it fills RemotePlayCtlMethods with the stand-in engine
-// (Engine.cs), checks the launch lock, hands the UI the handle of a window of its own, waits
-// while the UI's window is open, then releases the lock.
+// (Engine.cs), checks the launch lock, hands the UI the handle of a window of its own, hands on
+// the keys typed on its console, waits while the UI's window is open, then releases the lock.
 namespace RemoteplayHost
 {
     using System;
     using System.IO;
+    using System.Threading;
     using System.Windows.Forms;
     using RemoteplayUI;
     using RemoteplaySignIn;
@@ -29,15 +30,29 @@ namespace RemoteplayHost
             Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
             if (Array.IndexOf(args, "--console") >= 0)
             {
-                // The engine test console instead of the UI; the engine reports to its window.
+                // The engine test console instead of the UI. It hands the engine no window (its
+                // skip_native), so the engine answers its commands and reports to nobody.
                 using (Remoteplay console = new Remoteplay())
                 {
-                    Engine.UiWindow = console.Handle;
                     Application.Run(console);
                 }
                 StartUp.disposeLaunchInfo();
                 return 0;
             }
+            // The host's keyboard hook: what is typed on its console reaches the UI as the engine's
+            // notify message with wParam 256 (a key down), a digit in lParam, any other key -1 (cancel).
+            Thread keys = new Thread(() =>
+            {
+                int key;
+                while ((key = Console.Read()) >= 0)
+                {
+                    if (key != '\r' && key != '\n')
+                    {
+                        Engine.Post(Engine.WM_REMOTEPLAY_NOTIFY, 256, key >= '0' && key <= '9' ? key - '0' : -1);
+                    }
+                }
+            }) { IsBackground = true };
+            keys.Start();
             using (Form hostWindow = new Form())
             {
                 hostWindow.Text = "RemoteplayHost";

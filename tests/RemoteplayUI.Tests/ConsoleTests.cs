@@ -33,7 +33,6 @@ namespace RemoteplayUI.Tests
             {
                 using (Remoteplay console = new Remoteplay())
                 {
-                    Engine.UiWindow = console.Handle;
                     console.Show();
                     Application.DoEvents();
                     console.Controls.Find("default_rendezvous", true)[0].Text = "Living Room";
