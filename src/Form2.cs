@@ -8,10 +8,10 @@ namespace RemoteplayUI
 {
     /// <summary>
     /// The streaming window (the pages call it StreamingForm). Its handle is the engine's video
-    /// window, and the engine posts two messages to it: WM_REMOTEPLAY_NOTIFY with an RpEvent code
-    /// in WParam and its value in LParam (quality, prohibited content, pad, mic, controller
-    /// update), and COMMON_STREAMING_CALL_BACK with a STREAMING_RESULT or COMMON_API code, which
-    /// the streaming page reads. The overlays take no input of their own: the pointer over this
+    /// window, and the engine posts COMMON_STREAMING_CALL_BACK to it with a STREAMING_RESULT or
+    /// COMMON_API code, which the streaming page reads. The engine's events, WM_REMOTEPLAY_NOTIFY
+    /// with an RpEvent code in WParam and its value in LParam (quality, prohibited content, pad,
+    /// mic, controller update), go to the main window, which hands them on to LocalWndProc. The overlays take no input of their own: the pointer over this
     /// window is turned into their calls here.
     /// </summary>
     public class Form2 : Form
@@ -191,12 +191,17 @@ namespace RemoteplayUI
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
+            streamingPage.LocalWndProc(ref m);
+        }
+
+        /// <summary>The main window's messages while this window is shown: it takes the engine's events.</summary>
+        public void LocalWndProc(ref Message m)
+        {
             // The overlays are placed and sized once the window has loaded.
             if (m.Msg == WM_REMOTEPLAY_NOTIFY && loaded)
             {
                 EngineEvent((RpEvent)(int)m.WParam, (int)m.LParam);
             }
-            streamingPage.LocalWndProc(ref m);
         }
 
         /// <summary>
@@ -215,6 +220,7 @@ namespace RemoteplayUI
                     closeResult = FORM2_EVENT.EVENT_SHUTDOWN;
                     CloseDialog closeDialog = new CloseDialog(settingValue.EnableConsoleInRestModeValue == 1);
                     closeDialog.ShowDialog(this);
+                    settingValue.EnableConsoleInRestModeValue = closeDialog.NeedConsoleStandby ? 1 : 0;
                     if (closeDialog.NeedConsoleStandby)
                     {
                         closeResult = FORM2_EVENT.EVENT_CONSOLE_STANDBY;

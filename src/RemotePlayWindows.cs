@@ -33,6 +33,10 @@ namespace RemoteplayUI
         private page.RegisterGuide registerGuide;
         private page.EnterPassCode enterPassCode;
         private Form2 streamingForm;
+        private ConnectingStatusWindow connectingStatusWindow;
+
+        /// <summary>The engine's update check result; it may arrive before the start page exists.</summary>
+        private bool isNeedUpdate;
 
         public RemotePlayWindows(long hndl)
         {
@@ -51,6 +55,7 @@ namespace RemoteplayUI
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            this.ShowConnectingStatusWindow();
             // The pages are made once the window runs its message loop, so that the window and its
             // handle exist before the first page talks to the engine.
             this.BeginInvoke(new MethodInvoker(this.StartScreens));
@@ -81,6 +86,10 @@ namespace RemoteplayUI
             {
                 this.UpdateChecked((int)m.LParam != 0);
             }
+            if (m.Msg == WM_REMOTEPLAY_NOTIFY && (int)m.WParam == (int)RpEvent.BELRAVEL_RP_EVENT_SEND_PROGRESS_STATUS)
+            {
+                this.ConnectingProgressStatus();
+            }
             if (this.shownPageWndProc != null)
             {
                 this.shownPageWndProc(ref m);
@@ -107,10 +116,22 @@ namespace RemoteplayUI
 
         private void UpdateChecked(bool isNeedUpdate)
         {
+            this.isNeedUpdate = isNeedUpdate;
             if (this.startUp != null)
             {
                 this.startUp.SetUpdateResult(isNeedUpdate);
             }
+        }
+
+        /// <summary>Logs the stage the connection has reached (DEBUG builds only).</summary>
+        [System.Diagnostics.Conditional("DEBUG")]
+        private void ConnectingProgressStatus()
+        {
+            int mainStatus;
+            int subStatus;
+            int statusFrom;
+            RemotePlayCtlMethods.getConnectingProgressStatusPtr(out mainStatus, out subStatus, out statusFrom);
+            this.connectingStatusWindow.AppendStatusLog(mainStatus, subStatus, statusFrom);
         }
 
         /// <summary>
@@ -149,6 +170,7 @@ namespace RemoteplayUI
             this.startSignIn.StartSignInEvent += new StartSignInEventHandler(this.StartSignInEvent);
             this.startUp = new page.StartUp();
             this.startUp.StartUpEvent += new StartupEventHandler(this.StartUpEvent);
+            this.startUp.SetUpdateResult(this.isNeedUpdate);
             this.connectionTarget = new page.ConnectionTarget();
             this.connectionTarget.ConnectionTargetEvent += new ConnectionTargetEventHandler(this.ConnectionTargetEvent);
             this.connecting = new page.Connecting();
@@ -178,6 +200,14 @@ namespace RemoteplayUI
             {
                 this.ShowStartPage();
             }
+        }
+
+        /// <summary>The log of connection stages, shown in DEBUG builds only.</summary>
+        [System.Diagnostics.Conditional("DEBUG")]
+        private void ShowConnectingStatusWindow()
+        {
+            this.connectingStatusWindow = new ConnectingStatusWindow();
+            this.connectingStatusWindow.Show(this);
         }
 
         private void ShowPage(UserControl pageControl, PageWndProc wndProc)
@@ -252,6 +282,12 @@ namespace RemoteplayUI
             {
                 case START_SIGN_IN_RESULT.START_SIGN_IN_OK:
                 case START_SIGN_IN_RESULT.START_SIGN_IN_SAME_ACCOUNT:
+                    // The engine checks the account; one it refuses stays on the sign-in page.
+                    if (this.startSignIn.startAccountCheck() != 0)
+                    {
+                        this.startSignIn.SetEnableSignInButton(true);
+                        break;
+                    }
                     this.ShowStartPage();
                     break;
                 case START_SIGN_IN_RESULT.START_SIGN_IN_FAILED:
@@ -314,8 +350,12 @@ namespace RemoteplayUI
                     this.ShowConnecting(CONNECT_TYPE.CONNECT_TYPE_SEARCH, "");
                     break;
                 case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_OK:
-                    // A device that is not registered yet is chosen: register it first.
-                    RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(e.selectedDeviceListIndex);
+                    // A device that is not registered yet is chosen: register it first. The picker's
+                    // OK carries no index.
+                    if (e.selectedDeviceListIndex >= 0)
+                    {
+                        RemotePlayCtlMethods.setSelectedDeviceListIndexPtr(e.selectedDeviceListIndex);
+                    }
                     this.ShowRegisterGuide(REGISTER_MODE.REGISTER_MODE_BY_NOT_FOUND);
                     break;
                 case CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_WAIT:
@@ -426,8 +466,9 @@ namespace RemoteplayUI
         /// <summary>Hands over to the streaming window until it closes.</summary>
         private void ShowStreaming()
         {
-            this.shownPageWndProc = null;
             this.streamingForm = new Form2();
+            // The engine's events come to this window; the streaming window takes them while it is shown.
+            this.shownPageWndProc = this.streamingForm.LocalWndProc;
             this.streamingForm.Form2Event += new Form2EventHandler(this.Form2Event);
             this.streamingForm.FormClosed += new FormClosedEventHandler(this.StreamingFormClosed);
             this.Hide();

@@ -14,8 +14,8 @@ namespace RemoteplayUI.page
 		public CONNECTION_TARGET_RESULT result;
 
 		/// <summary>
-		/// 選択されているデバイスのインデックス
+		/// 選択されているデバイスのインデックス; -1 when the result carries none
 		/// </summary>
-		public int selectedDeviceListIndex;
+		public int selectedDeviceListIndex = -1;
 	}
 }

@@ -70,7 +70,14 @@ namespace RemoteplayHost
         public static void Install()
         {
             Finalised.Reset();
-            RemotePlayCtlMethods.initPtr = (hwnd, text) => { UiWindow = hwnd; Initialised = true; return 0; };
+            RemotePlayCtlMethods.initPtr = (hwnd, text) =>
+            {
+                UiWindow = hwnd;
+                Initialised = true;
+                // The engine's own update check: an update is on offer when the data file names one.
+                Notify(RpEvent.BELRAVEL_RP_EVENT_CHECK_UPDATE_RESULT, Value("update", "url").Length > 0 ? 1 : 0);
+                return 0;
+            };
             RemotePlayCtlMethods.sendmainwindowhandlePtr = hwnd => { UiWindow = hwnd; return 0; };
             RemotePlayCtlMethods.finPtr = () => { Initialised = false; Finalised.Set(); return 0; };
             RemotePlayCtlMethods.unmanagedPtrFunc = Command;
@@ -80,6 +87,13 @@ namespace RemoteplayHost
             RemotePlayCtlMethods.inputpassPtr = InputPasscode;
             RemotePlayCtlMethods.setSelectedDeviceListIndexPtr = index => { Target = index; return 0; };
             RemotePlayCtlMethods.getRegisteredDeviceInfoPtr = ptr => { WriteRegisteredDevice(ptr); return 0; };
+            RemotePlayCtlMethods.getConnectingProgressStatusPtr = (out int step, out int sub, out int from) =>
+            {
+                step = ProgressStatus[0];
+                sub = ProgressStatus[1];
+                from = ProgressStatus[2];
+                return 0;
+            };
             RemotePlayCtlMethods.geterrPtr = (out RemotePlayCtlMethods.ErrorInfo info) => { info = new RemotePlayCtlMethods.ErrorInfo { ErrorCode = LastError }; return 0; };
             RemotePlayCtlMethods.setaccountidPtr = id => { AccountId = id == "" ? null : id; return 0; };
             RemotePlayCtlMethods.setAccessTokenPtr = token => { AccessToken = token == "" ? null : token; return 0; };
@@ -172,6 +186,8 @@ namespace RemoteplayHost
         /// </summary>
         public static int LastError;
         public static bool Streaming;
+        /// <summary>Where the connect has got to: its step, sub-status and area, as the progress reports them.</summary>
+        public static int[] ProgressStatus = new int[3];
         public static bool NatCheckRunning;
         /// <summary>The settings and commands the UI has sent, by name.</summary>
         public static readonly Dictionary<string, int> Settings = new Dictionary<string, int>();
@@ -263,6 +279,10 @@ namespace RemoteplayHost
             Target = Consoles.IndexOf(console);
             Notify(RpEvent.BELRAVEL_RP_EVENT_TURNING_ON_PS4, 0);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_CONNECTING, 0);
+            // Steps: 6 connecting, 7 connect request, 8 connect response; 3 streaming.
+            Progress(6);
+            Progress(7);
+            Progress(8);
             if (Passcode.Length > 0)
             {
                 Notify(RpEvent.BELRAVEL_RP_EVENT_PASSCODE_IS_REQUIRED, 0);
@@ -279,8 +299,16 @@ namespace RemoteplayHost
                 c.LastLogin = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
             }
             Streaming = true;
+            Progress(3);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_BANDWIDTH_CHECK, 0);
             Notify(RpEvent.BELRAVEL_RP_EVENT_START_STREAMING, 0);
+        }
+
+        /// <summary>Reports a step of the connect, with no sub-status, from the first area.</summary>
+        private static void Progress(int step)
+        {
+            ProgressStatus = new[] { step, 0, 0 };
+            Notify(RpEvent.BELRAVEL_RP_EVENT_SEND_PROGRESS_STATUS, 0);
         }
 
         public static void Abort()
@@ -326,7 +354,7 @@ namespace RemoteplayHost
             {
                 // The console leaves the prohibited content for its home screen.
                 Section("stream")["prohibited"] = "0";
-                PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, 0);
+                Notify(RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, 0);
                 return 0;
             };
             RemotePlayCtlMethods.requestTargetOnStandbyPtr = () =>
@@ -342,20 +370,20 @@ namespace RemoteplayHost
         {
             if (Number("controller", "connected") != 0)
             {
-                PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PAD_CONNECTED, 0);
+                Notify(RpEvent.BELRAVEL_RP_EVENT_PAD_CONNECTED, 0);
             }
-            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_NETWORK_QUALITY, Number("stream", "quality"));
+            Notify(RpEvent.BELRAVEL_RP_EVENT_NETWORK_QUALITY, Number("stream", "quality"));
             if (Number("stream", "quality") <= 0)
             {
                 PostTo(VideoWindow, COMMON_STREAMING_CALL_BACK, (int)RemoteplayUI.page.COMMON_API.COMMON_LOW_QUALITY, 0);
             }
-            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, Number("stream", "prohibited"));
+            Notify(RpEvent.BELRAVEL_RP_EVENT_PROHIBIT_STATUS, Number("stream", "prohibited"));
         }
 
         private static int Mic(int on, RpEvent answer)
         {
             Set("mic", on);
-            PostTo(VideoWindow, WM_REMOTEPLAY_NOTIFY, (int)answer, 0);
+            Notify(answer, 0);
             return 0;
         }
 

@@ -70,5 +70,42 @@ namespace RemoteplayUI.Tests
             Assert.False(Engine.Initialised);
             System.Windows.Forms.Application.ThreadException -= pagesFail;
         }
+
+        [Fact]
+        public void TheStagesOfAConnectAreLoggedInTheDebugStatusWindow()
+        {
+            Engine.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "engine-state.ini"));
+            Engine.Install();
+            Engine.UiWindow = IntPtr.Zero;
+            ThreadExceptionEventHandler pagesFail = (sender, e) => { };
+            System.Windows.Forms.Application.ThreadException += pagesFail;
+            StartUp.StartRemotePlayUI(0x1234);
+            ConnectingStatusWindow log = null;
+            for (int i = 0; i < 200 && log == null; i++)
+            {
+                Thread.Sleep(100);
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    log = log ?? form as ConnectingStatusWindow;
+                }
+            }
+            Assert.NotNull(log);
+
+            // Signed in with the account the consoles belong to, the connect reaches the console.
+            RemotePlayCtlMethods.setaccountidPtr(Engine.KnownAccountId);
+            RemotePlayCtlMethods.clistartPtr();
+            string text = "";
+            for (int i = 0; i < 200 && !text.Contains("Connect Response (8)"); i++)
+            {
+                Thread.Sleep(100);
+                text = (string)log.Invoke(new Func<string>(() => log.Controls[0].Text));
+            }
+            Assert.Contains("Step: Connect Response (8)", text);
+
+            const int WM_CLOSE = 0x0010;
+            Engine.Post(WM_CLOSE, 0, 0);
+            Assert.True(Engine.Finalised.WaitOne(20000));
+            System.Windows.Forms.Application.ThreadException -= pagesFail;
+        }
     }
 }
