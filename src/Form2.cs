@@ -727,17 +727,17 @@ namespace RemoteplayUI
             base.Dispose(disposing);
         }
 
+        private ProhibitContentsWPF ProhibitView()
+        {
+            return (ProhibitContentsWPF)((ElementHost)prohibitHost).Child;
+        }
+
         /// <summary>
         /// The streaming page has no view of its own here (its button is a debug one), so it is
         /// held hidden; the prohibited-content view covers all but the tool bar strip. The window
         /// is sized from the saved settings and scales its overlays itself, so it does not
         /// auto-scale.
         /// </summary>
-        private ProhibitContentsWPF ProhibitView()
-        {
-            return (ProhibitContentsWPF)((ElementHost)prohibitHost).Child;
-        }
-
         private void InitializeComponent()
         {
             streamingPage = new Streaming();

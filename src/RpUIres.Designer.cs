@@ -1938,6 +1938,42 @@ namespace RemoteplayUI
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Variable.
+        /// </summary>
+        internal static string SettingFramerateVariable {
+            get {
+                return ResourceManager.GetString("SettingFramerateVariable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to HDR.
+        /// </summary>
+        internal static string SettingHdr {
+            get {
+                return ResourceManager.GetString("SettingHdr", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sign out.
+        /// </summary>
+        internal static string SettingSignOut {
+            get {
+                return ResourceManager.GetString("SettingSignOut", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to User agreement.
+        /// </summary>
+        internal static string SettingUserAgreement {
+            get {
+                return ResourceManager.GetString("SettingUserAgreement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to General.
         /// </summary>
         internal static string SettingTabGeneral {

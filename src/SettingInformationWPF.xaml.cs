@@ -22,6 +22,7 @@ namespace RemoteplayUI
         /// </summary>
         public void Init(int nattype)
         {
+            ButtonUserAgreement.Content = RpUIres.SettingUserAgreement;
             ButtonDataCollection.Content = RpUIres.DATA_COLLECTION;
             TextBlockNatType.Text = "";
         }

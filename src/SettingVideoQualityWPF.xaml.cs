@@ -20,6 +20,8 @@ namespace RemoteplayUI
 
         public void Init(bool hdrEnabled, int resolution, int framerate)
         {
+            CheckBoxHdr.Content = RpUIres.SettingHdr;
+            ((ComboBoxItem)ComboBoxFramerate.Items[(int)FpsSettingIndex.FPS_SETTING_VARIABLE]).Content = RpUIres.SettingFramerateVariable;
             CheckBoxHdr.IsChecked = hdrEnabled;
             ComboBoxResolution.SelectedIndex = resolution;
             ComboBoxFramerate.SelectedIndex = framerate;

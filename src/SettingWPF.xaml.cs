@@ -25,6 +25,7 @@ namespace RemoteplayUI
         public void Init()
         {
             ClearAccountInfo();
+            BrowseBlockSignOut.Content = RpUIres.SettingSignOut;
             BrowseBlockSignOut.IsEnabled = false;
         }
 

@@ -2,7 +2,7 @@ using Microsoft.Win32;
 
 /// <summary>
 /// The system state ThemeTable reads: the current user's app theme (light or dark) and the text
-/// size factor from the accessibility settings.
+/// size from the accessibility settings.
 /// </summary>
 namespace SystemInformationService
 {
@@ -17,7 +17,8 @@ namespace SystemInformationService
         public int AppsUseLightThemeState { get; private set; }
 
         /// <summary>
-        /// The text size factor, 1.0 at 100 % (the registry holds the percentage).
+        /// The text size: the text size factor (the registry holds its percentage) times 14 points, in
+        /// device-independent pixels; 18.67 at 100 %.
         /// </summary>
         public double LargeText { get; private set; }
 
@@ -32,7 +33,7 @@ namespace SystemInformationService
         public bool UpdateSystemInformation()
         {
             int theme = ReadDword(PERSONALIZE_KEY, "AppsUseLightTheme", SystemInformationConstants.SYSTEM_INFORMATION_TRUE);
-            double largeText = ReadDword(ACCESSIBILITY_KEY, "TextScaleFactor", 100) / 100.0;
+            double largeText = ReadDword(ACCESSIBILITY_KEY, "TextScaleFactor", 100) / 100.0 * 14 * 96 / 72;
             bool changed = theme != AppsUseLightThemeState || largeText != LargeText;
             AppsUseLightThemeState = theme;
             LargeText = largeText;
@@ -56,8 +57,8 @@ public static class SystemInformationConstants
 }
 
 /// <summary>
-/// ThemeTable's font members. The caption font height is the default size times the text size
-/// factor; it is kept here for the display device.
+/// ThemeTable's font members: it hands the caption font height on for the display device, which
+/// this program keeps nothing of.
 /// </summary>
 public static partial class NativeMethods
 {
@@ -65,13 +66,7 @@ public static partial class NativeMethods
     public const string DEVICENAME = "DISPLAY";
     public const int SYSTEMFONT_CAPTION = 0;
 
-    public static int CaptionFontHeight { get; private set; }
-
     public static void Win32SetSystemFontHeight(string deviceName, int systemFont, int height)
     {
-        if (deviceName == DEVICENAME && systemFont == SYSTEMFONT_CAPTION)
-        {
-            CaptionFontHeight = height;
-        }
     }
 }

@@ -150,15 +150,15 @@ class ThemeTable {
     }
 
     /// <summary>
-    /// Scales the three UI font sizes by the system text-size factor. For example, with a factor of
-    /// 1.5 the sizes become 1.05, 1.275 and 1.5 times the base unit used by the bindings.
+    /// Sets the three UI font sizes from the system text size. At 100 % text scale they are about
+    /// 13, 16 and 18.67 device-independent pixels.
     /// </summary>
     private void applyFont() {
         instanceOfViewModel.SmallFontSize = SMALLFONTRATIO * instanceOfHelper.LargeText;
         instanceOfViewModel.NormalFontSize = NORMALFONTRATIO * instanceOfHelper.LargeText;
         instanceOfViewModel.LargeFontSize = LARGEFONTRATIO * instanceOfHelper.LargeText;
 
-        // The caption font height is the default size times the text-size factor, truncated to a
+        // The caption font height is the default size times the text size, truncated to a
         // whole number by the uint cast; a fractional result is rounded down, not to nearest.
         uint normalFontSize = (uint)(instanceOfHelper.LargeText * NativeMethods.DEFAULTFONTSIZE);
         NativeMethods.Win32SetSystemFontHeight(NativeMethods.DEVICENAME, NativeMethods.SYSTEMFONT_CAPTION, (int)normalFontSize);
