@@ -11,8 +11,9 @@ namespace RemoteplayUI
     /// window, and the engine posts COMMON_STREAMING_CALL_BACK to it with a STREAMING_RESULT or
     /// COMMON_API code, which the streaming page reads. The engine's events, WM_REMOTEPLAY_NOTIFY
     /// with an RpEvent code in WParam and its value in LParam (quality, prohibited content, pad,
-    /// mic, controller update), go to the main window, which hands them on to LocalWndProc. The overlays take no input of their own: the pointer over this
-    /// window is turned into their calls here.
+    /// mic, controller update), go to the main window, which hands them on to LocalWndProc. The
+    /// overlays take no input of their own: the pointer over this window is turned into their calls
+    /// here.
     /// </summary>
     public class Form2 : Form
     {
