@@ -9,22 +9,20 @@ using Xunit;
 namespace RemoteplayUI.Tests
 {
     /// <summary>
-    /// The settings store's rules, on the registry key SettingValue keeps; every test puts the key
-    /// and the store back as they were.
+    /// The settings store's rules, on the registry key SettingValue keeps; every test puts the key's
+    /// values and the store back as they were. The key itself stays, as the store keeps it open.
     /// </summary>
     public class SettingValueTests : IDisposable
     {
         private const string KeyPath = @"SOFTWARE\Microsoft\GameCanvas";
         private readonly RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
             Environment.Is64BitProcess ? RegistryView.Registry32 : RegistryView.Registry64);
-        private readonly bool keyExisted;
         private readonly Dictionary<string, object> saved = new Dictionary<string, object>();
         private readonly bool signedIn = SettingValue.IsSignIn;
         private readonly RegistryKey key;
 
         public SettingValueTests()
         {
-            keyExisted = baseKey.OpenSubKey(KeyPath) != null;
             key = baseKey.CreateSubKey(KeyPath);
             foreach (string name in key.GetValueNames())
             {
@@ -51,11 +49,8 @@ namespace RemoteplayUI.Tests
             new SettingValue().InitSettingValue();
             RestoreKey();
             SettingValue.IsSignIn = signedIn;
-            // The key is not closed: under Mono, closing it also ends the store's own handle.
-            if (!keyExisted)
-            {
-                baseKey.DeleteSubKeyTree(KeyPath);
-            }
+            // The key is not closed: under Mono, closing it also ends the store's own handle. Nor is it
+            // deleted: the store would go on writing to a deleted key.
         }
 
         private static (int, int, int) Quality(SettingValue setting)
