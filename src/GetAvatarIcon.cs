@@ -54,8 +54,8 @@ namespace RemoteplayUI
                 // 아마도 원할하지 않는 네트워크 인 경우 이 부분에서 wait 되게 된다.
                 byte[] bytes = myWebClient.DownloadData(url);
 
-                // The stream stays open until the Bitmap is built from it, so the Bitmap must be
-                // created inside this using block.
+                // This stream is read by the BitmapImage below; the Bitmap reads a stream of its
+                // own, which it keeps for as long as it lives.
                 using (MemoryStream ms = new MemoryStream(bytes))
                 {
                     // Then, convert the DB24 byte array to an Image
@@ -72,7 +72,7 @@ namespace RemoteplayUI
                     image.Freeze();
 
                     // WinForm PictureBox 때문에 비트맵으로 변환하여 셋팅한다.
-                    this.AvatarIcon = new Bitmap(image.StreamSource);
+                    this.AvatarIcon = new Bitmap(new MemoryStream(bytes));
                     return 0;                
                 
                 }

@@ -62,7 +62,7 @@ namespace RemoteplayUI
             int hWnd,
             int Msg,
             int wParam,
-            COPYDATASTRUCT lParam
+            ref COPYDATASTRUCT lParam
         );
 
         /// <summary>The SendMessage</summary>
@@ -100,7 +100,7 @@ namespace RemoteplayUI
             int hWnd,
             int Msg,
             int wParam,
-            COPYDATASTRUCT lParam
+            ref COPYDATASTRUCT lParam
         );
         /// <summary>The SetGlobalWinHook</summary>
         /// <param name="m_hGlobalDlg">The m_hGlobalDlg<see cref="long"/></param>
@@ -144,10 +144,10 @@ namespace RemoteplayUI
         /// <returns>The <see cref="int"/></returns>
         public static int PostMessage(int Msg, int wParam, COPYDATASTRUCT lParam)
         {
-            // The struct is passed by value to the native call, exactly as the overload declares
-            // it. Whatever lpData points to must stay valid for as long as the host may read it.
+            // lParam carries the struct's address, which is valid only during this call.
+            // Whatever lpData points to must stay valid for as long as the host may read it.
             // Because posting does not wait, that time runs past this call.
-            return PostMessage(m_hGlobalWinHook, Msg, wParam, lParam);
+            return PostMessage(m_hGlobalWinHook, Msg, wParam, ref lParam);
         }
 
         /// <summary>The SendMessage</summary>
@@ -183,7 +183,7 @@ namespace RemoteplayUI
             // The host reads cbData as a byte count for lpData, not a character count. A
             // 10-character Unicode string therefore needs cbData of 20, or 22 if the terminating
             // null is included.
-            return SendMessage(m_hGlobalWinHook, Msg, wParam, lParam);
+            return SendMessage(m_hGlobalWinHook, Msg, wParam, ref lParam);
         }
         /// <summary>Defines the COPYDATASTRUCT</summary>
         [StructLayout(LayoutKind.Sequential)]

@@ -88,15 +88,16 @@ namespace RemoteplayUI
 			try
 			{
 				// GetValue without a default returns null for a missing value, and unboxing null
-				// to int throws NullReferenceException. So if any one value is missing, all of
-				// them fall back to the defaults below together.
+				// to int throws NullReferenceException. The session values are stored together, so
+				// if one of them is missing, all fall back to the defaults below together; the
+				// values stored on their own have their own default.
 				text = (string)this.cs.GetValue(Ui.RKsession, "");
 				num = (int)this.cs.GetValue(Ui.RKmodeIndex);
 				num2 = (int)this.cs.GetValue(Ui.RKbitrate);
 				selectedIndex = (int)this.cs.GetValue(Ui.RKmicIndex);
-				num3 = (int)this.cs.GetValue(Ui.RKdisconnect);
-				num4 = (int)this.cs.GetValue(Ui.RKplc_enabled);
-				num5 = (int)this.cs.GetValue(Ui.RKadd_bitrate_enabled);
+				num3 = (int)this.cs.GetValue(Ui.RKdisconnect, this.mic_setting_default);
+				num4 = (int)this.cs.GetValue(Ui.RKplc_enabled, 0);
+				num5 = (int)this.cs.GetValue(Ui.RKadd_bitrate_enabled, 0);
 			}
 			catch (NullReferenceException)
 			{
@@ -302,8 +303,8 @@ namespace RemoteplayUI
 				case 0U:
 				case 10U:
 					this.add_log((num == 0U) ? Ui.log_session_error : Ui.log_stream_end);
-					this.timer1.Stop();
-					this.subform.Hide();
+					this.timer1?.Stop();
+					this.subform?.Hide();
 					// The error dialog appears only when the end was unexpected. The state is set
 					// back to init first, so the disconnecting branch below cannot also run for
 					// the same message.
@@ -376,19 +377,19 @@ namespace RemoteplayUI
 					int num3 = size.Height - size2.Height;
 					if (this.mode_comboBox.SelectedIndex == 0)
 					{
-						this.subform.Size = new Size(130 + num2, 49 + num3);
+						this.subform?.Size = new Size(130 + num2, 49 + num3);
 					}
 					else if (this.mode_comboBox.SelectedIndex == 1)
 					{
-						this.subform.Size = new Size(131 + num2, 132 + num3);
+						this.subform?.Size = new Size(131 + num2, 132 + num3);
 					}
 					else
 					{
-						this.subform.Size = new Size(133 + num2, 134 + num3);
+						this.subform?.Size = new Size(133 + num2, 134 + num3);
 					}
-					this.subform.ShowProhibit(false);
-					this.subform.ShowLowQualityIcon(false);
-					this.subform.Show();
+					this.subform?.ShowProhibit(false);
+					this.subform?.ShowLowQualityIcon(false);
+					this.subform?.Show();
 					this.add_log(Ui.log_stream_start);
 					this.status_title.Text = Ui.STREAMING;
 					this.Startdatetime = DateTime.Now;
@@ -403,22 +404,22 @@ namespace RemoteplayUI
 					// A positive value hides it.
 					if ((int)m.LParam <= 0)
 					{
-						this.subform.ShowLowQualityIcon(true);
+						this.subform?.ShowLowQualityIcon(true);
 					}
 					else
 					{
-						this.subform.ShowLowQualityIcon(false);
+						this.subform?.ShowLowQualityIcon(false);
 					}
 					break;
 				case 12U:
 					this.add_log(Ui.category1 + m.LParam.ToString() + Ui.RKcategory);
 					if ((int)m.LParam == 0)
 					{
-						this.subform.ShowProhibit(false);
+						this.subform?.ShowProhibit(false);
 					}
 					else
 					{
-						this.subform.ShowProhibit(true);
+						this.subform?.ShowProhibit(true);
 					}
 					break;
 				}

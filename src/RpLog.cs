@@ -22,7 +22,7 @@ namespace RemoteplayUI
             if (logFileName == null)
             {
                 var date = System.DateTime.Now;
-                logFileName = "remoteplayuiclr_" + date.ToString("yyyyMMdd-hhmmss") + ".txt";
+                logFileName = "remoteplayuiclr_" + date.ToString("yyyyMMdd-HHmmss") + ".txt";
             }
             if (enable)
             {
@@ -42,7 +42,7 @@ namespace RemoteplayUI
             if (logFileName == null)
             {
                 var date = System.DateTime.Now;
-                logFileName = "remoteplayuiclr_" + date.ToString("yyyyMMdd-hhmmss") + ".txt";
+                logFileName = "remoteplayuiclr_" + date.ToString("yyyyMMdd-HHmmss") + ".txt";
             }
             if (enable)
             {

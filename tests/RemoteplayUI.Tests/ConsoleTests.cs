@@ -62,5 +62,32 @@ namespace RemoteplayUI.Tests
                 }
             }
         }
+
+        [Fact]
+        public void SessionMessagesBeforeLoadAndWithoutTheStreamingWindowAreHandled()
+        {
+            // Handle creation sends 129 (WM_NCCREATE) with WParam 0 before Load creates the timer;
+            // and skip_native leaves the console without its streaming window.
+            List<Exception> thrown = new List<Exception>();
+            ThreadExceptionEventHandler record = (sender, e) => thrown.Add(e.Exception);
+            Application.ThreadException += record;
+            try
+            {
+                using (Remoteplay console = new Remoteplay())
+                {
+                    IntPtr handle = console.Handle;
+                    foreach (int code in new[] { 0, 11, 12 })
+                    {
+                        Engine.PostTo(handle, 129, code, 0);
+                    }
+                    Application.DoEvents();
+                    Assert.Empty(thrown);
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+            }
+        }
     }
 }
