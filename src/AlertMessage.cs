@@ -371,6 +371,8 @@ namespace RemoteplayUI
 			{
 				ShowAlertText(messageText, font, (int)size.Width, (int)size.Height);
 			}
+			font.Dispose();
+			tmpFont.Dispose();
 
 			UpdateWindow(imageBubble);
 

@@ -83,7 +83,11 @@ namespace RemoteplayUI
 
             bool bAtLeastOneHostConnected = (error_string == 0) ? true : false;     // Thr_Cmn.h -> THRRespCode -> Resp_OK
 
-            if (type == CONNECTION_ERROR_TYPE.NOT_FOUND)
+            // With no host connected, the primary-device types have no text of their own and take
+            // the not-found texts for all devices.
+            if (type == CONNECTION_ERROR_TYPE.NOT_FOUND
+                || (!bAtLeastOneHostConnected && (type == CONNECTION_ERROR_TYPE.PRIMARY_DEVICE_NOT_FOUND
+                    || type == CONNECTION_ERROR_TYPE.PRIMARY_DEVICE_NOT_FOUND_REGISTERED_DEVICE)))
             {
                 ConnectError.Text = bAtLeastOneHostConnected ? RpUIres.CONN_ERROR_NOT_FOUND : RpUIres.CONN_ERROR_NOT_FOUND_ALL_DEVICES;
                 HintTitle.Text = RpUIres.HINT_TITLE_CONNECTION;
@@ -276,13 +280,19 @@ namespace RemoteplayUI
         }
 
         /// <summary>
-        /// Clears texts but not Visibility, and leaves row 4 untouched, so collapsed rows stay
-        /// collapsed across calls.
+        /// Clears the texts and shows every row again, so a row collapsed for an earlier type does
+        /// not stay hidden.
         /// </summary>
         private void ClearViews()
         {
             ConnectError.Text = "";
             ErrorMessage.Text = "";
+            ErrorMessage.Visibility = Visibility.Visible;
+            HintBullet1.Visibility = Visibility.Visible;
+            BulletDecoratorHint1.Visibility = Visibility.Visible;
+            BulletDecoratorHint2.Visibility = Visibility.Visible;
+            BulletDecoratorHint3.Visibility = Visibility.Visible;
+            BulletDecoratorHint4.Visibility = Visibility.Visible;
 
             HintTitle.Text = "";
 
@@ -294,6 +304,9 @@ namespace RemoteplayUI
 
             HintBullet3.Text = "";
             HintDescription3.Text = "";
+
+            HintBullet4.Text = "";
+            HintDescription4.Text = "";
         }
 
     }

@@ -42,6 +42,7 @@ namespace RemoteplayUI
             graphics.Dispose();
             Font font = new Font("Microsoft Sans Serif", 12f);
             Font font2 = new Font(font.Name, 12f * this.correctionRatio, font.Style, GraphicsUnit.Pixel);
+            font.Dispose();
             int height = Size.Height;
             int num6 = ClientSize.Height;
             int width = Size.Width;
@@ -62,7 +63,7 @@ namespace RemoteplayUI
             int selectionLength = this.systemInfo.SelectionLength;
             this.systemInfo.SelectAll();
             this.systemInfo.SelectionFont = font2;
-            this.systemInfo.ForeColor = Color.FromArgb(10, 10, 10);
+            this.systemInfo.ForeColor = Color.FromArgb(255, 255, 255);
             this.systemInfo.BackColor = Color.FromArgb(8, 8, 8);
             this.systemInfo.SelectionBackColor = Color.FromArgb(8, 8, 8);
             // Applies line spacing to the current selection, which is all text here.

@@ -84,6 +84,7 @@ namespace RemoteplayUI
                 // The size is in pixels, so it is scaled by hand: 12 * 1.5 gives an 18 px font at
                 // 144 DPI.
                 System.Drawing.Font font = new System.Drawing.Font(baseFont.Name, 12.0f * dpiScaleY, baseFont.Style, System.Drawing.GraphicsUnit.Pixel);
+                baseFont.Dispose();
                 // The client width follows the message host, so the buttons below are laid out
                 // against that width.
                 this.ClientSize = new System.Drawing.Size(elementHost1.Width, this.ClientSize.Height);

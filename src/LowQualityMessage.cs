@@ -329,7 +329,7 @@ namespace RemoteplayUI
                         // Width is the padding on both sides plus the text width. For example at
                         // scale 1.0 with 200 px of text: 24 + 200 + 24 = 248.
                         bitmap = new Bitmap((int)(LOW_QUALITY_MESSAAGE_LEFT_PADDING * DpiImageBar_ + MessageSize.Width + LOW_QUALITY_MESSAAGE_RIGHT_PADDING * DpiImageBar_),
-                                        (int)(((LOW_QUALITY_MESSAAGE_ERROR_SIZE_Y + h) * DpiImageBar_)));
+                                        (int)(((LOW_QUALITY_MESSAAGE_VERTICAL_MARGIN + h) * DpiImageBar_)));
                     }
 
                     if (LowQualityMessageBackground != null)
@@ -452,6 +452,12 @@ namespace RemoteplayUI
                 {
                     components.Dispose();
                 }
+                bitmap?.Dispose();
+                LowQualityMessageBackground?.Dispose();
+                LowQualityMessageImageL.Dispose();
+                LowQualityMessageImageC.Dispose();
+                LowQualityMessageImageR.Dispose();
+                LowQualityMessageErrorImage.Dispose();
             }
 
             base.Dispose(disposing);

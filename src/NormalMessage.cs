@@ -54,6 +54,7 @@ namespace RemoteplayUI
 
 			Font font = new Font(new Utf8ToUnicode().Convert_Utf8_To_Unicode(多言語対応KeyTable.MSGothicBytes), 12);
 			Font ButtonFont = new Font(font.Name, 12 * dpi, font.Style, GraphicsUnit.Pixel);
+			font.Dispose();
 
 			dialogMessage.Init(title, message);
 			LocaleChecker.AdjustFontAndLayoutForWindowsForm(this);

@@ -353,6 +353,7 @@ namespace RemoteplayUI
                 NormalMessage message = new NormalMessage(RpUIres.SignOutError, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
                 message.ShowDialog();
                 message.Dispose();
+                WebView.Dispose();
                 return;
             }
             WebView.SignOut(npInfo.NpClientId);

@@ -320,7 +320,7 @@ namespace RemoteplayUI
             {
                 if (mainDeviceContext != IntPtr.Zero)
                 {
-                    ReleaseDC(IntPtr.Zero, mainDeviceContext);
+                    ReleaseDC(this.Handle, mainDeviceContext);
                 }
 
                 if (hBitmap != IntPtr.Zero)
@@ -542,6 +542,7 @@ namespace RemoteplayUI
                         else
                         {
                             this.mSoundVolumeSettingFile.SoundVolumeValue = this.SoundVolumeValue;
+                            this.mSoundVolumeSettingFile.IsSoundVolumeMutedValue = 0;
                         }
                     }
 
@@ -594,6 +595,7 @@ namespace RemoteplayUI
                 else
                 {
                     this.mSoundVolumeSettingFile.SoundVolumeValue = this.SoundVolumeValue;
+                    this.mSoundVolumeSettingFile.IsSoundVolumeMutedValue = 0;
                 }
             }
 
@@ -686,7 +688,7 @@ namespace RemoteplayUI
         public void VolumeSliderMouseUp()
         {
             // Saves when the drag ends, using the same rule as the fade: 0 becomes the muted flag,
-            // and anything else becomes the stored level.
+            // and anything else becomes the stored level and clears the flag.
             if (this.isValueChanged == true)
             {
                 if (this.SoundVolumeValue == 0)
@@ -696,6 +698,7 @@ namespace RemoteplayUI
                 else
                 {
                     this.mSoundVolumeSettingFile.SoundVolumeValue = this.SoundVolumeValue;
+                    this.mSoundVolumeSettingFile.IsSoundVolumeMutedValue = 0;
                 }
             }
 
@@ -758,6 +761,7 @@ namespace RemoteplayUI
             }
 
             graphVolume.Dispose();
+            brushVolume.Dispose();
 
             // This overload only rebuilds the value and icon layers. It reuses
             // soundVolumeOnValueImage and soundVolumeLightingValueImage from the last float
@@ -863,6 +867,8 @@ namespace RemoteplayUI
             }
 
             graphVolume.Dispose();
+            brushVolume.Dispose();
+            ia.Dispose();
 
             Graphics composite = Graphics.FromImage(this.soundVolumeOnValueImage);
             composite.Clear(Color.Transparent);

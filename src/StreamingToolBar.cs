@@ -474,7 +474,7 @@ namespace RemoteplayUI
             finally
             {
                 if (screenDc != IntPtr.Zero)
-                    ReleaseDC(IntPtr.Zero, screenDc);
+                    ReleaseDC(this.Handle, screenDc);
                 if (hBitmap != IntPtr.Zero)
                 {
                     // The original bitmap is selected back into the memory DC before the HBITMAP
@@ -895,6 +895,8 @@ namespace RemoteplayUI
                 graphics1.DrawImage(image, drawRectangle, 0, 0, image.Size.Width - 1, image.Size.Height, GraphicsUnit.Pixel, imageAttributes);
 
                 graphics1.Dispose();
+                image.Dispose();
+                imageAttributes.Dispose();
 
                 __IsSetToolBarBackGroundBuffer = true;
             }

@@ -150,6 +150,7 @@ namespace RemoteplayUI.Tests
                 Application.DoEvents();
                 RichTextBox text = detail.Controls.OfType<RichTextBox>().Single();
                 Assert.True(text.ReadOnly);
+                Assert.True(text.ForeColor.GetBrightness() - text.BackColor.GetBrightness() > 0.5f);
                 Assert.Equal(strings.GetString("learn_more_svg_title_close"), detail.Text);
                 string[] lines = text.Text.Replace("\r\n", "\n").Split('\n');
                 Assert.Equal(new[] { strings.GetString("data_collect_title"), strings.GetString("data_collect_about_heading") },

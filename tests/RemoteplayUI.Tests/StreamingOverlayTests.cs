@@ -146,5 +146,20 @@ namespace RemoteplayUI.Tests
             Assert.Equal(60, panel.SoundVolumeValue);
             Assert.Equal(0, settings.IsSoundVolumeMutedValue);
         }
+
+        [Fact]
+        public void ReleasingTheSliderAtALevelAfterMutingUnmutes()
+        {
+            SettingValue settings = new SettingValue();
+            settings.IsSoundVolumeMutedValue = 1;
+            settings.SoundVolumeValue = 60;
+            SoundVolume panel = new SoundVolume();
+            ThenDraws(() => panel.ShowSoundVolume());
+            ThenDraws(() => panel.VolumeSliderMoved(0, 0, 0, 125));
+            // Under Mono the drawing stops before the moved level is kept.
+            panel.SoundVolumeValue = 58;
+            panel.VolumeSliderMouseUp();
+            Assert.Equal((0, 58), (settings.IsSoundVolumeMutedValue, settings.SoundVolumeValue));
+        }
     }
 }
