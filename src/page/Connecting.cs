@@ -467,6 +467,7 @@ namespace RemoteplayUI.page
             }
             NormalMessage msgDialog = new NormalMessage(null, message, MESSAGE_DIALOG_SHOW_TYPE.SHOW_YESNO, 0, true);
             msgDialog.ShowDialog();
+            msgDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             // The right-hand button means retry PIN; any other way of closing the dialog returns
@@ -507,6 +508,7 @@ namespace RemoteplayUI.page
             HintDialog hintDialog = new HintDialog(type);
 
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             ck.result = CONNECT_RESULT.CONNECT_RESULT_BACK;
@@ -530,6 +532,7 @@ namespace RemoteplayUI.page
             }
 
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
 
@@ -556,6 +559,7 @@ namespace RemoteplayUI.page
             HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_DEVICE_NOT_FOUND);
 
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             ck.result = CONNECT_RESULT.CONNECT_RESULT_BACK;
@@ -574,6 +578,7 @@ namespace RemoteplayUI.page
             HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_ERROR);
 
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             ck.result = CONNECT_RESULT.CONNECT_RESULT_BACK;
@@ -586,6 +591,7 @@ namespace RemoteplayUI.page
             HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.CAN_DEVICE_NOT_FOUND);
 
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
 
             ConnectingEventArgs ck = new ConnectingEventArgs();
             ck.result = CONNECT_RESULT.CONNECT_RESULT_BACK;
@@ -649,6 +655,9 @@ namespace RemoteplayUI.page
             // line breaks in the localized string.
             SizeF descriptionsizef = descriptiongs.MeasureString(orgDescriptionTxt, newFont, descriptionWidth, drawFormat);
             descriptiongs.Dispose();
+            drawFormat.Dispose();
+            descriptionflbitmap.Dispose();
+            origFont.Dispose();
 
             labelDescription.Height = (int)(descriptionsizef.Height + 17 * labelFontScale);
             // The label is placed above the progress bar with a 53-pixel scaled gap and grows
@@ -1259,6 +1268,7 @@ namespace RemoteplayUI.page
 
             HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.DUID_NOT_FOUND);
             hintDialog.ShowDialog();
+            hintDialog.Dispose();
             if (hintDialog.DialogResult == DialogResult.Cancel)
             {
                 CancelSearchAsync();
@@ -1275,6 +1285,7 @@ namespace RemoteplayUI.page
                 registerList = new DeviceList(deviceNum, RpUIres.DEVICE_LIST_DESCRIPTION, RpUIres.CONNECT_LIMIT);
                 connectingWpf.SetBackgroundDimmerVisibility(true);
                 registerList.ShowDialog();
+                registerList.Dispose();
                 connectingWpf.SetBackgroundDimmerVisibility(false);
             } while (registerList.DialogResult == DialogResult.Retry);
 

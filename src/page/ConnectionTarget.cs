@@ -242,6 +242,7 @@ namespace RemoteplayUI.page
 					deviceList = new DeviceList(mostRecentlyUsedDeviceIndex, RpUIres.A11U0014, RpUIres.A11U0007);
 					this.connectionTargetWpf.SetBackgroundDimmerVisibility(true);
 					deviceList.ShowDialog();
+					deviceList.Dispose();
 					
 					connectionTargetWpf.SetBackgroundDimmerVisibility(false);
 				} while (deviceList.DialogResult == System.Windows.Forms.DialogResult.Retry);
@@ -385,6 +386,7 @@ namespace RemoteplayUI.page
 						{
 							WaitDialog waitDialog = new WaitDialog();
 							waitDialog.ShowDialog();
+							waitDialog.Dispose();
 						}
 
 						//キャンセルの応答

@@ -336,6 +336,7 @@ namespace RemoteplayUI.page
 						// ShowDialog blocks, so the error result is raised only after the error
 						// dialog and any hint dialog close.
 						case 0:
+							this.timer1.Stop();
 							ErrorDialog errorDialog = new ErrorDialog();
 							errorDialog.ShowDialog(this);
 							if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.RESULT_SUGGEST)
@@ -358,6 +359,7 @@ namespace RemoteplayUI.page
 							}
 							else
 							{
+								this.timer1.Stop();
 								EnterPassCodeEventArgs returnEvent = new EnterPassCodeEventArgs();
 								returnEvent.result = ENTER_PASSCODE_RESULT.ENTER_PASSCODE_RESULT_SUCCESS;
 								EnterPassCodeEvent(this, returnEvent);
@@ -383,6 +385,7 @@ namespace RemoteplayUI.page
 				{
 					components.Dispose();
 				}
+				this.timer1.Dispose();
 			}
 			base.Dispose(disposing);
 		}

@@ -37,6 +37,7 @@ namespace RemoteplayUI.page
 
 			Font m_menufont = SystemInformation.MenuFont;
 			Font font = new Font(m_menufont.Name, 12F * f, m_menufont.Style, GraphicsUnit.Pixel);
+			font.Dispose();
 
 			this.setting_value = new SettingValue();
 			// Consent choices reach this page only through this handler, which is attached after

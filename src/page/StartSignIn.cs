@@ -303,9 +303,10 @@ namespace RemoteplayUI.page
 					// login.
 					if (this.signInOutWebView.Result == 0 && this.signInOutWebView.AuthCode != null && this.signInOutWebView.AuthCode.Length > 0)
 					{
-						// Not awaited; SignInGetAccountInfo reads AuthCode from signInOutWebView,
-						// so that field must not be replaced while this runs.
-						this.StartSignIn_OkButton_Click_Async();
+						// Awaited, so that a failure reaches the catch below; SignInGetAccountInfo
+						// reads AuthCode from signInOutWebView, so that field must not be replaced
+						// while this runs.
+						await this.StartSignIn_OkButton_Click_Async();
 					}
 					else
 					{
@@ -316,6 +317,9 @@ namespace RemoteplayUI.page
 				}
 				catch (Exception)
 				{
+					StartSignInEventArgs startSignInEventArgs3 = new StartSignInEventArgs();
+					startSignInEventArgs3.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
+					this.StartSignInEvent(this, startSignInEventArgs3);
 				}
 			}
 			else

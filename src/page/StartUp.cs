@@ -102,9 +102,8 @@ namespace RemoteplayUI.page
                     break;
                 case STARTUP_WPF_EVENT.EVENT_SETTINGS:
                     // settingPage is kept in a field because LocalWndProc forwards device
-                    // notifications to it. It is disposed below but the field is not cleared, so
-                    // later notifications reach a disposed dialog. Before the first settings visit
-                    // the field is null.
+                    // notifications to it. It is cleared when the dialog is disposed below, and
+                    // notifications that arrive while it is null go nowhere.
                     settingPage = new Setting();
                     DialogResult resSetting = settingPage.ShowDialog(this);
                     {
@@ -133,6 +132,7 @@ namespace RemoteplayUI.page
                                 break;
                         }
                         settingPage.Dispose();
+                        settingPage = null;
                     }
                     break;
                 case STARTUP_WPF_EVENT.EVENT_START_CONNECTION:
@@ -436,6 +436,7 @@ namespace RemoteplayUI.page
                     {
                         WaitDialog waitDialog = new WaitDialog();
                         waitDialog.ShowDialog();
+                        waitDialog.Dispose();
                     }
                 }
                 StartUpHandler(this, args);
@@ -498,6 +499,7 @@ namespace RemoteplayUI.page
                     deviceList = new DeviceList(deviceIndex, RpUIres.NoRemotePlayDevice, RpUIres.ReturnToMainPage);
                     StartUpWPF.SetBackgroundDimmerVisibility(true);
                     deviceList.ShowDialog();
+                    deviceList.Dispose();
                     StartUpWPF.SetBackgroundDimmerVisibility(false);
                 } while (deviceList.DialogResult == DialogResult.Retry);
 
@@ -653,15 +655,15 @@ namespace RemoteplayUI.page
                                 RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_NAT_TYPE_CHECK_RESULT, ptrSend);
                                 NatTypeCheckResult sendOutput = Marshal.PtrToStructure<NatTypeCheckResult>(ptrSend);
                                 Marshal.FreeHGlobal(ptrSend);
-                                settingPage.NotifyNatTypeCheckResult(sendOutput.natType, sendOutput.delayType);
+                                settingPage?.NotifyNatTypeCheckResult(sendOutput.natType, sendOutput.delayType);
                                 break;
                             }
                         case DBT_DEVICEARRIVAL:
                             StartUpScrrenInit();
-                            settingPage.NotifyRemoveComplete((int)m.LParam);
+                            settingPage?.NotifyRemoveComplete((int)m.LParam);
                             break;
                         case DBT_DEVICEREMOVECOMPLETE:
-                            settingPage.NotifyStopComplete();
+                            settingPage?.NotifyStopComplete();
                             break;
                         case DBT_DEVICEQUERYREMOVE:
                             IntPtr getCommonDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
