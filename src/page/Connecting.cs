@@ -1032,10 +1032,9 @@ namespace RemoteplayUI.page
             }
             else if (resultInfo.ErrorCode == NativeDefine.RP_RESULT_AUTH_ERROR)
             {
-                ConnectingEventArgs authArgs = new ConnectingEventArgs();
+                ConnectingEventArgs authArgs = new ConnectingEventArgs { result = CONNECT_RESULT.CONNECT_RESULT_AUTH_ERROR };
                 // An authentication error maps to a PIN error for manual connection and to an auth
-                // error for search; for a direct-IP connection the result field keeps its default
-                // and the state is left unchanged.
+                // error otherwise; for a direct-IP connection the state is left unchanged.
                 if (connectType == CONNECT_TYPE.CONNECT_TYPE_MANUAL)
                 {
                     authArgs.result = CONNECT_RESULT.CONNECT_RESULT_PIN_ERROR;
