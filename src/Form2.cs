@@ -129,7 +129,8 @@ namespace RemoteplayUI
 
         /// <summary>
         /// The message is shown once until the next sign-out, which re-arms
-        /// FirstLowQualityMessageValue; hiding always hides it.
+        /// FirstLowQualityMessageValue; hiding always hides it. A minimised window has no width
+        /// to lay the message out in, so it waits for a later report.
         /// </summary>
         public void ShowLowQualityIcon(bool show)
         {
@@ -138,7 +139,7 @@ namespace RemoteplayUI
                 lowQualityMessage.Hide();
                 return;
             }
-            if (settingValue.FirstLowQualityMessageValue)
+            if (settingValue.FirstLowQualityMessageValue && WindowState != FormWindowState.Minimized)
             {
                 settingValue.FirstLowQualityMessageValue = false;
                 lowQualityMessage.Show();
