@@ -89,11 +89,11 @@ namespace RemoteplayUI
         public const int STANDARD_RESOLUTION = 96;
     }
     /// <summary>
-    /// The sign-in page reads the engine's notify message, the pages' WM_REMOTEPLAY_NOTIFY.
+    /// The sign-in page reads the engine's notify message.
     /// </summary>
     public static class PInvoke
     {
-        public const int WM_SCREENSOR_NOTIFY_TYPE = 1095;
+        public const int WM_REMOTEPLAY_NOTIFY = 1095;
     }
     public static class appSystemConstants
     {

@@ -14,7 +14,7 @@ namespace RemoteplayUI.page
 		/// <summary>
 		/// Only this message is handled: WParam picks the case and LParam carries its value.
 		/// </summary>
-		const int WM_HOOK_KEYDOWN = 1095;
+		const int WM_REMOTEPLAY_NOTIFY = 1095;
 		const uint WM_KEYDOWN = 256u;
 		const int PASSCODE_NG = 0;
 		/// <summary>
@@ -330,7 +330,7 @@ namespace RemoteplayUI.page
 		{
 			switch (m.Msg)
 			{
-				case WM_HOOK_KEYDOWN:
+				case WM_REMOTEPLAY_NOTIFY:
 					switch ((uint)m.WParam.ToInt32())
 					{
 						// ShowDialog blocks, so the error result is raised only after the error

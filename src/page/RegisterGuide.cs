@@ -10,7 +10,7 @@ namespace RemoteplayUI.page
 
     public class RegisterGuide : UserControl
     {
-        private const int WM_USER = 1095;
+        private const int WM_REMOTEPLAY_NOTIFY = 1095;
         private const uint RPFD_PINCODE_LENGTH = 256;
         private const int WP_COMMON_VALUE = 0;
         private REGISTER_MODE m_registerMode;

@@ -41,7 +41,7 @@ namespace RemoteplayUI.page
 		/// </summary>
 		public void LocalWndProc(ref System.Windows.Forms.Message m)
 		{
-			if (m.Msg == PInvoke.WM_SCREENSOR_NOTIFY_TYPE)
+			if (m.Msg == PInvoke.WM_REMOTEPLAY_NOTIFY)
 			{
 				int num = (int)m.WParam;
 				// Only WParam values 4099, 4130 and 4131 are acted on; any other value is ignored
