@@ -69,7 +69,7 @@ namespace RemoteplayUI
 
             string closeButtonText = RpUIres.GENERAL_BUTTON_OK;
             string retryButtonText = null;
-            // Only these three types get a second button; every other type hides buttonClose and
+            // Only these three types get a second button; every other type hides buttonRetry and
             // keeps a single OK button.
             switch (type)
             {
@@ -86,30 +86,30 @@ namespace RemoteplayUI
                     retryButtonText = RpUIres.BUTTON_TRY_CONNECTING;
                     break;
                 default:
-                    buttonClose.Hide();
+                    buttonRetry.Hide();
                     break;
             }
 
-            buttonRetry.ForeColor = System.Drawing.Color.FromArgb(0, 0, 0);
-            buttonRetry.BackColor = System.Drawing.Color.FromArgb(48, 48, 48);
-            buttonRetry.Font = newFont;
-            buttonRetry.Text = closeButtonText;
-            buttonRetry.AutoSize = true;
+            buttonClose.ForeColor = System.Drawing.Color.FromArgb(0, 0, 0);
+            buttonClose.BackColor = System.Drawing.Color.FromArgb(48, 48, 48);
+            buttonClose.Font = newFont;
+            buttonClose.Text = closeButtonText;
+            buttonClose.AutoSize = true;
             // Right-aligns the button inside the hosted view with a margin of 10 px scaled by DPI;
             // this needs AutoSize to have taken effect first.
-            buttonRetry.Left = elementHost1.Width - (buttonRetry.Width + (int)(10*hintDialogDpiRatio));
-            buttonRetry.Update();
+            buttonClose.Left = elementHost1.Width - (buttonClose.Width + (int)(10*hintDialogDpiRatio));
+            buttonClose.Update();
 
             if (retryButtonText != null)
             {
-                buttonClose.ForeColor = System.Drawing.Color.FromArgb(0, 0, 0);
-                buttonClose.BackColor = System.Drawing.Color.FromArgb(48, 48, 48);
-                buttonClose.Font = newFont;
-                buttonClose.Text = retryButtonText;
-                buttonClose.AutoSize = true;
-                buttonClose.Update();
-                // Placed to the left of buttonRetry, so buttonRetry's Left must already be final.
-                buttonClose.Left = buttonRetry.Left - buttonClose.Size.Width - (int)(10*hintDialogDpiRatio);
+                buttonRetry.ForeColor = System.Drawing.Color.FromArgb(0, 0, 0);
+                buttonRetry.BackColor = System.Drawing.Color.FromArgb(48, 48, 48);
+                buttonRetry.Font = newFont;
+                buttonRetry.Text = retryButtonText;
+                buttonRetry.AutoSize = true;
+                buttonRetry.Update();
+                // Placed to the left of buttonClose, so buttonClose's Left must already be final.
+                buttonRetry.Left = buttonClose.Left - buttonRetry.Size.Width - (int)(10*hintDialogDpiRatio);
             }
 
             this.Opacity = 1;
@@ -117,10 +117,10 @@ namespace RemoteplayUI
         }
 
         /// <summary>
-        /// Bound to buttonRetry in the designer; it sets Cancel before Close so the caller sees
+        /// Bound to buttonClose in the designer; it sets Cancel before Close so the caller sees
         /// Cancel.
         /// </summary>
-        private void buttonAddDevice_Click(object sender, EventArgs e)
+        private void buttonClose_Click(object sender, EventArgs e)
         {
             // 취소버튼 - Close 전에 두어야 cancel로 취급된다.
             DialogResult = DialogResult.Cancel;
@@ -130,7 +130,7 @@ namespace RemoteplayUI
 
 
         /// <summary>
-        /// Bound to buttonClose in the designer; OK is what the caller treats as retry.
+        /// Bound to buttonRetry in the designer; OK is what the caller treats as retry.
         /// </summary>
         private void buttonRetry_Click(object sender, EventArgs e)
         {
@@ -173,13 +173,13 @@ namespace RemoteplayUI
         {
             // Focus goes to the second button when it is visible, otherwise to the only remaining
             // button.
-            if (buttonClose.Visible)
+            if (buttonRetry.Visible)
             {
-                this.ActiveControl = buttonClose;   //setting active control
+                this.ActiveControl = buttonRetry;   //setting active control
             }
             else
             {
-                this.ActiveControl = buttonRetry;   //setting active control
+                this.ActiveControl = buttonClose;   //setting active control
             }
 
 
