@@ -223,8 +223,7 @@ namespace RemoteplayUI
 			InitializeComponent();
 			mainForm = form;
 			Graphics g = CreateGraphics();
-			float x = g.DpiX;
-			font_scaling = x / FONT_RES;
+			font_scaling = g.DpiX / FONT_RES;
 			g.Dispose();
 			queAlerts = new System.Collections.Generic.Queue<AlertIconType>();
 			label1.BackColor = Color.Transparent;
@@ -264,8 +263,7 @@ namespace RemoteplayUI
 		/// </summary>
 		public void ShowAlert(AlertIconType iconType)
 		{
-			int cnt = queAlerts.Count;
-			if( cnt <= 0 )
+			if( queAlerts.Count <= 0 )
 			{
 				//表示しているアラートがない場合にのみリストに追加
 				queAlerts.Enqueue(iconType);
@@ -288,11 +286,10 @@ namespace RemoteplayUI
 			// was active is recorded now so that it can be reactivated after the bubble is
 			// updated.
 			Form activeFrom = Form.ActiveForm;
-			Form2 tmpForm = mainForm;
 
 			//アラートで前面にある↑↓
 			bool isOldTopMost = false;
-			if (activeFrom == tmpForm)
+			if (activeFrom == mainForm)
 			{
 				isOldTopMost = true;
 			}
@@ -304,7 +301,7 @@ namespace RemoteplayUI
 
 			// The default display time is 8 s. The controller update notices below stay three
 			// times as long, at 24 s.
-			int timerInterval = 8000;
+			int timerInterval = ALERT_DISPLAY_TIME;
 
 			switch (iconType)
 			{
@@ -321,7 +318,6 @@ namespace RemoteplayUI
 				case AlertIconType.TYPE_MIC_OFF:
 					messageText = RpUIres.ccz;
 					imageIcon = Properties.Resources.chh;
-					messageText = RpUIres.ccz;
 					break;
 
 				case AlertIconType.TYPE_NO_MIC:
@@ -432,7 +428,7 @@ namespace RemoteplayUI
 			}
 
 			format.LineAlignment = StringAlignment.Center;
-			RectangleF rectF = new RectangleF((int)(EDGE_WIDTH * font_scaling), MARGIN_TOP_SMALL, vLogWinWidth + 1, (int)imageBubble.Height);
+			RectangleF rectF = new RectangleF((int)(EDGE_WIDTH * font_scaling), MARGIN_TOP_SMALL, vLogWinWidth + 1, imageBubble.Height);
 			Brush brush = new SolidBrush(Color.FromArgb(255, 64, 64, 64));
 			g.DrawString(strShowText, font, brush, rectF, format);
 			format.Dispose();
@@ -473,7 +469,7 @@ namespace RemoteplayUI
 			StringFormat format = new StringFormat();
 			format.Alignment = StringAlignment.Center;
 			format.LineAlignment = StringAlignment.Center;
-			RectangleF rectF = new RectangleF((int)(SMALL_ALLOWANCE * font_scaling), MARGIN_TOP_SMALL, vLogWinWidth + 1 - ICON_AFTER_X * font_scaling, (int)imageBubble.Height);
+			RectangleF rectF = new RectangleF((int)(SMALL_ALLOWANCE * font_scaling), MARGIN_TOP_SMALL, vLogWinWidth + 1 - ICON_AFTER_X * font_scaling, imageBubble.Height);
 			Brush brush = new SolidBrush(Color.FromArgb(255, 64, 64, 64));
 			g.DrawString(strShowText, font, brush, rectF, format);
 			format.Dispose();
@@ -488,8 +484,7 @@ namespace RemoteplayUI
 		private void OnDisappearTimerTick(object iSender, EventArgs e)
 		{
 			this.Visible = false;
-			System.Windows.Forms.Timer timer = disappearTimer;
-			timer.Stop();
+			disappearTimer.Stop();
 
 			//表示したアラートを捨てる
 			queAlerts.Dequeue();
@@ -549,8 +544,7 @@ namespace RemoteplayUI
 		/// </summary>
 		private void OnVisibleChanged(object iSender, EventArgs e)
 		{
-			bool isVisible = this.Visible;
-			if (isVisible == true)
+			if (this.Visible == true)
 			{
 				//可視状態だけ対応
 				if (queAlerts.Count == 0)

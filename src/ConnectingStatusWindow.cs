@@ -25,19 +25,16 @@ namespace RemoteplayUI
         public ConnectingStatusWindow()
         {
             // Index 0 is empty so a zero step code prints no name.
-            string[] strArray = new string[] { "", "Setup", "StartTask", "Streaming", "Standby", "EventConnectionSetup", "Connecting", "Connect Request", "Connect Response" };
-            this.mainStatus = strArray;
+            this.mainStatus = new string[] { "", "Setup", "StartTask", "Streaming", "Standby", "EventConnectionSetup", "Connecting", "Connect Request", "Connect Response" };
             // Indexed by sub-status code; entries must not be reordered or removed, since the
             // position is the code.
-            strArray = new string[] { 
+            this.subStatus = new string[] { 
                 "Receiving Video and Audio Data✔", "Receiving Video Data, but Audio Data Failed✖", "Receiving Audio Data, but Vodeo Data Failed✖", "Receiving Video and Audio Data Failed✖", "Receiving Video and Audio Data Failed2✖", "Receiving Video and Audio Data Failed3✖", "Receiving Video and Audio Data Failed4✖", "Receiving Video and Audio Data Failed5✖", 
                 "Receiving Video Data, but Audio Data Failed✖", "Receiving Video Data, but Audio Data Failed2✖", "Audio Data cannot restart", "Audio Data cannot prepare", "Video Data cannot restart", "Video Data cannot prepare", "Pairing Failed✖", "Pairing Failed2✖", "Pairing Failed3✖", "Try to change to Standby mode", "Sent Start Message Failed✖", "Sent Start Message Failed2✖", "Login Failed✖", "Login Failed2✖", "Video and Audio Data purged1✖", 
                 "Video and Audio Data purged2✖", "Video and Audio Data purged3✖", "Video and Audio Data purged4✖", "Video and Audio Data purged5✖", "Video and Audio Data purged6✖", "Video and Audio Data purged7✖", "Video and Audio Data purged8✖", "Video and Audio Data purged9✖", "Video and Audio Data purged10✖", "Video and Audio Data purged11✖", "Video and Audio Data purged12✖", "Video and Audio Data purged13✖", "Video and Audio Data purged14✖", "Video and Audio Data purged15✖", 
                 "RTT", "ECDH First Connection", "ECDH Fisrt Connection Reconnection", "Encoder Recovery", "ECDH Second Connection", "ECDH Connection Response", "Keyboard Update", "Encode Status Report", "Controller Counter", "Video Recovery"
              };
-            this.subStatus = strArray;
-            strArray = new string[] { "SensorFeature", "PenCameraConfig", "StoryBoardInfo", "EventStoryBoard", "EchoTask", "RegistGameList" };
-            this.areaTable = strArray;
+            this.areaTable = new string[] { "SensorFeature", "PenCameraConfig", "StoryBoardInfo", "EventStoryBoard", "EchoTask", "RegistGameList" };
             this.InitializeComponent();
         }
 

@@ -15,7 +15,7 @@ namespace RemoteplayUI
     {
         #region win32
 
-        #region kernel32.dll
+        #region user32.dll and gdi32.dll
 
         [DllImport("user32", SetLastError = true)]
         public static extern IntPtr GetDC(IntPtr hWnd);
@@ -45,7 +45,7 @@ namespace RemoteplayUI
         public static extern int UpdateLayeredWindow(IntPtr hwnd, IntPtr hdcDst, [In] ref Point pptDst, [In] ref Size psize,
                                                       IntPtr hdcSrc, [In] ref Point pptSrc, Int32 crKey, [In] ref BLENDFUNCTION
                                                       pblend, Int32 dwFlags);
-        #endregion kernel32.dll
+        #endregion user32.dll and gdi32.dll
 
         #region win32 const
         internal const uint GCL_STYLE = 0x00000000;
@@ -230,9 +230,9 @@ namespace RemoteplayUI
                 Point p1 = new Point(this.DisplayPosX, this.DisplayPosY);
                 Size size = new Size(this.Width, this.Height);
                 Point p2 = new Point(0, 0);
-                // The final 2 is ULW_ALPHA. The return value is not checked, so a failed update
-                // leaves the previous image on screen with no error.
-                UpdateLayeredWindow(this.Handle, phDC_Screen, ref p1, ref size, phDC_Memory, ref p2, 0, ref bf, 2);
+                // The return value is not checked, so a failed update leaves the previous image on
+                // screen with no error.
+                UpdateLayeredWindow(this.Handle, phDC_Screen, ref p1, ref size, phDC_Memory, ref p2, 0, ref bf, ULW_ALPHA);
             }
             finally
             {
@@ -290,11 +290,7 @@ namespace RemoteplayUI
             using (var g = CreateGraphics())
             {
                 var dpi_x = g.DpiX;
-                var dpi_y = g.DpiY;
-                var diff_x = RPConditionsWindow.ORIGINAL_GAUGE_DPI / dpi_x;
-                var diff_y = RPConditionsWindow.ORIGINAL_GAUGE_DPI / dpi_y;
-                // Only DpiImageBar_ is used for the layout; every constant in device-independent
-                // units is multiplied by it.
+                // Every constant in device-independent units is multiplied by DpiImageBar_.
                 DpiImageBar_ = dpi_x / RPConditionsWindow.ORIGINAL_GAUGE_DPI_SMALL;
             }
 
@@ -350,15 +346,15 @@ namespace RemoteplayUI
                             bitmap.Height);
 
                         //ピン
-                        var pin_posx = (int)((LowQualityMessageImageC.Width - LowQualityMessageImageC.Width * (ThemeTable.Singleton().getLargeText() - 76) / 60) * DpiImageBar_);
-                        var pin_x = (int)(LOW_QUALITY_MESSAAGE_PIN_SIZE * (float)ThemeTable.Singleton().getLargeText() * DpiImageBar_);
-                        var pin_y = (int)(48 * ThemeTable.Singleton().getLargeText() * DpiImageBar_);
+                        var pinX = (int)((LowQualityMessageImageC.Width - LowQualityMessageImageC.Width * (ThemeTable.Singleton().getLargeText() - 76) / 60) * DpiImageBar_);
+                        var pinWidth = (int)(LOW_QUALITY_MESSAAGE_PIN_SIZE * (float)ThemeTable.Singleton().getLargeText() * DpiImageBar_);
+                        var pinHeight = (int)(48 * ThemeTable.Singleton().getLargeText() * DpiImageBar_);
                         gr.DrawImage(
                             LowQualityMessageImageC,
-                            pin_posx,
+                            pinX,
                             0,
-                            pin_x,
-                            pin_y);
+                            pinWidth,
+                            pinHeight);
 
                         //真ん中を伸ばして描画
                         var posx = (int)(LOW_QUALITY_MESSAAGE_ERROR_POSX * DpiImageBar_);
@@ -366,13 +362,13 @@ namespace RemoteplayUI
                         // cut by 1 px so no edge sampling from outside the image shows at the
                         // seam.
                         var sizex = (int)(MessageSize.Width - LOW_QUALITY_MESSAAGE_ERROR_POSX * DpiImageBar_);
-                        var RightRect = new Rectangle(posx, 0, sizex, bitmap.Height);
-                        gr.DrawImage(LowQualityMessageImageR, RightRect, 0, 0, LowQualityMessageImageR.Size.Width - 1, LowQualityMessageImageR.Size.Height, GraphicsUnit.Pixel);
+                        var middleRect = new Rectangle(posx, 0, sizex, bitmap.Height);
+                        gr.DrawImage(LowQualityMessageImageR, middleRect, 0, 0, LowQualityMessageImageR.Size.Width - 1, LowQualityMessageImageR.Size.Height, GraphicsUnit.Pixel);
 
                         //右
                         gr.DrawImage(LowQualityMessageErrorImage, (int)(bitmap.Width - LOW_QUALITY_MESSAAGE_ERROR_POSX * DpiImageBar_), 0,
                                      (int)(LOW_QUALITY_MESSAAGE_LEFT_PADDING * DpiImageBar_),
-                                     (int)(bitmap.Height));
+                                     bitmap.Height);
                     }
 
                     using (Graphics gr = Graphics.FromImage(bitmap))
@@ -387,7 +383,7 @@ namespace RemoteplayUI
                         sf.LineAlignment = StringAlignment.Center;
                         // The text box starts after the left padding, 24 scaled units down, and is
                         // one pixel wider than measured so centring does not wrap the last word.
-                        RectangleF r = new RectangleF((int)(LOW_QUALITY_MESSAAGE_LEFT_PADDING * DpiImageBar_), (float)(24 * DpiImageBar_), (int)MessageSize.Width + 1, h * DpiImageBar_);
+                        RectangleF r = new RectangleF((int)(LOW_QUALITY_MESSAAGE_LEFT_PADDING * DpiImageBar_), 24 * DpiImageBar_, (int)MessageSize.Width + 1, h * DpiImageBar_);
 
                         using (Brush b = new SolidBrush(Color.FromArgb(255, 0x00, 0x00, 0x00)))
                         {

@@ -44,10 +44,6 @@ namespace RemoteplayUI
 			using (var g = CreateGraphics())
 			{
 				var dpi_x = g.DpiX;
-				var dpi_y = g.DpiY;
-				var diff_x = RPConditionsWindow.ORIGINAL_GAUGE_DPI / dpi_x;
-				var diff_y = RPConditionsWindow.ORIGINAL_GAUGE_DPI / dpi_y;
-
 				dpi = dpi_x / RPConditionsWindow.ORIGINAL_GAUGE_DPI_SMALL;
 			}
 
@@ -163,7 +159,7 @@ namespace RemoteplayUI
 				{
 					// Applied only when validCloseButton is false; CreateParams is read when the
 					// handle is created, so changing the flag later has no effect.
-					param.ClassStyle |= (int)0x200 | (int)0x80000;
+					param.ClassStyle |= 0x200 | 0x80000;
 				}
 				return param;
 			}

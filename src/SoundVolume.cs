@@ -176,9 +176,9 @@ namespace RemoteplayUI
         private static Stopwatch mStopwatch;
 
         /// <summary>
-        /// isMouseOver.
+        /// isFadeRequested.
         /// </summary>
-        private bool isMouseOver_;
+        private bool isFadeRequested;
 
         /// <summary>
         /// SoundVolume_X.
@@ -302,10 +302,10 @@ namespace RemoteplayUI
                 hOldBitmap = SelectObject(memoryDeviceContext, hBitmap);
 
                 BLENDFUNCTION blend = default(BLENDFUNCTION);
-                blend.BlendOp = 0;
+                blend.BlendOp = AC_SRC_OVER;
                 blend.BlendFlags = 0;
                 blend.SourceConstantAlpha = 255;
-                blend.AlphaFormat = 1;
+                blend.AlphaFormat = AC_SRC_ALPHA;
 
                 // The window is resized to the bitmap first, because the size passed below is read
                 // back from the window.
@@ -314,7 +314,7 @@ namespace RemoteplayUI
                 Size size = new Size(this.Width, this.Height);
                 Point srcTopLeft = new Point(0, 0);
 
-                UpdateLayeredWindow(this.Handle, mainDeviceContext, ref dstTopLeft, ref size, memoryDeviceContext, ref srcTopLeft, 0, ref blend, (int)SoundVolume.ULW_ALPHA);
+                UpdateLayeredWindow(this.Handle, mainDeviceContext, ref dstTopLeft, ref size, memoryDeviceContext, ref srcTopLeft, 0, ref blend, SoundVolume.ULW_ALPHA);
             }
             finally
             {
@@ -393,7 +393,7 @@ namespace RemoteplayUI
                 this.SoundVolumeValue = this.mSoundVolumeSettingFile.SoundVolumeValue;
             }
 
-            this.isMouseOver_ = false;
+            this.isFadeRequested = false;
             mStopwatch = new Stopwatch();
             this.backGroundImage = RemoteplayUI.Properties.Resources.BackGround;
             // TRANSPARENCY / 100 gives 0.84, so the pressed-state copies keep 84% of each pixel's
@@ -482,7 +482,7 @@ namespace RemoteplayUI
             // The redraw happens only while a fade is still requested. ResetHideSoundVolume or
             // ShowSoundVolume can clear the flag between ticks, and the fully opaque panel they
             // draw must not be overwritten.
-            if (this.isMouseOver_)
+            if (this.isFadeRequested)
             {
                 this.addBackGround(transparency);
             }
@@ -492,7 +492,7 @@ namespace RemoteplayUI
             if (elapsedTime >= SV_FADE_TIMEEND)
             {
                 this.Visible = false;
-                this.isMouseOver_ = false;
+                this.isFadeRequested = false;
             }
         }
 
@@ -505,15 +505,13 @@ namespace RemoteplayUI
             // checking about every DefaultTimerRatio milliseconds.
             while (mParentThreadState == ThreadState.Running)
             {
-                bool tempMouseOver = this.isMouseOver_;
-                if (tempMouseOver == true)
+                if (this.isFadeRequested == true)
                 {
                     // Reset followed by Start times the fade from zero each time a fade is
                     // requested.
-                    Stopwatch tempStopwatch = mStopwatch;
-                    tempStopwatch.Reset();
+                    mStopwatch.Reset();
                     mStopwatch.Start();
-                    while ((mParentThreadState == ThreadState.Running) && (this.isMouseOver_ == true))
+                    while ((mParentThreadState == ThreadState.Running) && (this.isFadeRequested == true))
                     {
                         try
                         {
@@ -566,13 +564,13 @@ namespace RemoteplayUI
         {
             // Does nothing when the overlay is already shown and steady. A fade in progress is
             // cancelled, and the panel is redrawn fully opaque.
-            if ((this.Visible == true) && (this.isMouseOver_ == false))
+            if ((this.Visible == true) && (this.isFadeRequested == false))
             {
                 return;
             }
 
             this.Visible = true;
-            this.isMouseOver_ = false;
+            this.isFadeRequested = false;
             this.isValueChanged = false;
             this.addBackGround(1.0f);
         }
@@ -582,7 +580,7 @@ namespace RemoteplayUI
         /// </summary>
         public void HideSoundVolume()
         {
-            this.isMouseOver_ = false;
+            this.isFadeRequested = false;
             this.Visible = false;
             // An immediate hide saves the pending change here, because the worker thread only
             // saves after a fade.
@@ -604,18 +602,17 @@ namespace RemoteplayUI
 
         public void FadeHideSoundVolume()
         {
-            // Despite the name, setting this flag is what tells the worker thread to start the 500
-            // ms fade-out.
-            this.isMouseOver_ = true;
+            // Setting this flag is what tells the worker thread to start the 500 ms fade-out.
+            this.isFadeRequested = true;
         }
 
         public void ResetHideSoundVolume()
         {
             // Cancels a pending or running fade and returns the panel to full opacity. When no
             // fade is running it does nothing.
-            if (this.isMouseOver_ == true)
+            if (this.isFadeRequested == true)
             {
-                this.isMouseOver_ = false;
+                this.isFadeRequested = false;
                 this.addBackGround(1.0f);
             }
         }
@@ -719,7 +716,7 @@ namespace RemoteplayUI
             int h = (int)(238 * this.displayScale);
             // Every level from 1 to 115 draws a fill and the icon. Level 0 draws the icon layer
             // only.
-            int v = (int)sv_value;
+            int v = sv_value;
             this.drawValue(v);
 
             if (this.soundVolumeValueImage != null)
@@ -887,7 +884,7 @@ namespace RemoteplayUI
         private Bitmap colorToColorMatrix(float calc_transparency, Bitmap origin_image)
         {
             // 描画先とするImageオブジェクトを作成する
-            Bitmap canvas = new Bitmap((int)origin_image.Width, (int)origin_image.Height);
+            Bitmap canvas = new Bitmap(origin_image.Width, origin_image.Height);
 
             // ImageAttributesオブジェクトを作成
             System.Drawing.Imaging.ImageAttributes ia = new System.Drawing.Imaging.ImageAttributes();

@@ -171,10 +171,10 @@ namespace RemoteplayUI
 
         private bool _isActive;
 
-        private float _animationRatio;
+        private float _dpiRatio;
 
-        private static Thread _mainUIThread;
-        private static System.Threading.ThreadState _mainUIThread_finish_flag;
+        private static Thread _windowThread;
+        private static System.Threading.ThreadState _windowThreadState;
 
         private static Stopwatch _sw;
         private static long _delayTime;
@@ -520,7 +520,7 @@ namespace RemoteplayUI
                 // All layout sizes in draw_toolbar are multiplied by this ratio, so icons scale
                 // with the screen DPI measured at construction. A later DPI change is not picked
                 // up.
-                _animationRatio = dpiX / ConstantTable.Float(1);
+                _dpiRatio = dpiX / ConstantTable.Float(1);
             }
 
             // プレイステーションボタン
@@ -631,7 +631,7 @@ namespace RemoteplayUI
             }
             __bmpToolBarBackGroundBuffer = new Bitmap(Width, Height);
 
-            Graphics graphics1 = Graphics.FromImage(__bmpToolBarBackGroundBuffer);
+            Graphics graphics = Graphics.FromImage(__bmpToolBarBackGroundBuffer);
 
             Image image = Resources.toolbar_background;
 
@@ -643,9 +643,9 @@ namespace RemoteplayUI
 
             // The background art is stretched over the full window with TileFlipXY wrap mode, so
             // edge sampling mirrors the image instead of bleeding in transparent pixels.
-            graphics1.DrawImage(image, drawRectangle, 0, 0, image.Size.Width - 1, image.Size.Height, GraphicsUnit.Pixel, imageAttributes);
+            graphics.DrawImage(image, drawRectangle, 0, 0, image.Size.Width - 1, image.Size.Height, GraphicsUnit.Pixel, imageAttributes);
 
-            graphics1.Dispose();
+            graphics.Dispose();
 
             __IsSetToolBarBackGroundBuffer = true;
 
@@ -672,11 +672,11 @@ namespace RemoteplayUI
 
             // The loop in Window_thread runs while this flag stays Running; closing or
             // StopStreamingToolBar changes it to end the thread.
-            _mainUIThread_finish_flag = System.Threading.ThreadState.Running;
+            _windowThreadState = System.Threading.ThreadState.Running;
 
-            _mainUIThread = new Thread(this.Window_thread);
+            _windowThread = new Thread(this.Window_thread);
 
-            _mainUIThread.Start();
+            _windowThread.Start();
 
             _showMode = false;
 
@@ -767,14 +767,14 @@ namespace RemoteplayUI
         /// </summary>
         private void Window_thread()
         {
-            while (_mainUIThread_finish_flag == System.Threading.ThreadState.Running)
+            while (_windowThreadState == System.Threading.ThreadState.Running)
             {
                 if (_showMode || _hideMode)
                 {
                     _sw.Reset();
                     _sw.Start();
 
-                    while (_mainUIThread_finish_flag == System.Threading.ThreadState.Running && (_showMode || _hideMode))
+                    while (_windowThreadState == System.Threading.ThreadState.Running && (_showMode || _hideMode))
                     {
                         try
                         {
@@ -796,7 +796,7 @@ namespace RemoteplayUI
                 }
             }
 
-            _mainUIThread_finish_flag = (System.Threading.ThreadState)ConstantTable.Int(117);
+            _windowThreadState = (System.Threading.ThreadState)ConstantTable.Int(117);
         }
 
         /// <summary>
@@ -882,7 +882,7 @@ namespace RemoteplayUI
 
                 __bmpToolBarBackGroundBuffer = new Bitmap(this.DisplaySizeWidth, this.DisplaySizeHeight);
 
-                Graphics graphics1 = Graphics.FromImage(__bmpToolBarBackGroundBuffer);
+                Graphics graphics = Graphics.FromImage(__bmpToolBarBackGroundBuffer);
 
                 Image image = Resources.toolbar_background;
 
@@ -892,9 +892,9 @@ namespace RemoteplayUI
 
                 Rectangle drawRectangle = new Rectangle(0, 0, this.DisplaySizeWidth, this.DisplaySizeHeight);
 
-                graphics1.DrawImage(image, drawRectangle, 0, 0, image.Size.Width - 1, image.Size.Height, GraphicsUnit.Pixel, imageAttributes);
+                graphics.DrawImage(image, drawRectangle, 0, 0, image.Size.Width - 1, image.Size.Height, GraphicsUnit.Pixel, imageAttributes);
 
-                graphics1.Dispose();
+                graphics.Dispose();
                 image.Dispose();
                 imageAttributes.Dispose();
 
@@ -914,7 +914,7 @@ namespace RemoteplayUI
                 return;
             }
 
-            _mainUIThread_finish_flag = System.Threading.ThreadState.StopRequested;
+            _windowThreadState = System.Threading.ThreadState.StopRequested;
 
             _showMode = false;
             _hideMode = false;
@@ -1101,34 +1101,34 @@ namespace RemoteplayUI
             // 100-pixel-high window shifts everything by 50 pixels.
             int offset = (int)(DisplaySizeHeight * pa_variation);
 
-            int widthOfPsButton = (int)(ConstantTable.Float(6) * _animationRatio);
-            int heightOfPsButton = (int)(ConstantTable.Float(6) * _animationRatio);
-            int yPositionOfPsButton = (int)(ConstantTable.Float(51) * _animationRatio) + offset;
-            int spaceOfPsButton = (int)(ConstantTable.Float(30) * _animationRatio);
+            int widthOfPsButton = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int heightOfPsButton = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int yPositionOfPsButton = (int)(ConstantTable.Float(51) * _dpiRatio) + offset;
+            int spaceOfPsButton = (int)(ConstantTable.Float(30) * _dpiRatio);
 
-            int widthOfShareFrameButton = (int)(ConstantTable.Float(2) * _animationRatio);
-            int heightOfShareFrameButton = (int)(ConstantTable.Float(2) * _animationRatio);
-            int yPositionOfShareFrameButton = (int)(ConstantTable.Float(2) * _animationRatio) + offset;
+            int widthOfShareFrameButton = (int)(ConstantTable.Float(2) * _dpiRatio);
+            int heightOfShareFrameButton = (int)(ConstantTable.Float(2) * _dpiRatio);
+            int yPositionOfShareFrameButton = (int)(ConstantTable.Float(2) * _dpiRatio) + offset;
 
-            int widthOfFullScreenButton = (int)(ConstantTable.Float(6) * _animationRatio);
-            int heightOfFullScreenButton = (int)(ConstantTable.Float(6) * _animationRatio);
-            int marginOfFullScreenButton = (int)(ConstantTable.Float(6) * _animationRatio);
-            int yPositionOfFullScreenButton = (int)(ConstantTable.Float(51) * _animationRatio) + offset;
+            int widthOfFullScreenButton = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int heightOfFullScreenButton = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int marginOfFullScreenButton = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int yPositionOfFullScreenButton = (int)(ConstantTable.Float(51) * _dpiRatio) + offset;
 
-            int widthOfBatteryIcon = (int)(ConstantTable.Float(6) * _animationRatio);
-            int heightOfBatteryIcon = (int)(ConstantTable.Float(6) * _animationRatio);
-            int yPositionOfBatteryIcon = (int)(ConstantTable.Float(51) * _animationRatio) + offset;
-            int xPositionOfBatteryIcon = (int)(ConstantTable.Float(6) * _animationRatio);
+            int widthOfBatteryIcon = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int heightOfBatteryIcon = (int)(ConstantTable.Float(6) * _dpiRatio);
+            int yPositionOfBatteryIcon = (int)(ConstantTable.Float(51) * _dpiRatio) + offset;
+            int xPositionOfBatteryIcon = (int)(ConstantTable.Float(6) * _dpiRatio);
 
-            int widthOfMicInButton = (int)(ConstantTable.Float(27) * _animationRatio);
-            int heightOfMicInButton = (int)(ConstantTable.Float(27) * _animationRatio);
-            int marginOfMicInButton = (int)(ConstantTable.Float(1) * _animationRatio);
-            int yPositionOfMicInButton = (int)(ConstantTable.Float(52) * _animationRatio) + offset;
+            int widthOfMicInButton = (int)(ConstantTable.Float(27) * _dpiRatio);
+            int heightOfMicInButton = (int)(ConstantTable.Float(27) * _dpiRatio);
+            int marginOfMicInButton = (int)(ConstantTable.Float(1) * _dpiRatio);
+            int yPositionOfMicInButton = (int)(ConstantTable.Float(52) * _dpiRatio) + offset;
 
-            int widthOfAudioVolumeButton = (int)(ConstantTable.Float(27) * _animationRatio);
-            int heightOfAudioVolumeButton = (int)(ConstantTable.Float(27) * _animationRatio);
-            int marginOfAudioVolumeButton = (int)(ConstantTable.Float(28) * _animationRatio);
-            int yPositionOfAudioVolumeButton = (int)(ConstantTable.Float(52) * _animationRatio) + offset;
+            int widthOfAudioVolumeButton = (int)(ConstantTable.Float(27) * _dpiRatio);
+            int heightOfAudioVolumeButton = (int)(ConstantTable.Float(27) * _dpiRatio);
+            int marginOfAudioVolumeButton = (int)(ConstantTable.Float(28) * _dpiRatio);
+            int yPositionOfAudioVolumeButton = (int)(ConstantTable.Float(52) * _dpiRatio) + offset;
 
             Graphics g = Graphics.FromImage(__bmpToolBarBackBuffer);
 
@@ -1160,22 +1160,22 @@ namespace RemoteplayUI
                 }
 
                 // シェア/オプションボタンのアクティブ状態を取得
-                IntPtr lphwnd = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(
+                IntPtr activeStatePtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(
                     System.Runtime.InteropServices.Marshal.SizeOf(typeof(int)));
 
-                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(118), lphwnd);
+                RemotePlayCtlMethods.unmanagedPtr(ConstantTable.Int(21), ConstantTable.Int(118), activeStatePtr);
 
-                int temp = System.Runtime.InteropServices.Marshal.PtrToStructure<int>(lphwnd);
+                int activeState = System.Runtime.InteropServices.Marshal.PtrToStructure<int>(activeStatePtr);
 
-                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(lphwnd);
-                bool window_state = temp > 0;
+                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(activeStatePtr);
+                bool buttonsActive = activeState > 0;
 
                 // シェアボタン
                 int pos_share = pos_ps - spaceOfPsButton - widthOfShareFrameButton;
 
                 if (SharePressed)
                 {
-                    if (window_state)
+                    if (buttonsActive)
                     {
                         g.DrawImage(__bmpShareButtonActivePressed, pos_share, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                     }
@@ -1184,7 +1184,7 @@ namespace RemoteplayUI
                         g.DrawImage(__bmpShareButtonPressed, pos_share, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                     }
                 }
-                else if (window_state)
+                else if (buttonsActive)
                 {
                     g.DrawImage(__bmpShareButtonActive, pos_share, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                 }
@@ -1199,7 +1199,7 @@ namespace RemoteplayUI
 
                 if (OptionPressed)
                 {
-                    if (window_state)
+                    if (buttonsActive)
                     {
                         g.DrawImage(__bmpOptionalButtonActivePressed, pos_option, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                     }
@@ -1208,7 +1208,7 @@ namespace RemoteplayUI
                         g.DrawImage(__bmpOptionalButtonPressed, pos_option, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                     }
                 }
-                else if (window_state)
+                else if (buttonsActive)
                 {
                     g.DrawImage(__bmpOptionalButtonActive, pos_option, yPositionOfShareFrameButton, widthOfShareFrameButton, heightOfShareFrameButton);
                 }
@@ -1473,7 +1473,7 @@ namespace RemoteplayUI
             if (__tmrBatteryAnimation != null)
                 __tmrBatteryAnimation.Stop();
 
-            _mainUIThread_finish_flag = System.Threading.ThreadState.StopRequested;
+            _windowThreadState = System.Threading.ThreadState.StopRequested;
         }
 
         /// <summary>
