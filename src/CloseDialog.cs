@@ -25,14 +25,13 @@ namespace RemoteplayUI
             InitializeComponent();
             Graphics graphics = CreateGraphics();
             var dpiX = graphics.DpiX;
-            var dpiY = graphics.DpiY;
             // Scale factor relative to 96 DPI, e.g. 144 DPI gives 1.5; only the horizontal DPI is
             // used for both axes.
             this.dpiRatio = dpiX / 96f;
             graphics.Dispose();
             Font font = new Font("Microsoft Sans Serif", 12f);
             // Pixel-unit font so the 12 size is scaled by hand with dpiRatio, e.g. 18 px at 1.5.
-            Font font2 = new Font(font.Name, 12f * this.dpiRatio, font.Style, GraphicsUnit.Pixel);
+            Font scaledFont = new Font(font.Name, 12f * this.dpiRatio, font.Style, GraphicsUnit.Pixel);
             LocaleChecker.AdjustFontAndLayoutForWindowsForm(this);
             Text = RpUIres.learn_more_svg_title_close;
             MaximizeBox = false;
@@ -44,7 +43,7 @@ namespace RemoteplayUI
             Update();
             buttonClose.ForeColor = Color.FromArgb(0, 0, 0);
             buttonClose.BackColor = Color.FromArgb(48, 48, 48);
-            buttonClose.Font = font2;
+            buttonClose.Font = scaledFont;
             buttonClose.Text = RpUIres.dialog_button_shutdown;
             buttonClose.AutoSize = true;
             // Right-aligns Shutdown with a 13-unit scaled gap; AutoSize must be set first so Width
@@ -53,7 +52,7 @@ namespace RemoteplayUI
             buttonClose.Update();
             buttonStandby.ForeColor = Color.FromArgb(0, 0, 0);
             buttonStandby.BackColor = Color.FromArgb(48, 48, 48);
-            buttonStandby.Font = font2;
+            buttonStandby.Font = scaledFont;
             buttonStandby.Text = RpUIres.dialog_button_standby;
             buttonStandby.AutoSize = true;
             // Standby sits left of Shutdown with the same gap, so Shutdown must be placed first.
@@ -61,7 +60,7 @@ namespace RemoteplayUI
             buttonStandby.Update();
             // Kept invisible until Shown, when the WPF content has real heights and the window can
             // be resized.
-            Opacity = 0;
+            Opacity = GlobalDef.HIDING_OPACITY;
         }
 
         /// <summary>
@@ -70,13 +69,13 @@ namespace RemoteplayUI
         /// </summary>
         private void AdjustWindowSize(float ratio)
         {
-            int num = (int) (wpf.GetHeight() * ratio);
+            int contentHeight = (int) (wpf.GetHeight() * ratio);
             int height = wpfHost.Height;
             // Trailing text padding is dropped, e.g. 100 - (4+4)*1.0 = 92.
-            int tpViewMessageTextHeight = num - ((int) (wpf.GetTextPadding() * ratio));
+            int tpViewMessageTextHeight = contentHeight - ((int) (wpf.GetTextPadding() * ratio));
             wpfHost.Height = tpViewMessageTextHeight;
             Height -= height - wpfHost.Height;
-            Opacity = 1;
+            Opacity = GlobalDef.SHOWING_OPACITY;
             Update();
         }
 

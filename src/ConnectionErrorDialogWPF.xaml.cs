@@ -71,17 +71,17 @@ namespace RemoteplayUI
 
             // A value of 0 from the native query means at least one host was connected; any other
             // value means none was.
-            uint error_string = 0;
+            uint errorCode = 0;
 
             IntPtr pQuery = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
             // pQuery 에 에러내용의 Id 를 받는 Call
-            int result = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_AUTOMATION, (int)SdkInterface.CallbackAction.GET_INFORMATION_FOR_CONNECTION_ERROR, pQuery);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_AUTOMATION, (int)SdkInterface.CallbackAction.GET_INFORMATION_FOR_CONNECTION_ERROR, pQuery);
 
             // The value is read whatever the call returned, so it is always taken from the buffer.
-            error_string = (uint)Marshal.PtrToStructure<int>(pQuery);
+            errorCode = (uint)Marshal.PtrToStructure<int>(pQuery);
             Marshal.FreeCoTaskMem(pQuery);
 
-            bool bAtLeastOneHostConnected = (error_string == 0) ? true : false;     // Thr_Cmn.h -> THRRespCode -> Resp_OK
+            bool bAtLeastOneHostConnected = errorCode == 0;     // Thr_Cmn.h -> THRRespCode -> Resp_OK
 
             // With no host connected, the primary-device types have no text of their own and take
             // the not-found texts for all devices.

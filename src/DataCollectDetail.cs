@@ -20,7 +20,7 @@ namespace RemoteplayUI
         private const uint PFM_LINESPACING = 0x100;
 
         [DllImport("user32.dll", EntryPoint="SendMessage", CharSet=CharSet.Auto)]
-        private static extern int SendMessage(IntPtr handle, int Msg, IntPtr wParam, ref RICHEDIT_COMMON_FORMAT2 richEditOptions);
+        private static extern int SendMessage(IntPtr handle, int Msg, IntPtr wParam, ref PARAFORMAT2 richEditOptions);
 
         private RichTextBox systemInfo;
 
@@ -34,43 +34,36 @@ namespace RemoteplayUI
             Graphics graphics = CreateGraphics();
             var dpiX = graphics.DpiX;
             var dpiY = graphics.DpiY;
-            // num3 and correctionRatio cancel when DpiX equals DpiY, so line spacing stays 120
-            // units.
-            float num2 = 96f / dpiX;
-            float num3 = 96f / dpiY;
+            // dpiYRatio and correctionRatio cancel when DpiX equals DpiY, so line spacing stays
+            // 120 units.
+            float dpiYRatio = 96f / dpiY;
             this.correctionRatio = dpiX / 96f;
             graphics.Dispose();
             Font font = new Font("Microsoft Sans Serif", 12f);
-            Font font2 = new Font(font.Name, 12f * this.correctionRatio, font.Style, GraphicsUnit.Pixel);
+            Font scaledFont = new Font(font.Name, 12f * this.correctionRatio, font.Style, GraphicsUnit.Pixel);
             font.Dispose();
-            int height = Size.Height;
-            int num6 = ClientSize.Height;
-            int width = Size.Width;
-            int num8 = ClientSize.Width;
-            var systemInfo = this.systemInfo;
             // Text is set before formatting so SelectAll covers all of it.
-            systemInfo.Text = RpUIres.data_collect_title + "\r\n" + RpUIres.data_collect_about_heading + "\r\n" + RpUIres.data_collect_about_body;
-            int lParam = Marshal.SizeOf(typeof(RICHEDIT_COMMON_FORMAT2));
-            RICHEDIT_COMMON_FORMAT2 rict_common_format = new RICHEDIT_COMMON_FORMAT2
+            this.systemInfo.Text = RpUIres.data_collect_title + "\r\n" + RpUIres.data_collect_about_heading + "\r\n" + RpUIres.data_collect_about_body;
+            PARAFORMAT2 paraFormat = new PARAFORMAT2
             {
-                cbSize = (uint)lParam,
+                cbSize = (uint)Marshal.SizeOf(typeof(PARAFORMAT2)),
                 dwMask = PFM_LINESPACING,
                 bLineSpacingRule = 4,
-                dyLineSpacing = (int) (num3 * 120f * this.correctionRatio)
+                dyLineSpacing = (int) (dpiYRatio * 120f * this.correctionRatio)
             };
             // These saved values are not restored afterwards.
             int selectionStart = this.systemInfo.SelectionStart;
             int selectionLength = this.systemInfo.SelectionLength;
             this.systemInfo.SelectAll();
-            this.systemInfo.SelectionFont = font2;
+            this.systemInfo.SelectionFont = scaledFont;
             this.systemInfo.ForeColor = Color.FromArgb(255, 255, 255);
             this.systemInfo.BackColor = Color.FromArgb(8, 8, 8);
             this.systemInfo.SelectionBackColor = Color.FromArgb(8, 8, 8);
             // Applies line spacing to the current selection, which is all text here.
-            SendMessage(this.systemInfo.Handle, EM_SETPARAFORMAT, IntPtr.Zero, ref rict_common_format);
+            SendMessage(this.systemInfo.Handle, EM_SETPARAFORMAT, IntPtr.Zero, ref paraFormat);
             // Collapses the selection so the text is not shown highlighted.
             this.systemInfo.SelectionLength = 0;
-            font2.Dispose();
+            scaledFont.Dispose();
         }
 
         private void systemInfo_LinkClicked(object sender, LinkClickedEventArgs e)
@@ -129,7 +122,7 @@ namespace RemoteplayUI
         /// Mirrors the Win32 PARAFORMAT2 layout; field order and sizes must not change or
         /// SendMessage reads wrong offsets.
         /// </summary>
-        private struct RICHEDIT_COMMON_FORMAT2
+        private struct PARAFORMAT2
         {
             public uint cbSize;
             public uint dwMask;

@@ -23,7 +23,7 @@ namespace RemoteplayUI
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Integration.ElementHost elementHost;
-        private DataCollectionWPF UserControl;
+        private DataCollectionWPF dataCollectionWpf;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Panel panel;
         // ─────────────────────────────────────────────────────────────────────
@@ -44,8 +44,8 @@ namespace RemoteplayUI
 
             // The window is painted white and the panel dark grey so the WPF content sits on a
             // framed background.
-            this.BackColor = System.Drawing.Color.FromArgb((int)255.0F, (int)255.0F, (int)255.0F);
-            this.panel.BackColor = System.Drawing.Color.FromArgb((int)64.0F, (int)64.0F, (int)64.0F);
+            this.BackColor = System.Drawing.Color.FromArgb(255, 255, 255);
+            this.panel.BackColor = System.Drawing.Color.FromArgb(64, 64, 64);
 
             this.Text = RpUIres.DATA_COLLECTION;
 
@@ -60,12 +60,12 @@ namespace RemoteplayUI
             );
             this.cancelButton.Font = font;
             this.cancelButton.Text = RpUIres.CANCEL;
-            this.cancelButton.BackColor = System.Drawing.Color.FromArgb((int)255.0F, (int)255.0F, (int)255.0F);
+            this.cancelButton.BackColor = System.Drawing.Color.FromArgb(255, 255, 255);
             this.cancelButton.AutoSize = true;
 
             this.okButton.Font = font;
             this.okButton.Text = RpUIres.OK;
-            this.okButton.BackColor = System.Drawing.Color.FromArgb((int)255.0F, (int)255.0F, (int)255.0F);
+            this.okButton.BackColor = System.Drawing.Color.FromArgb(255, 255, 255);
             this.okButton.AutoSize = true;
 
             // The OK button is placed to the left of Cancel with a scaled gap. This must run after
@@ -89,8 +89,8 @@ namespace RemoteplayUI
 
             // The handler is attached before the radio button is set, so the Checked event raised
             // by SetRadioButtonValue already updates dataCollectionValue.
-            this.UserControl.DataCollectionWpfEvent += new DataCollectionWpfEventHandler(this.OnDataCollectionWpfEvent);
-            this.UserControl.SetRadioButtonValue(this.dataCollectionValue);
+            this.dataCollectionWpf.DataCollectionWpfEvent += new DataCollectionWpfEventHandler(this.OnDataCollectionWpfEvent);
+            this.dataCollectionWpf.SetRadioButtonValue(this.dataCollectionValue);
 
             this.okButton.Click += new System.EventHandler(this.OnOkClick);
             this.cancelButton.Click += new System.EventHandler(this.OnCancelClick);
@@ -108,7 +108,7 @@ namespace RemoteplayUI
             // The WPF content is measured only once the form is shown, because ActualHeight is
             // zero before layout. The height comes in device-independent units and is scaled to
             // pixels.
-            int clientHeight = (int)(this.UserControl.getViewHeight() * DataCollection.scaleFactor);
+            int clientHeight = (int)(this.dataCollectionWpf.getViewHeight() * DataCollection.scaleFactor);
             int old_element_height = this.elementHost.Height;
             this.elementHost.Height = clientHeight;
             this.elementHost.Update();
@@ -205,7 +205,7 @@ namespace RemoteplayUI
             this.cancelButton    = new System.Windows.Forms.Button();
             this.okButton        = new System.Windows.Forms.Button();
             this.elementHost     = new System.Windows.Forms.Integration.ElementHost();
-            this.UserControl     = new DataCollectionWPF();
+            this.dataCollectionWpf     = new DataCollectionWPF();
             this.panel           = new System.Windows.Forms.Panel();
             this.panel.SuspendLayout();
             this.SuspendLayout();
@@ -235,7 +235,7 @@ namespace RemoteplayUI
             this.elementHost.Size   = new System.Drawing.Size(540, 254);
             this.elementHost.TabIndex = 64;
             this.elementHost.Text   = "elementHost";
-            this.elementHost.Child  = this.UserControl;
+            this.elementHost.Child  = this.dataCollectionWpf;
             // panel
             this.panel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.panel.Controls.Add(this.elementHost);
@@ -309,17 +309,17 @@ namespace RemoteplayUI
             return;
         }
 
-        private void OnRadioChecked(object send, System.Windows.RoutedEventArgs e)
+        private void OnRadioChecked(object sender, System.Windows.RoutedEventArgs e)
         {
             DataCollectionWpfEventArgs args = new DataCollectionWpfEventArgs();
 
             args.result = DATA_COLLECTION_WPF_EVENT.EVENT_RADIO_BUTTON_CHECKED;
             // The sender's XAML name decides the mode. Any radio button not named "FullData"
             // reports limited.
-            if (((System.Windows.Controls.RadioButton)send).Name == "FullData")
-                args.checked_index = (int)SettingValue._FULLDATA_;
+            if (((System.Windows.Controls.RadioButton)sender).Name == "FullData")
+                args.checked_index = SettingValue._FULLDATA_;
             else
-                args.checked_index = (int)SettingValue._LIMITEDDATA_;
+                args.checked_index = SettingValue._LIMITEDDATA_;
 
             // The event is raised without a null check, so it needs a subscriber before any radio
             // button becomes checked, including through SetRadioButtonValue.

@@ -52,10 +52,10 @@ namespace RemoteplayUI
             System.Drawing.Graphics graphics = this.CreateGraphics();
             scale_factor = graphics.DpiX / GlobalDef.DEVICE_LIST_BASE_DPI;
             graphics.Dispose();
-            // A snapshot of the device count and update status, taken at construction; the refresh
-            // timer compares against it.
-            device_update_num = ThemeTable.Singleton().getLargeText();
-            device_update_status = ThemeTable.Singleton().isLightTheme();
+            // A snapshot of the text size and theme, taken at construction; the refresh timer
+            // compares against it.
+            large_text = ThemeTable.Singleton().getLargeText();
+            light_theme = ThemeTable.Singleton().isLightTheme();
 
             // The count is capped at the maximum number of entries. That cap limits both the
             // native buffer and the number of list rows.
@@ -67,34 +67,34 @@ namespace RemoteplayUI
 
             // ── Marshal from native struct array into device_array[] ───────
             DeviceInfo[] device_array = new DeviceInfo[device_num];
-            int size_of = System.Runtime.InteropServices.Marshal.SizeOf<DeviceInfo>(default);
+            int entrySize = System.Runtime.InteropServices.Marshal.SizeOf<DeviceInfo>(default);
             // An unmanaged buffer with one element-sized slot per entry, which the native call
             // fills. It is freed in the finally block even if parsing throws.
-            IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(device_num * size_of);
+            IntPtr hGlobal = System.Runtime.InteropServices.Marshal.AllocHGlobal(device_num * entrySize);
                 try
                 {
-                    DeviceListRequest home_data = new DeviceListRequest()
+                    DeviceListRequest request = new DeviceListRequest()
                     {
                         aod = IntPtr.Zero,
-                        aoe = device_num,
-                        aof = hGlobal,
+                        count = device_num,
+                        buffer = hGlobal,
                     };
-                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_HOME, NativeDefine.HOME_GET_DEVICE_LIST, home_data);
-                    string s = "";
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_HOME, NativeDefine.HOME_GET_DEVICE_LIST, request);
+                    string loginDateText = "";
                     for (int i = 0; i < device_num; i++)
                     {
                         // Each entry is read at its base address plus the element size times its
                         // index.
-                        device_array[i] = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(hGlobal.ToInt64() + (size_of * i)), typeof(DeviceInfo));
+                        device_array[i] = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(hGlobal.ToInt64() + (entrySize * i)), typeof(DeviceInfo));
                         device_list.Add((device_array[i]));
-                        s = device_array[i].latestLoginStr;
+                        loginDateText = device_array[i].latestLoginStr;
                         // Convert.ToDateTime throws on text it cannot parse. That exception leaves
                         // the constructor after the buffer is freed.
-                        DateTime login_time = Convert.ToDateTime(s); DateTimeOffset login_offset = new DateTimeOffset(login_time, TimeZoneInfo.Local.GetUtcOffset(login_time)); s = login_offset.LocalDateTime.ToString("yyyy/MM/dd HH:mm:ss");
-                        this.userControl.AddListItem(device_array[i].deviceNameStr, s);
+                        DateTime login_time = Convert.ToDateTime(loginDateText); DateTimeOffset login_offset = new DateTimeOffset(login_time, TimeZoneInfo.Local.GetUtcOffset(login_time)); loginDateText = login_offset.LocalDateTime.ToString("yyyy/MM/dd HH:mm:ss");
+                        this.userControl.AddListItem(device_array[i].deviceNameStr, loginDateText);
                     }
                     // The list height is measured using the last formatted timestamp string.
-                    this.userControl.UpdateListHeight(s);
+                    this.userControl.UpdateListHeight(loginDateText);
                 }
                 finally
                 {
@@ -111,7 +111,7 @@ namespace RemoteplayUI
         public int SelectedIndex { get { return this.selected_index; } }
         public bool IsRegisteredDeviceData { get { return this.register_flag; } }
 
-        private void OnDeviceListWpfEvent(float scaleFactor, int deviceNum)
+        private void AdjustWindowSize(float scaleFactor, int deviceNum)
         {
             if(this.userControl != null)
             {
@@ -150,12 +150,12 @@ namespace RemoteplayUI
         }
 
         // ── Device refresh timer ──────────────────────────────────
-        private double device_update_num;
-        private bool device_update_status = false;
+        private double large_text;
+        private bool light_theme = false;
 
         /// <summary>
         /// OnDeviceRefreshTimerTick
-        /// Queries the current device count and update status.
+        /// Queries the current text size and theme.
         /// If either changed from the values at dialog construction, closes the
         /// dialog with DialogResult.Retry, so no device ID is selected.
         /// </summary>
@@ -163,22 +163,22 @@ namespace RemoteplayUI
         {
             bool need_refresh = false;
 
-            double curr_num = ThemeTable.Singleton().getLargeText();
-            if (this.device_update_num != curr_num)
+            double curr_large_text = ThemeTable.Singleton().getLargeText();
+            if (this.large_text != curr_large_text)
             {
-                // Device count changed
+                // Text size changed
                 need_refresh = true;
             }
 
-            bool curr_status = ThemeTable.Singleton().isLightTheme();
-            if (this.device_update_status != curr_status)
+            bool curr_light_theme = ThemeTable.Singleton().isLightTheme();
+            if (this.light_theme != curr_light_theme)
             {
-                // Update status changed
+                // Theme changed
                 need_refresh = true;
             }
 
-            // Closing with Retry tells the caller the device list changed, so it can rebuild the
-            // dialog; no selection is reported.
+            // Closing with Retry tells the caller to rebuild the dialog in the new text size and
+            // theme; no selection is reported.
             if (need_refresh)
             {
                 this.DialogResult = System.Windows.Forms.DialogResult.Retry;
@@ -190,7 +190,7 @@ namespace RemoteplayUI
         private void OnShown(object send, EventArgs e)
         {
             int oldFormHeight = this.Height;
-            OnDeviceListWpfEvent(scale_factor, device_num);
+            AdjustWindowSize(scale_factor, device_num);
             // Half the height change plus half the caption height moves the form down, which keeps
             // the shrunken form roughly centered where it was placed at first.
             int movingAmount = (oldFormHeight - this.Height + System.Windows.Forms.SystemInformation.CaptionHeight) / 2;

@@ -123,7 +123,7 @@ namespace RemoteplayUI
 
         public void UpdateListHeight()
         {
-            int num = this.deviceListItems.Count;
+            int itemCount = this.deviceListItems.Count;
             FormattedText formattedText =
                 new FormattedText(
                     this.TextBlockTitle.Text,
@@ -137,16 +137,16 @@ namespace RemoteplayUI
                     this.TextBlockTitle.FontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
-            double num2 =
-                (double)num
+            double listHeight =
+                itemCount
                 * (formattedText.Height + 5.0)
                 + 6.0;
-            this.listBoxDeviceList.Height = num2;
+            this.listBoxDeviceList.Height = listHeight;
         }
 
         public void UpdateListHeight(string dateString)
         {
-            int num = this.deviceListItems.Count;
+            int itemCount = this.deviceListItems.Count;
             FormattedText formattedText =
                 new FormattedText(
                     dateString,
@@ -160,11 +160,11 @@ namespace RemoteplayUI
                     ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
-            double num2 =
-                ((int)(formattedText.Width / 360.0 + 2.0)
+            double listHeight =
+                ((int)(formattedText.Width / DateTextWidth + 2.0)
                 * (formattedText.Height + 2.0)
-                + 5.0) * (double)num + 6.0;
-            FormattedText formattedText2 =
+                + 5.0) * itemCount + 6.0;
+            FormattedText titleText =
                 new FormattedText(
                     this.TextBlockTitle.Text,
                     CultureInfo.CurrentCulture,
@@ -177,16 +177,16 @@ namespace RemoteplayUI
                     ThemeTable.Singleton().getInstanceOfViewModelTheme().NormalFontSize,
                     Brushes.Black,
                     VisualTreeHelper.GetDpi(this).DpiScaleX);
-            int num3 = (int)(formattedText2.Width / this.TextBlockTitle.Width + 2.0);
-            double num4 =
+            int titleLineCount = (int)(titleText.Width / this.TextBlockTitle.Width + 2.0);
+            double titleHeight =
                 this.TextBlockTitle.Margin.Top
-                + (double)num3 * formattedText2.Height
+                + titleLineCount * titleText.Height
                 + this.TextBlockTitle.Margin.Bottom;
-            double num5 =
+            double cancelButtonHeight =
                 this.CancelButton.Margin.Top
                 + this.CancelButton.Margin.Bottom
                 + this.CancelButton.Height;
-            if (123.8 - (num4 + num5) > num2)
+            if (MaxDialogHeight - (titleHeight + cancelButtonHeight) > listHeight)
             {
                 this.listBoxDeviceList.Margin =
                     new Thickness(
@@ -205,7 +205,7 @@ namespace RemoteplayUI
                 }
             }
 
-            this.listBoxDeviceList.Height = num2;
+            this.listBoxDeviceList.Height = listHeight;
         }
 
         private Visual FindScrollViewer(Visual m)
@@ -242,37 +242,37 @@ namespace RemoteplayUI
 
         public double GetDeviceListHeight()
         {
-            double num =
+            double totalHeight =
                 this.TextBlockTitle.Margin.Bottom
                 + this.TextBlockTitle.Margin.Top;
-            double num3 =
+            double titleHeight =
                 this.TextBlockTitle.ActualHeight > 2.0
                     ? this.TextBlockTitle.ActualHeight
                     : this.TextBlockTitle.LineHeight;
-            num += num3;
-            double num4 =
+            totalHeight += titleHeight;
+            double listHeight =
                 this.listBoxDeviceList.ActualHeight > 2.0
                     ? this.listBoxDeviceList.ActualHeight
-                    : 29.0 * (double)this.deviceListItems.Count;
-            num += num4;
-            double num5 =
+                    : 29.0 * this.deviceListItems.Count;
+            totalHeight += listHeight;
+            double cancelButtonHeight =
                 this.CancelButton.ActualHeight > 2.0
                     ? this.CancelButton.ActualHeight
                     : this.CancelButton.Height;
-            num += num5;
-            double num6 =
+            totalHeight += cancelButtonHeight;
+            double cancelButtonMargins =
                 this.CancelButton.Margin.Bottom
                 + this.CancelButton.Margin.Top;
-            num += num6;
-            if (123.8 < num)
+            totalHeight += cancelButtonMargins;
+            if (MaxDialogHeight < totalHeight)
             {
                 this.listBoxDeviceList.Height = this.listBoxDeviceList.ActualHeight
-                    - (num - 123.8);
-                num = 123.8;
+                    - (totalHeight - MaxDialogHeight);
+                totalHeight = MaxDialogHeight;
                 this.listBoxDeviceList.UpdateLayout();
             }
 
-            return num;
+            return totalHeight;
         }
 
         private void ListBoxDeviceList_MouseDown(object sender, MouseButtonEventArgs e)

@@ -18,9 +18,9 @@ namespace RemoteplayUI
             this.DataContext =
                 new
                 {
-                    PrimaryTextColor = new SolidColorBrush(Color.FromArgb((byte)33, (byte)33, (byte)33, (byte)33)),
-                    SecondaryTextColor = new SolidColorBrush(Color.FromArgb((byte)20, (byte)0, (byte)0, (byte)0)),
-                    ListItemHilightColor = new SolidColorBrush(Color.FromArgb((byte)42, (byte)0, (byte)0, (byte)0)),
+                    PrimaryTextColor = new SolidColorBrush(Color.FromArgb(33, 33, 33, 33)),
+                    SecondaryTextColor = new SolidColorBrush(Color.FromArgb(20, 0, 0, 0)),
+                    ListItemHilightColor = new SolidColorBrush(Color.FromArgb(42, 0, 0, 0)),
                     NormalFontSize = 16.0,
                     SmallFontSize = 13.0,
                 };

@@ -300,15 +300,15 @@ namespace RemoteplayUI
         public uint cat;
     }
     /// <summary>
-    /// MODULE_ID_HOME / HOME_GET_DEVICE_LIST: aoe entries of DeviceList.DeviceInfo are written to
-    /// the buffer aof.
+    /// MODULE_ID_HOME / HOME_GET_DEVICE_LIST: count entries of DeviceList.DeviceInfo are written to
+    /// buffer.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct DeviceListRequest
     {
         public IntPtr aod;
-        public int aoe;
-        public IntPtr aof;
+        public int count;
+        public IntPtr buffer;
     }
     /// <summary>
     /// The sign-in configuration that getnpconfPtr fills.

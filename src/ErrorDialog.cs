@@ -12,7 +12,7 @@ namespace RemoteplayUI
         /// This is CANCEL unless the error sets EXIT or the user presses OK.
         /// </summary>
         ERROR_DIALOG_RESULT m_DialogResult;
-        static float dpiScaleY;
+        static float dpiScale;
 
         const uint ERROR_80001001 = 0x80001001;
         const uint ERROR_80001002 = 0x80001002;
@@ -78,12 +78,12 @@ namespace RemoteplayUI
                 float resolutionDensity_X = graphics.DpiX;
                 // Scale factor against the 96 DPI baseline; at 144 DPI this is 1.5. It is kept
                 // static because ErrorDialog_Show reuses it for the message height.
-                dpiScaleY = resolutionDensity_X / (96.0f);
+                dpiScale = resolutionDensity_X / (96.0f);
                 graphics.Dispose();
                 System.Drawing.Font baseFont = new System.Drawing.Font("Meiryo UI", 12.0f);
                 // The size is in pixels, so it is scaled by hand: 12 * 1.5 gives an 18 px font at
                 // 144 DPI.
-                System.Drawing.Font font = new System.Drawing.Font(baseFont.Name, 12.0f * dpiScaleY, baseFont.Style, System.Drawing.GraphicsUnit.Pixel);
+                System.Drawing.Font font = new System.Drawing.Font(baseFont.Name, 12.0f * dpiScale, baseFont.Style, System.Drawing.GraphicsUnit.Pixel);
                 baseFont.Dispose();
                 // The client width follows the message host, so the buttons below are laid out
                 // against that width.
@@ -95,7 +95,7 @@ namespace RemoteplayUI
                 CancelButton.AutoSize = true;
                 // Cancel's right edge sits 24 scaled pixels inside the host width, e.g. 36 px at
                 // 1.5.
-                CancelButton.Left = elementHost1.Width - (CancelButton.Width + (int)(24 * dpiScaleY));
+                CancelButton.Left = elementHost1.Width - (CancelButton.Width + (int)(24 * dpiScale));
                 CancelButton.Update();
                 OkButton.ForeColor = System.Drawing.Color.FromArgb(0,0,0);
                 OkButton.BackColor = System.Drawing.Color.FromArgb(48, 48, 48);
@@ -106,7 +106,7 @@ namespace RemoteplayUI
                 // and text.
                 OkButton.Update();
                 // OK sits left of Cancel with the same 24 scaled pixel gap.
-                OkButton.Left = CancelButton.Left - OkButton.Size.Width - (int)(24 * dpiScaleY);
+                OkButton.Left = CancelButton.Left - OkButton.Size.Width - (int)(24 * dpiScale);
                 m_DialogResult = ERROR_DIALOG_RESULT.CANCEL;
             }
 
@@ -136,7 +136,7 @@ namespace RemoteplayUI
             bool showErrorCode = false;
             // Each case picks the message and optional detail. Some cases also decide whether OK
             // is shown or the session must end.
-            switch ((uint)errorInfo.err)
+            switch (errorInfo.err)
             {
                 case ERROR_80001001:
                     message = useDefaultMessage ? RpUIres.CurlId111 : RpUIres.CurlId112;
@@ -186,7 +186,7 @@ namespace RemoteplayUI
                         string deviceDetail = "";
                         // Sub-codes 1, 4, 5 and 6 share one message. Other values leave the text
                         // empty, but the Code line is still appended.
-                        switch ((uint)errorInfo.data)
+                        switch (errorInfo.data)
                         {
                             case 1:
                             case 4:
@@ -213,7 +213,7 @@ namespace RemoteplayUI
                 case ERROR_80001011:
                     message = RpUIres.ErrorMessageScreenSharingEndFormat;
                     // This is the only error that sets EXIT. It survives Cancel, because
-                    // OnClick_Button does not overwrite the result.
+                    // OnClick_CancelButton does not overwrite the result.
                     m_DialogResult = ERROR_DIALOG_RESULT.RESULT_APPLICATION_CLOSE;
                     break;
                 case ERROR_80001012:
@@ -280,7 +280,7 @@ namespace RemoteplayUI
                 // measured on Shown.
                 m_DialogMessageWPF.UpdateMessageLayoutForErrorCode();
             }
-            switch ((uint)errorInfo.cat)
+            switch (errorInfo.cat)
             {
                 case CATEGORY_UNKNOWN:
                     _ = RpUIres.UnknownTitle;
@@ -311,7 +311,7 @@ namespace RemoteplayUI
             LocaleChecker.AdjustFontAndLayoutForWindowsForm(this);
             // The form stays invisible until Shown, where the message height is fitted. Without
             // this, the user would see the dialog resize.
-            Opacity = (double)0.0;
+            Opacity = GlobalDef.HIDING_OPACITY;
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace RemoteplayUI
             Close();
         }
 
-        private void OnClick_Button(object sender, EventArgs e)
+        private void OnClick_CancelButton(object sender, EventArgs e)
         {
             Close();
         }
@@ -346,15 +346,15 @@ namespace RemoteplayUI
         {
             // The height is fitted here, not in the constructor, because the WPF content has been
             // laid out by the time Shown fires.
-            UpdateHeightOfErrorMessage(dpiScaleY);
-            Opacity = (double)1.0;
+            UpdateHeightOfErrorMessage(dpiScale);
+            Opacity = GlobalDef.SHOWING_OPACITY;
         }
 
-        private void UpdateHeightOfErrorMessage(float dpiScaleY)
+        private void UpdateHeightOfErrorMessage(float dpiScale)
         {
             // The WPF control reports its height in device-independent units, so it is scaled to
             // pixels, e.g. 120 * 1.5 = 180 px.
-            int height = (int)(this.m_DialogMessageWPF.GetHeight() * dpiScaleY);
+            int height = (int)(this.m_DialogMessageWPF.GetHeight() * dpiScale);
             if (height != elementHost1.Height)
             {
                 int prevHeight = elementHost1.Height;
@@ -422,7 +422,7 @@ namespace RemoteplayUI
             CancelButton.TabIndex = 2;
             CancelButton.Text = "CancelButton";
             CancelButton.UseVisualStyleBackColor = true;
-            CancelButton.Click += new System.EventHandler(OnClick_Button);
+            CancelButton.Click += new System.EventHandler(OnClick_CancelButton);
             // 
             // ErrorDialog
             // 

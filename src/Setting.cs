@@ -26,7 +26,7 @@ namespace RemoteplayUI
 
         const int SETTING_WIDTH = 362;
         const int SETTING_HEIGHT = 284;
-        int FindSelectedIndex;
+        int selectedResolutionIndex;
         Control focusedControl;
 
         private System.ComponentModel.IContainer components;
@@ -53,7 +53,7 @@ namespace RemoteplayUI
         private Label labelDebug;
         private Button buttonDebug;
 
-        private int PsnPortInitValue = ConstantTable.Int(128);
+        private int BandWidthInitValue = ConstantTable.Int(128);
 
         public Setting()
         {
@@ -79,10 +79,10 @@ namespace RemoteplayUI
 
             BackColor = Color.FromArgb(ConstantTable.Int(48), ConstantTable.Int(48), ConstantTable.Int(48));
             Text = RpUIres.SettingWindowTitle;
-            Font fontSituation = SystemInformation.MenuFont;
+            Font menuFont = SystemInformation.MenuFont;
             // The font size is in pixels and multiplied by the scale by hand, because
             // GraphicsUnit.Pixel is not scaled by the system.
-            Font tabPageFont = new Font(fontSituation.Name, ConstantTable.Float(12) * scale_ratio, fontSituation.Style, GraphicsUnit.Pixel);
+            Font tabPageFont = new Font(menuFont.Name, ConstantTable.Float(12) * scale_ratio, menuFont.Style, GraphicsUnit.Pixel);
             mSettingResult = SETTING_RESULT.SETTING_RESULT_OK;
             settingValue = new SettingValue();
             bNeedRestart = false;
@@ -100,9 +100,9 @@ namespace RemoteplayUI
             // handler checks for index 2.
             tabControl.TabPages.Remove(tabControl.TabPages[3]);
 
-            originalInitSettingWindow();
-            wpfInit();
-            logSettingButtonUpdate(nattype);
+            initGeneralTab();
+            initVideoQualityTab();
+            initInformationTab(nattype);
 
             ApplyButton.Enter += new EventHandler(bfocusEnter);
             CancelButton.Enter += new EventHandler(bfocusEnter);
@@ -173,15 +173,15 @@ namespace RemoteplayUI
         }
 
         /// <summary>
-        /// Any text that does not parse, including an empty box, falls back to PsnPortInitValue, so
-        /// BandWidthValue always holds a number.
+        /// Any text that does not parse, including an empty box, falls back to BandWidthInitValue,
+        /// so BandWidthValue always holds a number.
         /// </summary>
         private void textBoxBandWidth_TextChanged(object sender, EventArgs e)
         {
-            int result = PsnPortInitValue;
+            int result = BandWidthInitValue;
             if (!int.TryParse(textBoxBandWidth.Text, out result))
             {
-                result = PsnPortInitValue;
+                result = BandWidthInitValue;
             }
             settingValue.BandWidthValue = result;
         }
@@ -296,10 +296,10 @@ namespace RemoteplayUI
             }
         }
 
-        private void originalInitSettingWindow()
+        private void initGeneralTab()
         {
-            Font fontSituation = SystemInformation.MenuFont;
-            Font tabPageFont = new Font(fontSituation.Name, ConstantTable.Float(12) * scale_ratio, fontSituation.Style, GraphicsUnit.Pixel);
+            Font menuFont = SystemInformation.MenuFont;
+            Font tabPageFont = new Font(menuFont.Name, ConstantTable.Float(12) * scale_ratio, menuFont.Style, GraphicsUnit.Pixel);
             tabPageGeneral.Font = tabPageFont;
             tabPageGeneral.Text = RpUIres.SettingTabGeneral;
             settingWpf.Init();
@@ -308,10 +308,10 @@ namespace RemoteplayUI
             settingWpf.UpdateIcon(scale_ratio);
         }
 
-        private void wpfInit()
+        private void initVideoQualityTab()
         {
-            Font fontSituation = SystemInformation.MenuFont;
-            Font tabPageFont = new Font(fontSituation.Name, ConstantTable.Float(12) * scale_ratio, fontSituation.Style, GraphicsUnit.Pixel);
+            Font menuFont = SystemInformation.MenuFont;
+            Font tabPageFont = new Font(menuFont.Name, ConstantTable.Float(12) * scale_ratio, menuFont.Style, GraphicsUnit.Pixel);
             tabPageVideoQuality.Font = tabPageFont;
             tabPageVideoQuality.Text = RpUIres.SettingTabVideoQuality;
             // An HDR value of 1 means enabled. Any other value starts the checkbox unchecked.
@@ -319,10 +319,10 @@ namespace RemoteplayUI
             settingVideoQualityWpf.SettingVideoQualityWpfEvent += new SettingVideoQualityWpfEventHandler(settingVideoQualityWpf_SettingVideoQualityWpfEvent);
         }
 
-        private void logSettingButtonUpdate(int nattype)
+        private void initInformationTab(int nattype)
         {
-            Font fontSituation = SystemInformation.MenuFont;
-            Font tabPageFont = new Font(fontSituation.Name, ConstantTable.Float(12) * scale_ratio, fontSituation.Style, GraphicsUnit.Pixel);
+            Font menuFont = SystemInformation.MenuFont;
+            Font tabPageFont = new Font(menuFont.Name, ConstantTable.Float(12) * scale_ratio, menuFont.Style, GraphicsUnit.Pixel);
             tabPageInformation.Font = tabPageFont;
             tabPageInformation.Text = RpUIres.SettingTabInformation;
             settingInformationWpf.Init(nattype);
@@ -379,7 +379,7 @@ namespace RemoteplayUI
                 {
                     return;
                 }
-                FindSelectedIndex = e.selectedIndex;
+                selectedResolutionIndex = e.selectedIndex;
                 settingValue.ResolutionValue = e.selectedIndex;
                 return;
             }
@@ -460,7 +460,7 @@ namespace RemoteplayUI
         /// </summary>
         private async Task<int> validateSignIn()
         {
-            Func<bool> validate = new Func<bool>(localInitializeWpf);
+            Func<bool> validate = new Func<bool>(validateToken);
             if (!SettingValue.IsSignIn || !NetworkConnectivityChecker.IsConnectedInternet())
             {
                 settingWpf.BrowseBlockSignOut.IsEnabled = false;
@@ -768,7 +768,7 @@ namespace RemoteplayUI
             ResumeLayout(false);
         }
 
-        bool localInitializeWpf()
+        bool validateToken()
         {
             return localUserInfo.ValidateToken(npInfo.NpClientId, npInfo.NpClientSecret);
         }
@@ -777,7 +777,7 @@ namespace RemoteplayUI
         /// The profile URL is requested only if the account lookup succeeded. The returned result
         /// is from whichever call ran last.
         /// </summary>
-        OAUTH_GET_RESULT localGetWpfAccountInfo()
+        OAUTH_GET_RESULT getAccountInfo()
         {
             OAUTH_GET_RESULT ret = localUserInfo.GetAccountInfo(localUserInfo.AccessToken);
 
@@ -786,8 +786,8 @@ namespace RemoteplayUI
                 ret = localUserInfo.GetUserProfileBaseUrl(localUserInfo.AccessToken);
             }
 
-            var RegionInfo = new SettingValue();
-            RegionInfo.UserRegion = localUserInfo.UserRegion;
+            var settings = new SettingValue();
+            settings.UserRegion = localUserInfo.UserRegion;
             return ret;
         }
 
@@ -798,7 +798,7 @@ namespace RemoteplayUI
         private async Task<int> getAccountAndRegionInfo()
         {
 
-            OAUTH_GET_RESULT ret = await Task.Run(() => localGetWpfAccountInfo());
+            OAUTH_GET_RESULT ret = await Task.Run(() => getAccountInfo());
 
             if (ret == OAUTH_GET_RESULT.RESULT_OK)
             {
@@ -874,8 +874,8 @@ namespace RemoteplayUI
             localUserInfo.AccountId = "";
 
             localUserInfo.ClearSettingCache();
-            var RegionInfo = new SettingValue();
-            RegionInfo.UserRegion = localUserInfo.UserRegion;
+            var settings = new SettingValue();
+            settings.UserRegion = localUserInfo.UserRegion;
             return blocked;
         }
 

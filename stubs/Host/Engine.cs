@@ -718,7 +718,7 @@ namespace RemoteplayHost
         {
             DeviceListRequest request = Marshal.PtrToStructure<DeviceListRequest>(ptr);
             int size = Marshal.SizeOf<DeviceList.DeviceInfo>();
-            for (int i = 0; i < request.aoe && i < Consoles.Count; i++)
+            for (int i = 0; i < request.count && i < Consoles.Count; i++)
             {
                 Marshal.StructureToPtr(new DeviceList.DeviceInfo
                 {
@@ -727,7 +727,7 @@ namespace RemoteplayHost
                     latestLoginStr = Consoles[i].LastLogin,
                     index = (uint)i,
                     isRegisteredDeviceData = Consoles[i].Registered,
-                }, new IntPtr(request.aof.ToInt64() + size * i), false);
+                }, new IntPtr(request.buffer.ToInt64() + size * i), false);
             }
         }
     }
