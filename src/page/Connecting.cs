@@ -275,9 +275,9 @@ namespace RemoteplayUI.page
         /// 画像を縮小して描画する
         /// </summary>
         /// <param name="mOriginalImage">処理対象画像</param>
-        /// <param name="mTransparent">縮小率</param>
+        /// <param name="mScale">縮小率</param>
         /// <returns>処理後画像</returns>
-        private static System.Drawing.Image MakeGrayscaleDot(System.Drawing.Image mOriginalImage, float mTransparent)
+        private static System.Drawing.Image MakeGrayscaleDot(System.Drawing.Image mOriginalImage, float mScale)
         {
             System.Drawing.Bitmap newBitmap
             = new System.Drawing.Bitmap(mOriginalImage.Width, mOriginalImage.Height);
@@ -288,16 +288,16 @@ namespace RemoteplayUI.page
 
             //倍率
             double xyScale;
-            xyScale = Math.Sqrt(mTransparent);
+            xyScale = Math.Sqrt(mScale);
 
 
             //左オフセット
             float lOffset;
-            lOffset = (mOriginalImage.Width - (mOriginalImage.Width * (float)xyScale)) / 10;
+            lOffset = (mOriginalImage.Width - (mOriginalImage.Width * (float)xyScale)) / DOT_OFFSET_DIVISOR;
 
             //上オフセット
             float tOffset;
-            tOffset = (mOriginalImage.Height - (mOriginalImage.Height * (float)xyScale)) / 10;
+            tOffset = (mOriginalImage.Height - (mOriginalImage.Height * (float)xyScale)) / DOT_OFFSET_DIVISOR;
 
             g.ResetTransform();
             g.ScaleTransform((float)xyScale, (float)xyScale);
@@ -325,7 +325,7 @@ namespace RemoteplayUI.page
             // The native call writes the host type into a four-byte buffer, which is read back and
             // freed at once; any host type other than PS4 is treated as non-PS4.
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
-            int getStatus = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_HOST_TYPE, ptr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_HOST_TYPE, ptr);
             int hostType;
             hostType = Marshal.PtrToStructure<int>(ptr);
             Marshal.FreeCoTaskMem(ptr);
@@ -503,9 +503,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void OpenDeviceNotFoundErrorDialog()
         {
-            HintDialog.HINT_TYPE type = HintDialog.HINT_TYPE.NOT_FOUND;
-
-            HintDialog hintDialog = new HintDialog(type);
+            HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.NOT_FOUND);
 
             hintDialog.ShowDialog();
             hintDialog.Dispose();
@@ -609,21 +607,19 @@ namespace RemoteplayUI.page
         /// </summary>
         private void ConnectingWpf_Init()
         {
-            Panel panel = panelLoading;
             Color backGroundColor = Color.FromArgb(
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.A,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.R,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.G,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PageBackgroundColor.Color.B);
-            panel.BackColor = backGroundColor;
+            panelLoading.BackColor = backGroundColor;
 
-            Label label = labelDescription;
             Color primaryColor = Color.FromArgb(
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.A,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.R,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.G,
                 (int)ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor.Color.B);
-            label.ForeColor = primaryColor;
+            labelDescription.ForeColor = primaryColor;
             Graphics gfx = CreateGraphics();
             float surfaceDpiX = gfx.DpiX;
             float surfaceDpiY = gfx.DpiY;
@@ -795,7 +791,7 @@ namespace RemoteplayUI.page
         {
             // The cancel request runs on the thread pool; the retry is confirmed later, when the
             // search-ended or connect-result notification sees REQUEST_RETRY_ACCEPTED.
-            System.Threading.Tasks.Task<int> task = CancelSearchAsync();
+            _ = CancelSearchAsync();
             panelLoading.Show();
             // The state is set after the cancel has been issued; the native notification that
             // completes it comes through the message loop, after this handler has returned.
@@ -809,7 +805,7 @@ namespace RemoteplayUI.page
         /// <param name="e"></param>
         private void DispCancelRequest(object sender, System.EventArgs e)
         {
-            System.Threading.Tasks.Task<int> task = CancelSearchAsync();
+            _ = CancelSearchAsync();
             panelLoading.Show();
             requestState = requestStatus.REQUEST_CANCEL;
         }
@@ -819,7 +815,7 @@ namespace RemoteplayUI.page
         /// </summary>
         public void CancelRequest()
         {
-            System.Threading.Tasks.Task<int> task = CancelSearchAsync();
+            _ = CancelSearchAsync();
             connectingWpf.RegisterButton.IsEnabled = false;
             connectingWpf.CancelButton.IsEnabled = false;
             // The loading panel covers the page until the native layer confirms that the search
@@ -844,8 +840,7 @@ namespace RemoteplayUI.page
         //コールバック関数
         private void connectingWPF_Clicked(object sender, ConnectingWpfEventArgs e)
         {
-            CONNECTING_WPF_EVENT status = e.result;
-            switch (status)
+            switch (e.result)
             {
                 // Register Button Push
                 case CONNECTING_WPF_EVENT.CONNECTING_WPF_EVENT_REGISTER:
@@ -920,7 +915,7 @@ namespace RemoteplayUI.page
             ConnectResultInfo resultInfo = new ConnectResultInfo();
             IntPtr resultIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<ConnectResultInfo>(resultInfo));
             Marshal.StructureToPtr(resultInfo, resultIntPtr, false);
-            int getStatus = RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_CONNECT_RESULT, resultIntPtr);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_ODA, NativeDefine.ODA_GET_CONNECT_RESULT, resultIntPtr);
             resultInfo = Marshal.PtrToStructure<ConnectResultInfo>(resultIntPtr);
             Marshal.FreeHGlobal(resultIntPtr);
 
@@ -1335,7 +1330,7 @@ namespace RemoteplayUI.page
         /// <summary>
         /// トークン取得とリージョン情報取得をする
         /// </summary>
-        private OAUTH_GET_RESULT CheckAccountInfoAsync()
+        private OAUTH_GET_RESULT CheckAccountInfo()
         {
             OAUTH_GET_RESULT result = oauth.GetAccountInfo(oauth.AccessToken);
             if (result == OAUTH_GET_RESULT.RESULT_OK)
@@ -1355,7 +1350,7 @@ namespace RemoteplayUI.page
         {
             // The OAuth calls run on the pool; the code after the await continues on the UI
             // thread, so it can show dialogs directly.
-            OAUTH_GET_RESULT result = await Task.Run(() => CheckAccountInfoAsync());
+            OAUTH_GET_RESULT result = await Task.Run(() => CheckAccountInfo());
 
             // Only a manual or searching request goes on to register with the native layer; in any
             // other state only the account ID is stored.

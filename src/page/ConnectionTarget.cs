@@ -21,7 +21,7 @@ namespace RemoteplayUI.page
 		/// <summary>
 		/// MostRecentlyUsedデバイスのインデックス
 		/// </summary>
-		private int mostRecentlyUsedDeviceIndex = (int)DEVICE_LIST_INDEX.DEVICE_LIST_INDEX_INVALID;
+		private int registeredDeviceCount = (int)DEVICE_LIST_INDEX.DEVICE_LIST_INDEX_INVALID;
 
 		/// <summary>
 		/// ウィンドウハンドル
@@ -101,7 +101,7 @@ namespace RemoteplayUI.page
 		{
 			// Cleared before the new request so a count left from an earlier session is never
 			// used; LocalWndProc sets it again when the core replies.
-			mostRecentlyUsedDeviceIndex = (int)DEVICE_LIST_INDEX.DEVICE_LIST_INDEX_INVALID;
+			registeredDeviceCount = (int)DEVICE_LIST_INDEX.DEVICE_LIST_INDEX_INVALID;
 
 			//登録デバイス数通知要求メッセージ送信
 			if (type == CONNECTION_TARGET_TYPE.CONNECTION_TARGET_TYPE_CONNECT)
@@ -140,7 +140,7 @@ namespace RemoteplayUI.page
 						int devicenum = m.LParam.ToInt32();
 						// A negative count such as -1 is stored as 0, so CheckDeviceList treats it
 						// as "no registered device".
-						mostRecentlyUsedDeviceIndex = devicenum >= 0 ? devicenum : 0;
+						registeredDeviceCount = devicenum >= 0 ? devicenum : 0;
 						break;
 				default:
 						break;
@@ -173,7 +173,7 @@ namespace RemoteplayUI.page
 
 			// Zero or fewer devices: show the hint; OK on it means WAIT, anything else CANCEL. The
 			// event is raised here and the method returns so only one event is sent.
-			if (mostRecentlyUsedDeviceIndex <= 0)
+			if (registeredDeviceCount <= 0)
 			{
 				//登録デバイスがない場合はヒントを表示
 				HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND);
@@ -195,7 +195,7 @@ namespace RemoteplayUI.page
 			}
 
 			// Exactly one device: ask the core for it directly without showing the list.
-			if (mostRecentlyUsedDeviceIndex == 1)
+			if (registeredDeviceCount == 1)
 			{
 			    //登録デバイスが1台の場合、選択デバイス情報の取得要求送信
 			    SelectedDevice selectedDevice;
@@ -208,7 +208,7 @@ namespace RemoteplayUI.page
 			        SelectedDeviceRequest selectedDeviceStruct = new SelectedDeviceRequest
 			        {
 			            device_handle = IntPtr.Zero,
-			            device_index = mostRecentlyUsedDeviceIndex,
+			            device_index = registeredDeviceCount,
 			            selected_device = selectedDevicePtr
 			        };
 			        RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_PC_MESSAGE, (int)PC_MESSAGE_SEND_ID.PC_MESSAGE_SEND_ID_GET_SELECTED_DEVICE, selectedDeviceStruct);
@@ -239,7 +239,7 @@ namespace RemoteplayUI.page
 				// dialog is open and hidden after it closes.
 				do
 				{
-					deviceList = new DeviceList(mostRecentlyUsedDeviceIndex, RpUIres.A11U0014, RpUIres.A11U0007);
+					deviceList = new DeviceList(registeredDeviceCount, RpUIres.A11U0014, RpUIres.A11U0007);
 					this.connectionTargetWpf.SetBackgroundDimmerVisibility(true);
 					deviceList.ShowDialog();
 					deviceList.Dispose();
@@ -337,11 +337,11 @@ namespace RemoteplayUI.page
 		/// <summary>
 		/// 選択WPFから変更が飛んだら入ります。
 		/// </summary>
-		/// <param name="m">親</param>
-		/// <param name="s">SelectTargetWpfEventArgsオブジェクト</param>
-		private void SelectTarget_SelectTargetWpfEvent(object m, SelectTargetWpfEventArgs s)
+		/// <param name="sender">親</param>
+		/// <param name="e">SelectTargetWpfEventArgsオブジェクト</param>
+		private void SelectTarget_SelectTargetWpfEvent(object sender, SelectTargetWpfEventArgs e)
 		{
-			switch (s.result)
+			switch (e.result)
 			{
 				case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_OK:
 					ConnectionTargetEventArgs okResult = new ConnectionTargetEventArgs();
@@ -356,7 +356,7 @@ namespace RemoteplayUI.page
 						
 						okResult.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_WAIT;
 					}
-					ConnectionTargetEvent(m, okResult);
+					ConnectionTargetEvent(sender, okResult);
 					break;
 
 				case SELECT_TARGET_WPF_EVENT.SELECT_TARGET_WPF_EVENT_CANCEL:
@@ -381,8 +381,8 @@ namespace RemoteplayUI.page
 					}
 					else
 					{
-						// A negative index shows the wait dialog before the reset is reported.
-						if (mostRecentlyUsedDeviceIndex < 0)
+						// A negative count shows the wait dialog before the reset is reported.
+						if (registeredDeviceCount < 0)
 						{
 							WaitDialog waitDialog = new WaitDialog();
 							waitDialog.ShowDialog();
@@ -393,7 +393,7 @@ namespace RemoteplayUI.page
 						result.result = CONNECTION_TARGET_RESULT.CONNECTION_TARGET_RESULT_RESET;
 					}
 					
-					ConnectionTargetEvent(m, result);
+					ConnectionTargetEvent(sender, result);
 					break;
 				
 				default:

@@ -23,8 +23,7 @@ namespace RemoteplayUI.page
 			// Insert code required on object creation below this point.
 			LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
 
-			Object oretkey = ThemeTable.Singleton().getInstanceOfViewModelTheme();
-			DataContext = oretkey;
+			DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
 
 			ConnectTargetGuide.Text = RpUIres.ResourceManager.GetString("RPUI_PC_REMOTE_CONNECT_GUIDE", RpUIres.Culture);
 		}

@@ -27,7 +27,7 @@ namespace RemoteplayUI.page
 		/// Set once the fourth digit is stored; the timer tick, not the key handler, then hands the
 		/// digits over.
 		/// </summary>
-		private bool isDestroyed = false;
+		private bool isPassCodeComplete = false;
 		private System.Windows.Forms.Timer timer1;
 		private float fontScale;
 
@@ -198,19 +198,19 @@ namespace RemoteplayUI.page
 
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			if (isDestroyed)
+			if (isPassCodeComplete)
 			{
 				// Four ints come to 16 bytes, which matches the four elements copied from
 				// passcode_buf.
-				IntPtr wParam = Marshal.AllocCoTaskMem((System.Runtime.InteropServices.Marshal.SizeOf(typeof(int)) * 4));
-				Marshal.Copy(passcode_buf, 0, wParam, 4);
+				IntPtr passcodePtr = Marshal.AllocCoTaskMem((System.Runtime.InteropServices.Marshal.SizeOf(typeof(int)) * 4));
+				Marshal.Copy(passcode_buf, 0, passcodePtr, 4);
 				// The block is freed as soon as regStrGet returns, so it is valid only for that
 				// call.
-				RemotePlayCtlMethods.inputpassPtr(wParam);
-				Marshal.FreeCoTaskMem(wParam);
+				RemotePlayCtlMethods.inputpassPtr(passcodePtr);
+				Marshal.FreeCoTaskMem(passcodePtr);
 				// Clearing the flag stops the same digits from being sent again on the next tick
 				// while the timer keeps running.
-				isDestroyed = false;
+				isPassCodeComplete = false;
 			}
 		}
 		public void StartPassCode(bool isError)
@@ -231,7 +231,7 @@ namespace RemoteplayUI.page
 				// input overwrites from index 0.
 				this.passcode_num = 0;
 				this.isPassCodeError = isError;
-				this.isDestroyed = false;
+				this.isPassCodeComplete = false;
 				wpfPasscodeGuide1.updatePasscodeImageVisibility(passcode_num);
 				if (isError)
 				{
@@ -239,12 +239,12 @@ namespace RemoteplayUI.page
 				}
 				else
 				{
-					System.IntPtr wParam = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
-					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, wParam);
+					System.IntPtr switchValuePtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, switchValuePtr);
 					// The native layer writes one Int32: 0 selects the one-sided message and any
 					// other value the normal one.
-					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
-					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(wParam);
+					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(switchValuePtr, typeof(System.Int32));
+					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(switchValuePtr);
 					var description = result == 0 ? RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE", RpUIres.Culture) : RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE", RpUIres.Culture);
 					wpfPasscodeGuide1.SetPassCodeDescription(description);
 				}
@@ -288,10 +288,10 @@ namespace RemoteplayUI.page
 					this.isPassCodeError = false;
 
 					string Description;
-					System.IntPtr wParam = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
-					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, wParam);
-					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(wParam, typeof(System.Int32));
-					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(wParam);
+					System.IntPtr switchValuePtr = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(System.Runtime.InteropServices.Marshal.SizeOf(typeof(System.Int32)));
+					RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_REGISTRY, NativeDefine.DISP_STR_IDENTIFY_SWITCH, switchValuePtr);
+					int result = (int)System.Runtime.InteropServices.Marshal.PtrToStructure(switchValuePtr, typeof(System.Int32));
+					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(switchValuePtr);
 					Description = result == 0 ? RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE_ONESIDE", RpUIres.Culture) : RpUIres.ResourceManager.GetString("RPUI_SEARCHTARGET_PIN_CODE_MESSAGE", RpUIres.Culture);
 
 					wpfPasscodeGuide1.SetPassCodeDescription(Description);
@@ -306,7 +306,7 @@ namespace RemoteplayUI.page
 					//入力が完了していた場合
 					if (passcode_num > 3)
 					{
-						isDestroyed = true;
+						isPassCodeComplete = true;
 						return;
 					}
 				}
@@ -345,9 +345,9 @@ namespace RemoteplayUI.page
 								hintDialog.ShowDialog(this);
 								hintDialog.Dispose();
 							}
-							EnterPassCodeEventArgs returnEvent4 = new EnterPassCodeEventArgs();
-							returnEvent4.result = ENTER_PASSCODE_RESULT.ENTER_PASSCODE_RESULT_ERROR;
-							EnterPassCodeEvent(this, returnEvent4);
+							EnterPassCodeEventArgs errorEvent = new EnterPassCodeEventArgs();
+							errorEvent.result = ENTER_PASSCODE_RESULT.ENTER_PASSCODE_RESULT_ERROR;
+							EnterPassCodeEvent(this, errorEvent);
 							errorDialog.Dispose();
 							break;
 						case 1:

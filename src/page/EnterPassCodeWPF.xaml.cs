@@ -19,8 +19,7 @@ namespace RemoteplayUI.page
 			// Insert code required on object creation below this point.
 			LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
 			
-			Object oretkey = ThemeTable.Singleton().getInstanceOfViewModelTheme();
-			DataContext = oretkey;
+			DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
 		}
 
 		public void SetPassCodeDescription(string str)

@@ -17,7 +17,7 @@ namespace RemoteplayUI.page
         public PlatformPrivacyWPF()
         {
           this.InitializeComponent();
-          LocaleChecker.AdjustFontAndLayoutForWindowsControls((UserControl) this);
+          LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
           DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
           ConfirmButton.Content = RpUIres.can;
           ModifySettingButton.Content = RpUIres.cda;
@@ -38,16 +38,16 @@ namespace RemoteplayUI.page
 
         private void Button_Closure_Click(object sender, RoutedEventArgs e)
         {
-          PlatformPrivacyWpfEventArgs e1 = new PlatformPrivacyWpfEventArgs();
-          e1.result = PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_FINISH;
-          this.PlatformPrivacyWpfEvent(this, e1);
+          PlatformPrivacyWpfEventArgs eventArgs = new PlatformPrivacyWpfEventArgs();
+          eventArgs.result = PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_FINISH;
+          this.PlatformPrivacyWpfEvent(this, eventArgs);
         }
 
         private void ModifySettingButton_Click(object sender, RoutedEventArgs e)
         {
-          PlatformPrivacyWpfEventArgs e1 = new PlatformPrivacyWpfEventArgs();
-          e1.result = PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_MODIFY;
-          this.PlatformPrivacyWpfEvent(this, e1);
+          PlatformPrivacyWpfEventArgs eventArgs = new PlatformPrivacyWpfEventArgs();
+          eventArgs.result = PLATFORM_PRIVACY_WPF_EVENT.PLATFORM_PRIVACY_WPF_EVENT_MODIFY;
+          this.PlatformPrivacyWpfEvent(this, eventArgs);
         }
     }
 }

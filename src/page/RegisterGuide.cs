@@ -27,7 +27,7 @@ namespace RemoteplayUI.page
         {
           this.InitializeComponent();
           this.registerGuideWpf1.RegisterGuideWpfEvent += new RegisterGuideWpfEventHandler(this.RegisterGuide_OnRegisterGuideWpfEvent);
-          LocaleChecker.AdjustFontForUserControl((UserControl) this);
+          LocaleChecker.AdjustFontForUserControl(this);
         }
 
         /// <summary>
@@ -39,11 +39,11 @@ namespace RemoteplayUI.page
           this.m_registerMode = mode;
           // A native call writes one int into this buffer. The buffer is freed right after the
           // value is read, so it must not be used past the next statement.
-          IntPtr num1 = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof (int)));
-          int num2 = RemotePlayCtlMethods.unmanagedPtr(21, 118, num1);
-          int num3 = Marshal.PtrToStructure<int>(num1);
-          Marshal.FreeCoTaskMem(num1);
-          bool flag = num3 == 0;
+          IntPtr valuePtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof (int)));
+          RemotePlayCtlMethods.unmanagedPtr(21, 118, valuePtr);
+          int value = Marshal.PtrToStructure<int>(valuePtr);
+          Marshal.FreeCoTaskMem(valuePtr);
+          bool flag = value == 0;
           switch (mode)
           {
             case REGISTER_MODE.REGISTER_MODE_BY_NOT_FOUND:
@@ -94,25 +94,25 @@ namespace RemoteplayUI.page
             case REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_REGISTER:
               // The pin code is copied into unmanaged UTF-16 memory for the native call and freed
               // in finally, so it is released even if that call throws.
-              IntPtr hglobalUni = Marshal.StringToHGlobalUni(e.pinCode);
+              IntPtr pinCodePtr = Marshal.StringToHGlobalUni(e.pinCode);
               try
               {
-                RemotePlayCtlMethods.unmanagedPtr(21, 23, hglobalUni);
+                RemotePlayCtlMethods.unmanagedPtr(21, 23, pinCodePtr);
               }
               finally
               {
-                Marshal.FreeHGlobal(hglobalUni);
+                Marshal.FreeHGlobal(pinCodePtr);
               }
-              RegisterGuideEventArgs e1_1 = new RegisterGuideEventArgs();
-              e1_1.result = REGISTER_GUIDE_RESULT.REGISTER_GUIDE_RESULT_REGISTER;
+              RegisterGuideEventArgs registerArgs = new RegisterGuideEventArgs();
+              registerArgs.result = REGISTER_GUIDE_RESULT.REGISTER_GUIDE_RESULT_REGISTER;
               // Raised only after the native call returns. If no handler is attached, this throws
               // a NullReferenceException.
-              this.RegisterGuideEvent((object) this, e1_1);
+              this.RegisterGuideEvent(this, registerArgs);
               break;
             case REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_CANCEL:
-              RegisterGuideEventArgs e1_2 = new RegisterGuideEventArgs();
-              e1_2.result = REGISTER_GUIDE_RESULT.REGISTER_GUIDE_RESULT_CANCEL;
-              this.RegisterGuideEvent((object) this, e1_2);
+              RegisterGuideEventArgs cancelArgs = new RegisterGuideEventArgs();
+              cancelArgs.result = REGISTER_GUIDE_RESULT.REGISTER_GUIDE_RESULT_CANCEL;
+              this.RegisterGuideEvent(this, cancelArgs);
               break;
           }
         }
@@ -135,11 +135,11 @@ namespace RemoteplayUI.page
           this.elementHost1.TabIndex = 0;
           this.elementHost1.TabStop = false;
           this.elementHost1.Text = "elementHost1";
-          this.elementHost1.Child = (System.Windows.UIElement) this.registerGuideWpf1;
+          this.elementHost1.Child = this.registerGuideWpf1;
           this.AutoScaleDimensions = new SizeF(96f, 96f);
           this.AutoScaleMode = AutoScaleMode.Dpi;
           this.BackColor = Color.White;
-          this.Controls.Add((Control) this.elementHost1);
+          this.Controls.Add(this.elementHost1);
           this.Name = "RegisterGuide";
           this.Size = new Size(210, 211);
           this.ResumeLayout(false);

@@ -11,10 +11,10 @@ namespace RemoteplayUI.page
     public partial class RegisterGuideWPF : UserControl
     {
         /// <summary>
-        /// True once the box holds user-typed text rather than the placeholder, despite the name.
-        /// It controls whether the primary or the placeholder colour is used.
+        /// True once the box holds user-typed text rather than the placeholder. It controls whether
+        /// the primary or the placeholder colour is used.
         /// </summary>
-        private bool m_isPincodePlaceHolder;
+        private bool m_isPincodeEntered;
         private const double MIN_WINDOW_HEIGHT = 120.0;
         private const double REGISTER_DETAIL_OFFSET = 32.0;
         private const double REGISTER_TEXTBOX_OFFSET = 20.0;
@@ -24,7 +24,7 @@ namespace RemoteplayUI.page
         public RegisterGuideWPF()
         {
           this.InitializeComponent();
-          LocaleChecker.AdjustFontAndLayoutForWindowsControls((UserControl) this);
+          LocaleChecker.AdjustFontAndLayoutForWindowsControls(this);
           // Stays disabled until TextChanged sees exactly 54 characters.
           this.RegisterButton.IsEnabled = false;
           this.DataContext = ThemeTable.Singleton().getInstanceOfViewModelTheme();
@@ -39,11 +39,11 @@ namespace RemoteplayUI.page
           this.RegisterGuide.Text = guideStr;
           this.RegisterDetail.Text = detailStr;
           this.RegisterTextBox.Text = RpUIres.cbm;
-          this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
+          this.RegisterTextBox.Foreground = ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
           this.RegisterTextBox.Width = ThemeTable.Singleton().getLargeText() * 14.0;
           this.RegisterTextBox.Height = ThemeTable.Singleton().getLargeText() * 15.0;
           this.RegisterButton.Content = RpUIres.cej;
-          this.m_isPincodePlaceHolder = false;
+          this.m_isPincodeEntered = false;
         }
 
         private void registerTextBox_KeyDown(object sender, KeyEventArgs e)
@@ -52,10 +52,10 @@ namespace RemoteplayUI.page
           // register button.
           if (e.Key == Key.Return && this.RegisterTextBox.Text.Length == 54)
           {
-            RegisterGuideWpfEventArgs e1 = new RegisterGuideWpfEventArgs();
-            e1.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_REGISTER;
-            e1.pinCode = this.RegisterTextBox.Text;
-            this.RegisterGuideWpfEvent(sender, e1);
+            RegisterGuideWpfEventArgs eventArgs = new RegisterGuideWpfEventArgs();
+            eventArgs.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_REGISTER;
+            eventArgs.pinCode = this.RegisterTextBox.Text;
+            this.RegisterGuideWpfEvent(sender, eventArgs);
             e.Handled = true;
           }
           // Backspace always passes through. Digit keys clear the placeholder before the character
@@ -79,13 +79,12 @@ namespace RemoteplayUI.page
         private void RegisterTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
           // TextChanged can fire during InitializeComponent, before RegisterButton exists.
-          if ((object) this.RegisterButton == null)
+          if (this.RegisterButton == null)
             return;
           // Forces the IME off so composed non-hex input cannot enter the code.
           if (InputMethod.Current.ImeState != InputMethodState.Off)
             InputMethod.Current.ImeState = InputMethodState.Off;
-          TextBox registerTextBox = this.RegisterTextBox;
-          if (registerTextBox != null && this.RegisterTextBox.Text.Length > 0 && !Regex.IsMatch(this.RegisterTextBox.Text.ToString(), "^[a-fA-F0-9]+$"))
+          if (this.RegisterTextBox != null && this.RegisterTextBox.Text.Length > 0 && !Regex.IsMatch(this.RegisterTextBox.Text.ToString(), "^[a-fA-F0-9]+$"))
             return;
           int length = this.RegisterTextBox.Text.Length;
           if (length == 54)
@@ -96,11 +95,11 @@ namespace RemoteplayUI.page
           {
             // If typed text is deleted down to empty, the placeholder is restored and the flag is
             // cleared. This reassignment re-enters the handler with the placeholder as text.
-            if (this.m_isPincodePlaceHolder && length == 0)
+            if (this.m_isPincodeEntered && length == 0)
             {
               this.RegisterTextBox.Text = RpUIres.cbm;
-              this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
-              this.m_isPincodePlaceHolder = false;
+              this.RegisterTextBox.Foreground = ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
+              this.m_isPincodeEntered = false;
               return;
             }
             this.RegisterButton.IsEnabled = false;
@@ -109,14 +108,14 @@ namespace RemoteplayUI.page
           // colour and sets the flag.
           if (length > 0)
           {
-            this.RegisterTextBox.Foreground = (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor;
-            this.m_isPincodePlaceHolder = true;
+            this.RegisterTextBox.Foreground = ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor;
+            this.m_isPincodeEntered = true;
           }
         }
 
         public void UpdateTextBoxColor()
         {
-          this.RegisterTextBox.Foreground = this.m_isPincodePlaceHolder ? (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor : (Brush) ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
+          this.RegisterTextBox.Foreground = this.m_isPincodeEntered ? ThemeTable.Singleton().getInstanceOfViewModelTheme().PrimaryTextColor : ThemeTable.Singleton().getInstanceOfViewModelTheme().PlaceholderColor;
         }
 
         /// <summary>
@@ -130,14 +129,14 @@ namespace RemoteplayUI.page
           this.RegisterTextBox.Margin = new Thickness(4.0);
           // Layout is forced so TranslatePoint reads the updated positions.
           this.RegisterTextBox.UpdateLayout();
-          Point point = this.RegisterDetail.TranslatePoint(new Point(4.0, 4.0), (UIElement) this.RegisterGuideRoot);
-          double num1 = point.Y + this.RegisterDetail.RenderSize.Height;
-          point = this.RegisterTextBox.TranslatePoint(new Point(4.0, 4.0), (UIElement) this.RegisterGuideRoot);
-          double y = point.Y;
-          if (num1 < y)
+          Point point = this.RegisterDetail.TranslatePoint(new Point(4.0, 4.0), this.RegisterGuideRoot);
+          double detailBottom = point.Y + this.RegisterDetail.RenderSize.Height;
+          point = this.RegisterTextBox.TranslatePoint(new Point(4.0, 4.0), this.RegisterGuideRoot);
+          double textBoxTop = point.Y;
+          if (detailBottom < textBoxTop)
             return;
-          double num2 = num1 + 20.0 - y;
-          this.RegisterTextBox.Margin = new Thickness(4.0, 6.0 * num2, 4.0, 4.0);
+          double overlap = detailBottom + REGISTER_TEXTBOX_OFFSET - textBoxTop;
+          this.RegisterTextBox.Margin = new Thickness(4.0, 6.0 * overlap, 4.0, 4.0);
           this.RegisterTextBox.UpdateLayout();
         }
 
@@ -180,9 +179,9 @@ namespace RemoteplayUI.page
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
         {
-          RegisterGuideWpfEventArgs e1 = new RegisterGuideWpfEventArgs();
-          e1.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_CANCEL;
-          this.RegisterGuideWpfEvent(sender, e1);
+          RegisterGuideWpfEventArgs eventArgs = new RegisterGuideWpfEventArgs();
+          eventArgs.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_CANCEL;
+          this.RegisterGuideWpfEvent(sender, eventArgs);
         }
 
         /// <summary>
@@ -190,10 +189,10 @@ namespace RemoteplayUI.page
         /// </summary>
         private void RegisterButton_Click(object sender, RoutedEventArgs e)
         {
-          RegisterGuideWpfEventArgs e1 = new RegisterGuideWpfEventArgs();
-          e1.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_REGISTER;
-          e1.pinCode = this.RegisterTextBox.Text;
-          this.RegisterGuideWpfEvent(sender, e1);
+          RegisterGuideWpfEventArgs eventArgs = new RegisterGuideWpfEventArgs();
+          eventArgs.result = REGISTER_GUIDE_WPF_EVENT.REGISTER_GUIDE_WPF_EVENT_REGISTER;
+          eventArgs.pinCode = this.RegisterTextBox.Text;
+          this.RegisterGuideWpfEvent(sender, eventArgs);
         }
     }
 }

@@ -43,14 +43,14 @@ namespace RemoteplayUI.page
 		{
 			if (m.Msg == PInvoke.WM_REMOTEPLAY_NOTIFY)
 			{
-				int num = (int)m.WParam;
+				int notifyCode = (int)m.WParam;
 				// Only WParam values 4099, 4130 and 4131 are acted on; any other value is ignored
 				// and leaves the sign-in button state unchanged.
-				if (num <= 4130)
+				if (notifyCode <= 4130)
 				{
-					if (num != 4099)
+					if (notifyCode != 4099)
 					{
-						if (num == 4130)
+						if (notifyCode == 4130)
 						{
 							StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
 							startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_SCREENSHOT_CONFIRM;
@@ -62,21 +62,20 @@ namespace RemoteplayUI.page
 					}
 					else
 					{
-						StartSignInEventArgs startSignInEventArgs2 = new StartSignInEventArgs();
-						startSignInEventArgs2.result = START_SIGN_IN_RESULT.START_SIGN_SCREENSOR_CONFIRM;
-						this.StartSignInEvent(this, startSignInEventArgs2);
+						StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
+						startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_SCREENSOR_CONFIRM;
+						this.StartSignInEvent(this, startSignInEventArgs);
 						this.SetEnableSignInButton(true);
 					}
 				}
-				else if (num == 4131)
+				else if (notifyCode == 4131)
 				{
 					// LParam carries the data collection value for the 4131 notice.
-					int num2 = (int)m.LParam;
 					SettingValue settingValue = new SettingValue();
-					settingValue.DataCollectionValue = num2;
-					StartSignInEventArgs startSignInEventArgs3 = new StartSignInEventArgs();
-					startSignInEventArgs3.result = START_SIGN_IN_RESULT.START_SIGN_DATA_COLLECTION_DETAILS;
-					this.StartSignInEvent(this, startSignInEventArgs3);
+					settingValue.DataCollectionValue = (int)m.LParam;
+					StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
+					startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_DATA_COLLECTION_DETAILS;
+					this.StartSignInEvent(this, startSignInEventArgs);
 					this.SetEnableSignInButton(true);
 				}
 			}
@@ -84,8 +83,7 @@ namespace RemoteplayUI.page
 
 		private void StartSignIn_WPF_StartSignInWpfEvent(object sender, StartSignInWpfEventArgs e)
 		{
-			START_SIGN_IN_WPF_EVENT result = e.result;
-			if (result == START_SIGN_IN_WPF_EVENT.START_SIGN_IN_WPF_ENABLE_SIGNIN_BUTTON)
+			if (e.result == START_SIGN_IN_WPF_EVENT.START_SIGN_IN_WPF_ENABLE_SIGNIN_BUTTON)
 			{
 				// Disabled here to block a second sign-in while this one runs; every failure path
 				// relies on the host or a notify message to re-enable it.
@@ -176,13 +174,13 @@ namespace RemoteplayUI.page
 				// The last account is read back through key 207 before the new token is fetched,
 				// so the comparison below sees the previous account, not the new one.
 				lastAccount.Key = 207;
-				IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataStr>(lastAccount));
-				Marshal.StructureToPtr<om_common_keyvalue_dataStr>(lastAccount, intPtr, false);
-				RemotePlayCtlMethods.unmanagedPtr(0, 208, intPtr);
+				IntPtr lastAccountPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataStr>(lastAccount));
+				Marshal.StructureToPtr<om_common_keyvalue_dataStr>(lastAccount, lastAccountPtr, false);
+				RemotePlayCtlMethods.unmanagedPtr(0, 208, lastAccountPtr);
 				// Reads the structure back because the native call fills Value and ResultCode in
 				// place.
-				lastAccount = Marshal.PtrToStructure<om_common_keyvalue_dataStr>(intPtr);
-				Marshal.FreeHGlobal(intPtr);
+				lastAccount = Marshal.PtrToStructure<om_common_keyvalue_dataStr>(lastAccountPtr);
+				Marshal.FreeHGlobal(lastAccountPtr);
 			}
 			catch
 			{
@@ -199,7 +197,7 @@ namespace RemoteplayUI.page
 			{
 				RemotePlayCtlMethods.unmanagedPtr(0, 72, 0);
 			}
-			OAUTH_GET_RESULT oauth_GET_RESULT = await Task.Run<OAUTH_GET_RESULT>(func);
+			OAUTH_GET_RESULT result = await Task.Run<OAUTH_GET_RESULT>(func);
 			StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
 			if (SettingValue.IsSignIn)
 			{
@@ -249,7 +247,7 @@ namespace RemoteplayUI.page
 			{
 				// Network errors get their own message; every other failure, including avatar
 				// download errors after sign-in, shows the generic sign-in error.
-				if (oauth_GET_RESULT == OAUTH_GET_RESULT.OAUTH_GET_NETWORK_ERROR)
+				if (result == OAUTH_GET_RESULT.OAUTH_GET_NETWORK_ERROR)
 				{
 					NormalMessage normalMessage = new NormalMessage(RpUIres.NetworkErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
 					normalMessage.ShowDialog();
@@ -257,9 +255,9 @@ namespace RemoteplayUI.page
 				}
 				else
 				{
-					NormalMessage normalMessage2 = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
-					normalMessage2.ShowDialog();
-					normalMessage2.Dispose();
+					NormalMessage normalMessage = new NormalMessage(RpUIres.SignInErrorMessage, MESSAGE_DIALOG_SHOW_TYPE.SHOW_OK);
+					normalMessage.ShowDialog();
+					normalMessage.Dispose();
 				}
 				startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
 			}
@@ -310,16 +308,16 @@ namespace RemoteplayUI.page
 					}
 					else
 					{
-						StartSignInEventArgs startSignInEventArgs2 = new StartSignInEventArgs();
-						startSignInEventArgs2.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
-						this.StartSignInEvent(this, startSignInEventArgs2);
+						StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
+						startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
+						this.StartSignInEvent(this, startSignInEventArgs);
 					}
 				}
 				catch (Exception)
 				{
-					StartSignInEventArgs startSignInEventArgs3 = new StartSignInEventArgs();
-					startSignInEventArgs3.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
-					this.StartSignInEvent(this, startSignInEventArgs3);
+					StartSignInEventArgs startSignInEventArgs = new StartSignInEventArgs();
+					startSignInEventArgs.result = START_SIGN_IN_RESULT.START_SIGN_IN_FAILED;
+					this.StartSignInEvent(this, startSignInEventArgs);
 				}
 			}
 			else
@@ -339,25 +337,22 @@ namespace RemoteplayUI.page
 		/// </summary>
 		public int startAccountCheck()
 		{
-			om_common_keyvalue_dataInt om_common_keyvalue_dataInt = default(om_common_keyvalue_dataInt);
-			int age = this.oauth2Base.Age;
-			om_common_keyvalue_dataInt.Age = age;
-			bool subAccount = this.oauth2Base.SubAccount;
-			om_common_keyvalue_dataInt.IsSub = subAccount;
-			om_common_keyvalue_dataInt.Region = this.oauth2Base.UserRegion.ToString();
-			IntPtr intPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataInt>(om_common_keyvalue_dataInt));
-			Marshal.StructureToPtr<om_common_keyvalue_dataInt>(om_common_keyvalue_dataInt, intPtr, false);
-			RemotePlayCtlMethods.unmanagedPtr(0, 156, intPtr);
-			om_common_keyvalue_dataInt = Marshal.PtrToStructure<om_common_keyvalue_dataInt>(intPtr);
-			int num = om_common_keyvalue_dataInt.ResultCode;
-			Marshal.FreeHGlobal(intPtr);
-			return num;
+			om_common_keyvalue_dataInt accountCheckData = default(om_common_keyvalue_dataInt);
+			accountCheckData.Age = this.oauth2Base.Age;
+			accountCheckData.IsSub = this.oauth2Base.SubAccount;
+			accountCheckData.Region = this.oauth2Base.UserRegion.ToString();
+			IntPtr accountCheckPtr = Marshal.AllocHGlobal(Marshal.SizeOf<om_common_keyvalue_dataInt>(accountCheckData));
+			Marshal.StructureToPtr<om_common_keyvalue_dataInt>(accountCheckData, accountCheckPtr, false);
+			RemotePlayCtlMethods.unmanagedPtr(0, 156, accountCheckPtr);
+			accountCheckData = Marshal.PtrToStructure<om_common_keyvalue_dataInt>(accountCheckPtr);
+			int resultCode = accountCheckData.ResultCode;
+			Marshal.FreeHGlobal(accountCheckPtr);
+			return resultCode;
 		}
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing;
-			if (flag && this.components != null)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
@@ -393,18 +388,18 @@ namespace RemoteplayUI.page
 		{
 			// Cleared first so a failed refresh never leaves an earlier sign-in marked as active.
 			SettingValue.IsSignIn = false;
-			OAUTH_GET_RESULT oauth_GET_RESULT = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			OAUTH_GET_RESULT result = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
-				oauth_GET_RESULT = this.oauth2Base.GetUserProfileBaseUrl(this.oauth2Base.AccessToken);
+				result = this.oauth2Base.GetUserProfileBaseUrl(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
 				AccountInfo.GetInstance.OnlineId = this.oauth2Base.OnlineId;
-				oauth_GET_RESULT = this.oauth2Base.GetUserProfilePersonalData(this.oauth2Base.AccessToken);
+				result = this.oauth2Base.GetUserProfilePersonalData(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				AccountInfo.GetInstance.UserFirstName = this.oauth2Base.UserFirstName;
 				AccountInfo.GetInstance.UserLastName = this.oauth2Base.UserLastName;
@@ -416,38 +411,38 @@ namespace RemoteplayUI.page
 				}
 				else
 				{
-					oauth_GET_RESULT = OAUTH_GET_RESULT.OAUTH_GET_AVATAR_DOWNLOAD_ERROR;
+					result = OAUTH_GET_RESULT.OAUTH_GET_AVATAR_DOWNLOAD_ERROR;
 				}
 			}
 			// The region is stored whether or not sign-in succeeded.
 			SettingValue settingValue = new SettingValue();
 			settingValue.UserRegion = this.oauth2Base.UserRegion;
-			return oauth_GET_RESULT;
+			return result;
 		}
 
 		private OAUTH_GET_RESULT SignInGetAccountInfo()
 		{
-			string text;
+			string accessToken;
 			// The token obtained here is passed explicitly to the profile calls, while
 			// GetAccountInfo uses oauth2Base.AccessToken.
-			OAUTH_GET_RESULT oauth_GET_RESULT = this.oauth2Base.GetAccessToken(1, this.signInOutWebView.AuthCode, this.npInfo.NpClientId, this.npInfo.NpClientSecret, out text);
+			OAUTH_GET_RESULT result = this.oauth2Base.GetAccessToken(1, this.signInOutWebView.AuthCode, this.npInfo.NpClientId, this.npInfo.NpClientSecret, out accessToken);
 			SettingValue.IsSignIn = false;
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
-				oauth_GET_RESULT = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
+				result = this.oauth2Base.GetAccountInfo(this.oauth2Base.AccessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
 				AccountInfo.GetInstance.OnlineId = this.oauth2Base.OnlineId;
-				oauth_GET_RESULT = this.oauth2Base.GetUserProfileBaseUrl(text);
+				result = this.oauth2Base.GetUserProfileBaseUrl(accessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				SettingValue.IsSignIn = true;
-				oauth_GET_RESULT = this.oauth2Base.GetUserProfilePersonalData(text);
+				result = this.oauth2Base.GetUserProfilePersonalData(accessToken);
 			}
-			if (oauth_GET_RESULT == OAUTH_GET_RESULT.RESULT_OK)
+			if (result == OAUTH_GET_RESULT.RESULT_OK)
 			{
 				AccountInfo.GetInstance.UserFirstName = this.oauth2Base.UserFirstName;
 				AccountInfo.GetInstance.UserLastName = this.oauth2Base.UserLastName;
@@ -459,12 +454,12 @@ namespace RemoteplayUI.page
 				}
 				else
 				{
-					oauth_GET_RESULT = OAUTH_GET_RESULT.OAUTH_GET_AVATAR_DOWNLOAD_ERROR;
+					result = OAUTH_GET_RESULT.OAUTH_GET_AVATAR_DOWNLOAD_ERROR;
 				}
 			}
 			SettingValue settingValue = new SettingValue();
 			settingValue.UserRegion = this.oauth2Base.UserRegion;
-			return oauth_GET_RESULT;
+			return result;
 		}
 
 		private SettingValue setting;

@@ -105,10 +105,9 @@ namespace RemoteplayUI.page
                     // notifications to it. It is cleared when the dialog is disposed below, and
                     // notifications that arrive while it is null go nowhere.
                     settingPage = new Setting();
-                    DialogResult resSetting = settingPage.ShowDialog(this);
+                    settingPage.ShowDialog(this);
                     {
-                        SETTING_RESULT res = settingPage.SettingResult;
-                        switch (res)
+                        switch (settingPage.SettingResult)
                         {
                             case SETTING_RESULT.SETTING_RESULT_IP_DIRECT:
                                 // Stop the controller poll before handing control to the host, so
@@ -151,7 +150,7 @@ namespace RemoteplayUI.page
         /// -1 means no device count has arrived yet. DBT_DEVICECOUNT sets it to a value of 0 or
         /// more. CheckDeviceList treats 0 or less as no device and 1 as a single device.
         /// </summary>
-        private int deviceIndex = -1;
+        private int deviceCount = -1;
         /// <summary>
         /// Handles the target-selection panel. Change maps to OTHER_CONNECTION and connect maps to
         /// CANCEL. The enum names do not match the actions, so CheckStartUpState must be read by
@@ -402,19 +401,19 @@ namespace RemoteplayUI.page
                     break;
                 case SATARTUP_PROC_TYPE.CANCEL:
                     args.result = STARTUP_RESULT.STARTUP_RESULT_FAIL_CONNECT_OTHER;
-                    // Resets the count so the deviceIndex < 0 checks below hold until a
+                    // Resets the count so the deviceCount < 0 checks below hold until a
                     // DBT_DEVICECOUNT message reports the new count. The play-request command is
                     // then sent to the native side.
-                    deviceIndex = -1;
+                    deviceCount = -1;
                     SendCommandStruct output = new SendCommandStruct
                     {
                         command = (int)E_COMMAND_ID.COMMAND_RM_PLAY_REQUEST,
                         subNo = 0x0,
                     };
-                    IntPtr stextOutIntPtr = Marshal.AllocHGlobal(Marshal.SizeOf<SendCommandStruct>(output));
-                    Marshal.StructureToPtr<SendCommandStruct>(output, stextOutIntPtr, false);
-                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_SEND_REMOTE_PLAY_COMMAND, stextOutIntPtr);
-                    Marshal.FreeHGlobal(stextOutIntPtr);
+                    IntPtr commandPtr = Marshal.AllocHGlobal(Marshal.SizeOf<SendCommandStruct>(output));
+                    Marshal.StructureToPtr<SendCommandStruct>(output, commandPtr, false);
+                    RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_SEND_REMOTE_PLAY_COMMAND, commandPtr);
+                    Marshal.FreeHGlobal(commandPtr);
                     break;
                 default:
                     break;
@@ -428,11 +427,11 @@ namespace RemoteplayUI.page
                     connectMessage.Dispose();
                     // The count may already have arrived while the notice was open. In that case
                     // neither cancel nor the wait dialog applies.
-                    if (deviceIndex < 0 && connectMessage.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_CANCEL)
+                    if (deviceCount < 0 && connectMessage.NormalMessageResult == MESSAGE_DIALOG_RESULT.RESULT_CANCEL)
                     {
                         return;
                     }
-                    if (deviceIndex < 0)
+                    if (deviceCount < 0)
                     {
                         WaitDialog waitDialog = new WaitDialog();
                         waitDialog.ShowDialog();
@@ -448,7 +447,7 @@ namespace RemoteplayUI.page
         public void CheckDeviceList()
         {
             StartUpEventArgs args = new StartUpEventArgs();
-            if (deviceIndex <= 0)
+            if (deviceCount <= 0)
             {
                 HintDialog hintDialog = new HintDialog(HintDialog.HINT_TYPE.PRIMARY_DEVICE_NOT_FOUND);
                 hintDialog.ShowDialog();
@@ -460,7 +459,7 @@ namespace RemoteplayUI.page
                 hintDialog.Dispose();
                 return;
             }
-            if (deviceIndex == 1)
+            if (deviceCount == 1)
             {
                 ResponseGetRegisteredDevice response = new ResponseGetRegisteredDevice();
                 IntPtr ptrOut = Marshal.AllocHGlobal(Marshal.SizeOf<ResponseGetRegisteredDevice>(response));
@@ -469,7 +468,7 @@ namespace RemoteplayUI.page
                     RegisteredDeviceInformationChange registeredDeviceInfo = new RegisteredDeviceInformationChange
                     {
                         input = IntPtr.Zero,
-                        index = deviceIndex,
+                        index = deviceCount,
                         output = ptrOut,
                     };
                     RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_REGISTERED_DEVICE_INFORMATION_CHANGED, registeredDeviceInfo);
@@ -496,7 +495,7 @@ namespace RemoteplayUI.page
                 // and dims the background only while it is open.
                 do
                 {
-                    deviceList = new DeviceList(deviceIndex, RpUIres.NoRemotePlayDevice, RpUIres.ReturnToMainPage);
+                    deviceList = new DeviceList(deviceCount, RpUIres.NoRemotePlayDevice, RpUIres.ReturnToMainPage);
                     StartUpWPF.SetBackgroundDimmerVisibility(true);
                     deviceList.ShowDialog();
                     deviceList.Dispose();
@@ -568,12 +567,11 @@ namespace RemoteplayUI.page
             string sha256Str = string.Empty;
 
             DownloadStrings downloadStrings = new DownloadStrings();
-            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf<DownloadStrings>(downloadStrings));
-            IntPtr stextOutIntPtr = ptr;
-            Marshal.StructureToPtr<DownloadStrings>(downloadStrings, stextOutIntPtr, false);
-            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_BOOT_APP_DESC, stextOutIntPtr);
-            DownloadStrings sendOutput = Marshal.PtrToStructure<DownloadStrings>(stextOutIntPtr);
-            Marshal.FreeHGlobal(stextOutIntPtr);
+            IntPtr downloadStringsPtr = Marshal.AllocHGlobal(Marshal.SizeOf<DownloadStrings>(downloadStrings));
+            Marshal.StructureToPtr<DownloadStrings>(downloadStrings, downloadStringsPtr, false);
+            RemotePlayCtlMethods.unmanagedPtr((int)MODULE_ID.MODULE_ID_UI_CONFIG, NativeDefine.UICONFIG_GET_BOOT_APP_DESC, downloadStringsPtr);
+            DownloadStrings sendOutput = Marshal.PtrToStructure<DownloadStrings>(downloadStringsPtr);
+            Marshal.FreeHGlobal(downloadStringsPtr);
 
             // Copies the URL and hash out before the dialogs, because the unmanaged buffer is
             // already freed.
@@ -686,7 +684,7 @@ namespace RemoteplayUI.page
                                 int lParam = (int)m.LParam;
                                 // Negative counts are clamped to 0, which CheckDeviceList treats
                                 // as no device.
-                                deviceIndex = lParam >= 0 ? lParam : 0;
+                                deviceCount = lParam >= 0 ? lParam : 0;
                                 break;
                             }
                         case DBT_REMOVECOUNT:

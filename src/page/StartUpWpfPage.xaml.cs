@@ -51,14 +51,14 @@ namespace RemoteplayUI.page
 
             // The native call writes a single int into this buffer, so it is sized for an int and
             // freed straight after the read.
-            IntPtr targetNamePointer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
+            IntPtr deviceCountPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
             RemotePlayCtlMethods.unmanagedPtr(21,
-                31, targetNamePointer);
-            int deviceNameVal = Marshal.ReadInt32(targetNamePointer);
-            Marshal.FreeCoTaskMem(targetNamePointer);
+                31, deviceCountPtr);
+            int registeredDeviceCount = Marshal.ReadInt32(deviceCountPtr);
+            Marshal.FreeCoTaskMem(deviceCountPtr);
             // A count of zero or less shows the device picker; any positive count shows the
             // registered console view with its name on the start button.
-            if (deviceNameVal > 0)
+            if (registeredDeviceCount > 0)
             {
                RegisteredDeviceInfo deviceInfo = new RegisteredDeviceInfo();
                // Sized from the managed RegisteredDeviceInfo layout, so that struct must match

@@ -60,7 +60,7 @@ namespace RemoteplayUI.page
                 errorDialog.ShowDialog(ownerForm);
 
                 // Only the FAQ choice opens a browser; every other result just closes the dialog.
-                if ((uint)errorDialog.ErrorDialogResult == (uint)ERROR_DIALOG_RESULT.RESULT_SUGGEST)
+                if (errorDialog.ErrorDialogResult == ERROR_DIALOG_RESULT.RESULT_SUGGEST)
                 {
                     try
                     {
@@ -109,23 +109,23 @@ namespace RemoteplayUI.page
                         string defaultUrl = "https://support.example/faq";
 
                         // 言語から FAQページのURLを取得してブラウザを呼び出し
-                        string targetLanguage = "";
+                        string targetUrl = "";
 
                         // The full culture name is tried first, then the two-letter language, so
                         // "en-GB" beats "en" and "en-IE" falls back to "en".
                         if (langToUrl.ContainsKey(ci.Name))
                         {
-                            langToUrl.TryGetValue(ci.Name, out targetLanguage);
+                            langToUrl.TryGetValue(ci.Name, out targetUrl);
                         }
                         else if (langToUrl.ContainsKey(ci.TwoLetterISOLanguageName))
                         {
-                            langToUrl.TryGetValue(ci.TwoLetterISOLanguageName, out targetLanguage);
+                            langToUrl.TryGetValue(ci.TwoLetterISOLanguageName, out targetUrl);
                         }
-                        // With no match targetLanguage stays empty, so the default page is used.
-                        if (targetLanguage.Length <= 0) {
-                            targetLanguage = defaultUrl;
+                        // With no match targetUrl stays empty, so the default page is used.
+                        if (targetUrl.Length <= 0) {
+                            targetUrl = defaultUrl;
                         }
-                        System.Diagnostics.Process.Start(targetLanguage);
+                        System.Diagnostics.Process.Start(targetUrl);
                     }
                     catch (Exception e)
                     {
@@ -147,7 +147,7 @@ namespace RemoteplayUI.page
             // API code, and other messages are ignored.
             switch (m.Msg)
             {
-                case (int)Form2.COMMON_STREAMING_CALL_BACK:
+                case Form2.COMMON_STREAMING_CALL_BACK:
                     int param = (int)m.WParam;
                     switch ((uint)param)
                     { //コールバックされてきたので、コールバック処理
