@@ -33,11 +33,11 @@ namespace RemoteplayUI
                 return -1;
             }
 
-            return myTask(url);
+            return DownloadImage(url);
         }
 
         // -1 실패, 0성공
-        int myTask(string myUrl)
+        int DownloadImage(string myUrl)
         {
             Uri url = new Uri(myUrl);
 

@@ -78,45 +78,45 @@ namespace RemoteplayUI
 				this.subform = new Form2();
 				this.subform.Form2Event += new Form2EventHandler(this.form2_sendevent);
 			}
-			string text;
-			int num;
-			int num2;
+			string sessionNo;
+			int modeIndex;
+			int bitrate;
 			int selectedIndex;
-			int num3;
-			int num4;
-			int num5;
+			int addBitrate;
+			int plcEnabled;
+			int srtEnabled;
 			try
 			{
 				// GetValue without a default returns null for a missing value, and unboxing null
 				// to int throws NullReferenceException. The session values are stored together, so
 				// if one of them is missing, all fall back to the defaults below together; the
 				// values stored on their own have their own default.
-				text = (string)this.cs.GetValue(Ui.RKsession, "");
-				num = (int)this.cs.GetValue(Ui.RKmodeIndex);
-				num2 = (int)this.cs.GetValue(Ui.RKbitrate);
+				sessionNo = (string)this.cs.GetValue(Ui.RKsession, "");
+				modeIndex = (int)this.cs.GetValue(Ui.RKmodeIndex);
+				bitrate = (int)this.cs.GetValue(Ui.RKbitrate);
 				selectedIndex = (int)this.cs.GetValue(Ui.RKmicIndex);
-				num3 = (int)this.cs.GetValue(Ui.RKdisconnect, this.mic_setting_default);
-				num4 = (int)this.cs.GetValue(Ui.RKplc_enabled, 0);
-				num5 = (int)this.cs.GetValue(Ui.RKadd_bitrate_enabled, 0);
+				addBitrate = (int)this.cs.GetValue(Ui.RKdisconnect, this.mic_setting_default);
+				plcEnabled = (int)this.cs.GetValue(Ui.RKplc_enabled, 0);
+				srtEnabled = (int)this.cs.GetValue(Ui.RKadd_bitrate_enabled, 0);
 			}
 			catch (NullReferenceException)
 			{
-				text = "";
-				num = 0;
-				num2 = this.bitrate_setting_default;
+				sessionNo = "";
+				modeIndex = 0;
+				bitrate = this.bitrate_setting_default;
 				selectedIndex = 0;
-				num3 = this.mic_setting_default;
-				num4 = 0;
-				num5 = 0;
+				addBitrate = this.mic_setting_default;
+				plcEnabled = 0;
+				srtEnabled = 0;
 			}
-			this.sessionNo_Tb.Text = text;
-			this.mode_comboBox.SelectedIndex = num;
-			this.birate_TextBox.Text = num2.ToString();
+			this.sessionNo_Tb.Text = sessionNo;
+			this.mode_comboBox.SelectedIndex = modeIndex;
+			this.birate_TextBox.Text = bitrate.ToString();
 			this.add_bitrate_comboBox.SelectedIndex = selectedIndex;
-			this.add_bitrate_TextBox.Text = num3.ToString();
+			this.add_bitrate_TextBox.Text = addBitrate.ToString();
 			// Any nonzero stored value checks the box.
-			this.plc_changed.Checked = ((uint)num4 > 0U);
-			this.srt_changed.Checked = ((uint)num5 > 0U);
+			this.plc_changed.Checked = ((uint)plcEnabled > 0U);
+			this.srt_changed.Checked = ((uint)srtEnabled > 0U);
 			this.timer1 = new System.Windows.Forms.Timer();
 			this.timer1.Interval = 500;
 			this.timer1.Tick += new EventHandler(this.timer_count);
@@ -156,16 +156,16 @@ namespace RemoteplayUI
 				this.cs.SetValue(Ui.RKmodeIndex, this.mode_comboBox.SelectedIndex);
 				// An unparseable bitrate is stored as the default 10000. apply_settings parses the
 				// box again on its own and uses the same fallback.
-				int num = this.bitrate_setting_default;
+				int bitrate = this.bitrate_setting_default;
 				try
 				{
-					num = int.Parse(this.birate_TextBox.Text);
+					bitrate = int.Parse(this.birate_TextBox.Text);
 				}
 				catch
 				{
-					num = this.bitrate_setting_default;
+					bitrate = this.bitrate_setting_default;
 				}
-				this.cs.SetValue(Ui.RKbitrate, num);
+				this.cs.SetValue(Ui.RKbitrate, bitrate);
 				this.cs.SetValue(Ui.RKmicIndex, this.add_bitrate_comboBox.SelectedIndex);
 				this.apply_settings();
 				// The session text is copied to unmanaged UTF-16 memory for the call. It is freed
@@ -227,18 +227,18 @@ namespace RemoteplayUI
 				MessageBox.Show(Ui.login_status_1, Ui.yes_start, MessageBoxButtons.OK);
 				return;
 			}
-			int num;
+			int addBitrate;
 			try
 			{
-				num = int.Parse(this.add_bitrate_TextBox.Text.ToString());
+				addBitrate = int.Parse(this.add_bitrate_TextBox.Text.ToString());
 			}
 			catch
 			{
-				num = this.mic_setting_default;
-				this.add_bitrate_TextBox.Text = num.ToString();
+				addBitrate = this.mic_setting_default;
+				this.add_bitrate_TextBox.Text = addBitrate.ToString();
 			}
 			RemoteplayUI.DETECT_SETTING structure = default(RemoteplayUI.DETECT_SETTING);
-			structure.add_bitrate_value = num;
+			structure.add_bitrate_value = addBitrate;
 			structure.plc = plc;
 			structure.srt = srt;
 			// The structure is marshalled into a temporary buffer that is freed as soon as command
@@ -278,31 +278,31 @@ namespace RemoteplayUI
 			{
 				RemotePlayCtlMethods.unmanagedPtr(0, 5, 1);
 			}
-			int num = this.bitrate_setting_default;
+			int bitrate = this.bitrate_setting_default;
 			try
 			{
-				num = int.Parse(this.birate_TextBox.Text);
+				bitrate = int.Parse(this.birate_TextBox.Text);
 			}
 			catch
 			{
-				num = this.bitrate_setting_default;
+				bitrate = this.bitrate_setting_default;
 			}
-			RemotePlayCtlMethods.unmanagedPtr(0, 4, num);
+			RemotePlayCtlMethods.unmanagedPtr(0, 4, bitrate);
 		}
 
 		protected override void WndProc(ref Message m)
 		{
 			// Messages with this id carry an event code in WParam, and some codes carry an extra
 			// value in LParam. Unknown codes fall through to base.WndProc untouched.
-			if ((long)m.Msg == 129L)
+			if (m.Msg == 129)
 			{
-				uint num = (uint)((int)m.WParam);
-				switch (num)
+				uint eventCode = (uint)((int)m.WParam);
+				switch (eventCode)
 				{
 				// Codes 0 and 10 both end the session and differ only in the logged text.
 				case 0U:
 				case 10U:
-					this.add_log((num == 0U) ? Ui.log_session_error : Ui.log_stream_end);
+					this.add_log((eventCode == 0U) ? Ui.log_session_error : Ui.log_stream_end);
 					this.timer1?.Stop();
 					this.subform?.Hide();
 					// The error dialog appears only when the end was unexpected. The state is set
@@ -368,24 +368,24 @@ namespace RemoteplayUI
 					break;
 				case 9U:
 				{
-					// num2 and num3 are this form's border and caption overhead. For example, a
-					// 150x200 window with a 134x161 client area gives 16 and 39, which are added
-					// to each mode's base size.
+					// frameWidth and frameHeight are this form's border and caption overhead. For
+					// example, a 150x200 window with a 134x161 client area gives 16 and 39, which
+					// are added to each mode's base size.
 					Size size = base.Size;
-					Size size2 = base.ClientRectangle.Size;
-					int num2 = size.Width - size2.Width;
-					int num3 = size.Height - size2.Height;
+					Size clientSize = base.ClientRectangle.Size;
+					int frameWidth = size.Width - clientSize.Width;
+					int frameHeight = size.Height - clientSize.Height;
 					if (this.mode_comboBox.SelectedIndex == 0)
 					{
-						this.subform?.Size = new Size(130 + num2, 49 + num3);
+						this.subform?.Size = new Size(130 + frameWidth, 49 + frameHeight);
 					}
 					else if (this.mode_comboBox.SelectedIndex == 1)
 					{
-						this.subform?.Size = new Size(131 + num2, 132 + num3);
+						this.subform?.Size = new Size(131 + frameWidth, 132 + frameHeight);
 					}
 					else
 					{
-						this.subform?.Size = new Size(133 + num2, 134 + num3);
+						this.subform?.Size = new Size(133 + frameWidth, 134 + frameHeight);
 					}
 					this.subform?.ShowProhibit(false);
 					this.subform?.ShowLowQualityIcon(false);
@@ -426,7 +426,7 @@ namespace RemoteplayUI
 			}
 			// For this id, WParam minus 30 picks a statistic: 30 is sent, 31 received, 32 frame
 			// rate and 33 encode time. Any other WParam is ignored.
-			if ((long)m.Msg == 135L)
+			if (m.Msg == 135)
 			{
 				switch ((int)m.WParam - 30)
 				{
@@ -489,11 +489,11 @@ namespace RemoteplayUI
 			{
 				this.record_start = false;
 			}
-			int num;
-			Remoteplay.GetWindowThreadProcessId(Remoteplay.GetForegroundWindow(), out num);
+			int foregroundProcessId;
+			Remoteplay.GetWindowThreadProcessId(Remoteplay.GetForegroundWindow(), out foregroundProcessId);
 			// The command is sent only while a window of a process with this process's name is in
 			// the foreground.
-			if (Process.GetProcessById(num).ProcessName == Process.GetCurrentProcess().ProcessName && !this.record_start)
+			if (Process.GetProcessById(foregroundProcessId).ProcessName == Process.GetCurrentProcess().ProcessName && !this.record_start)
 			{
 				if (timeSpan.Seconds == 0 || timeSpan.Seconds == 30)
 				{
@@ -549,17 +549,17 @@ namespace RemoteplayUI
 		/// </summary>
 		private void add_bitrate_TextBox_TextChanged(object sender, EventArgs e)
 		{
-			int num;
+			int addBitrate;
 			try
 			{
-				num = int.Parse(this.add_bitrate_TextBox.Text.ToString());
+				addBitrate = int.Parse(this.add_bitrate_TextBox.Text.ToString());
 			}
 			catch
 			{
-				num = this.mic_setting_default;
-				this.add_bitrate_TextBox.Text = num.ToString();
+				addBitrate = this.mic_setting_default;
+				this.add_bitrate_TextBox.Text = addBitrate.ToString();
 			}
-			this.cs.SetValue(Ui.RKdisconnect, num);
+			this.cs.SetValue(Ui.RKdisconnect, addBitrate);
 		}
 
 		private void disconnect_Click(object sender, EventArgs e)
@@ -574,16 +574,16 @@ namespace RemoteplayUI
 				Marshal.FreeCoTaskMem(intPtr);
 				this.cs.SetValue(Ui.RKsession, this.sessionNo_Tb.Text);
 				this.cs.SetValue(Ui.RKmodeIndex, this.mode_comboBox.SelectedIndex);
-				int num2 = this.bitrate_setting_default;
+				int bitrate = this.bitrate_setting_default;
 				try
 				{
-					num2 = int.Parse(this.birate_TextBox.Text);
+					bitrate = int.Parse(this.birate_TextBox.Text);
 				}
 				catch
 				{
-					num2 = this.bitrate_setting_default;
+					bitrate = this.bitrate_setting_default;
 				}
-				this.cs.SetValue(Ui.RKbitrate, num2);
+				this.cs.SetValue(Ui.RKbitrate, bitrate);
 				this.cs.SetValue(Ui.RKmicIndex, this.add_bitrate_comboBox.SelectedIndex);
 				// Settings are saved and sent before the connect-related command, as in
 				// SessionBt_Click.

@@ -207,7 +207,7 @@ namespace RemoteplayUI
         public void clearSettingValue()
         {
             m_ResolutionValue = ResolutionValue_Lowest;
-            m_FramerateValue = 0;
+            m_FramerateValue = FramerateValue_30Fps;
             m_EnableHdrValue = 0;
             m_PprResolutionValue = 1;
             m_FirstLowQualityMessageValue = 1;
@@ -281,25 +281,25 @@ namespace RemoteplayUI
                 {
                     Graphics grph = m_Form.CreateGraphics();
                     float dx = grph.DpiX;
-                    float dy = grph.DpiY;
-                    float param = dx / 96;
+                    float dpiScale = dx / 96;
                     grph.Dispose();
 
-                    if ((m_WindowHeightSize < (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Min * param)) ||
-                        (m_WindowWidthSize < (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Min * param)))
+                    if ((m_WindowHeightSize < (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Min * dpiScale)) ||
+                        (m_WindowWidthSize < (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Min * dpiScale)))
                     {
-                        m_WindowHeightSize = (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Min * param);
-                        m_WindowWidthSize = (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Min * param);
+                        m_WindowHeightSize = (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Min * dpiScale);
+                        m_WindowWidthSize = (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Min * dpiScale);
                     }
                 }
                 else
                 {
                     // Without a form, fixed minimums of 49 by 130 are used and no DPI scaling is
                     // applied.
-                    if ((m_WindowHeightSize < 49) || (m_WindowWidthSize < 130))
+                    if ((m_WindowHeightSize < SettingValue_Version_Forms.WindowHeightSizeValue_Min) ||
+                        (m_WindowWidthSize < SettingValue_Version_Forms.WindowWidthSizeValue_Min))
                     {
-                        m_WindowHeightSize = 49;
-                        m_WindowWidthSize = 130;
+                        m_WindowHeightSize = SettingValue_Version_Forms.WindowHeightSizeValue_Min;
+                        m_WindowWidthSize = SettingValue_Version_Forms.WindowWidthSizeValue_Min;
                     }
                 }
             }
@@ -307,21 +307,20 @@ namespace RemoteplayUI
             {
 
                 m_ResolutionValue = ResolutionValue_Lowest;
-                m_FramerateValue = 0;
+                m_FramerateValue = FramerateValue_30Fps;
                 if (m_Form != null)
                 {
                     Graphics grph = m_Form.CreateGraphics();
                     float dx = grph.DpiX;
-                    float dy = grph.DpiY;
-                    float param = dx / 96;
+                    float dpiScale = dx / 96;
                     grph.Dispose();
-                    m_WindowHeightSize = (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Default * param);
-                    m_WindowWidthSize = (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Default * param);
+                    m_WindowHeightSize = (Int32)(SettingValue_Version_Forms.WindowHeightSizeValue_Default * dpiScale);
+                    m_WindowWidthSize = (Int32)(SettingValue_Version_Forms.WindowWidthSizeValue_Default * dpiScale);
                 }
                 else
                 {
-                    m_WindowHeightSize = 131;
-                    m_WindowWidthSize = 130;
+                    m_WindowHeightSize = SettingValue_Version_Forms.WindowHeightSizeValue_Default;
+                    m_WindowWidthSize = SettingValue_Version_Forms.WindowWidthSizeValue_Default;
                 }
                 m_WindowMaxSize = 0;
                 // Centres the window on the primary screen. With a form, the frame size (Size

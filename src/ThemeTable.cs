@@ -64,7 +64,7 @@ class ThemeTable {
         instanceOfHelper = new SystemInformationService.SystemInformationHelper();
 
         // A light-theme state of 0 selects dark mode; any other value selects light mode.
-        applySetting((int)instanceOfHelper.AppsUseLightThemeState == 0);
+        applySetting(instanceOfHelper.AppsUseLightThemeState == 0);
         applyFont();
     }
 
@@ -78,10 +78,8 @@ class ThemeTable {
     /// nothing moved.
     /// </summary>
     public void getCurrentTheme() {
-        var stateUpdated = instanceOfHelper.UpdateSystemInformation();
-
-        if (stateUpdated == true) {
-            applySetting((int)instanceOfHelper.AppsUseLightThemeState == 0);
+        if (instanceOfHelper.UpdateSystemInformation()) {
+            applySetting(instanceOfHelper.AppsUseLightThemeState == 0);
             applyFont();
         }
     }
@@ -160,8 +158,8 @@ class ThemeTable {
 
         // The caption font height is the default size times the text size, truncated to a
         // whole number by the uint cast; a fractional result is rounded down, not to nearest.
-        uint normalFontSize = (uint)(instanceOfHelper.LargeText * NativeMethods.DEFAULTFONTSIZE);
-        NativeMethods.Win32SetSystemFontHeight(NativeMethods.DEVICENAME, NativeMethods.SYSTEMFONT_CAPTION, (int)normalFontSize);
+        uint captionFontHeight = (uint)(instanceOfHelper.LargeText * NativeMethods.DEFAULTFONTSIZE);
+        NativeMethods.Win32SetSystemFontHeight(NativeMethods.DEVICENAME, NativeMethods.SYSTEMFONT_CAPTION, (int)captionFontHeight);
     }
 
     /// <summary>
@@ -169,7 +167,7 @@ class ThemeTable {
     /// the same state value.
     /// </summary>
     public bool isLightTheme() {
-        return (int)instanceOfHelper.AppsUseLightThemeState == SystemInformationConstants.SYSTEM_INFORMATION_TRUE;
+        return instanceOfHelper.AppsUseLightThemeState == SystemInformationConstants.SYSTEM_INFORMATION_TRUE;
     }
 
     public double getLargeText() {
@@ -199,9 +197,7 @@ class ThemeTable {
         bitmapIcon.Save(imageStream, System.Drawing.Imaging.ImageFormat.Png);
         // With the default cache option the decoded frame may read from the stream lazily, so the
         // stream is left open rather than disposed here.
-        var imageSource = new PngBitmapDecoder(imageStream, BitmapCreateOptions.None, BitmapCacheOption.Default).Frames[0];
-
-        return imageSource;
+        return new PngBitmapDecoder(imageStream, BitmapCreateOptions.None, BitmapCacheOption.Default).Frames[0];
     }
 
     /// <summary>
