@@ -38,9 +38,6 @@ namespace RemoteplayUI
             // DPI 얻기
             Graphics g = this.CreateGraphics();
             float dpiX = g.DpiX;
-            float dpiY = g.DpiY;
-            float ratioX = 96 / dpiX;
-            float ratioY = 96 / dpiY;
             // DPI scale factor relative to 96: at 144 DPI the ratio is 1.5, so a 12 px font
             // becomes 18 px and a 10 px gap becomes 15 px.
             hintDialogDpiRatio = dpiX / 96;

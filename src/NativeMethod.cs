@@ -16,11 +16,11 @@ namespace RemoteplayUI
         static int m_hGlobalWinHook;
 
         /// <summary>The RegisterWindowMessage</summary>
-        /// <param name="lpFileName">The lpFileName<see cref="string"/></param>
+        /// <param name="lpString">The lpString<see cref="string"/></param>
         /// <returns>The <see cref="int"/></returns>
         [DllImport("User32.dll")]
         public static extern int RegisterWindowMessage(
-            string lpFileName
+            string lpString
         );
 
         /// <summary>The FindWindow</summary>
