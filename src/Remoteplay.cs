@@ -766,27 +766,23 @@ namespace RemoteplayUI
 			this.lowqualityLb.TabIndex = 117;
 			this.lowqualityLb.Text = Ui.login_status_9;
 			this.mode_comboBox.FormattingEnabled = true;
-			ComboBox.ObjectCollection items = this.mode_comboBox.Items;
-			object[] items2 = new object[]
+			this.mode_comboBox.Items.AddRange(new object[]
 			{
 				Ui.msdefault,
 				Ui.bison,
 				Ui.defaultconfig
-			};
-			items.AddRange(items2);
+			});
 			this.mode_comboBox.Location = new Point(73, 108);
 			this.mode_comboBox.Name = Ui.config;
 			this.mode_comboBox.Size = new Size(142, 31);
 			this.mode_comboBox.TabIndex = 136;
 			this.mode_comboBox.Text = Ui.defaultconfig;
 			this.add_bitrate_comboBox.FormattingEnabled = true;
-			ComboBox.ObjectCollection items3 = this.add_bitrate_comboBox.Items;
-			object[] items4 = new object[]
+			this.add_bitrate_comboBox.Items.AddRange(new object[]
 			{
 				Ui.port,
 				Ui.port1
-			};
-			items3.AddRange(items4);
+			});
 			this.add_bitrate_comboBox.Location = new Point(73, 158);
 			this.add_bitrate_comboBox.Name = Ui.network;
 			this.add_bitrate_comboBox.Size = new Size(142, 31);
@@ -832,12 +828,10 @@ namespace RemoteplayUI
 			this.debug.Text = Ui.debug;
 			this.debug.UseVisualStyleBackColor = true;
 			this.debug.Click += new EventHandler(this.debug_Click);
-			ToolStripItemCollection items5 = this.menuStrip1.Items;
-			ToolStripItem[] items6 = new ToolStripItem[]
+			this.menuStrip1.Items.AddRange(new ToolStripItem[]
 			{
 				this.showMessage_bt
-			};
-			items5.AddRange(items6);
+			});
 			this.menuStrip1.Location = new Point(0, 0);
 			this.menuStrip1.Name = Ui.menu_name;
 			this.menuStrip1.Size = new Size(164, 25);
